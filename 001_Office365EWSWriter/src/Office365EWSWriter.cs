@@ -1,0 +1,780 @@
+using TORTEZA.Writer;
+using TORTEZA.Writer.IMailboxWriter;
+using TORTEZA.SysMessagingItems;
+using Microsoft.Exchange.WebServices.Data;
+using System;
+using System.Data;
+using System.Collections.Generic;
+using System.Collections;
+using System.IO;
+using System.Threading;
+using System.Reflection;
+using Logger;
+using System.Configuration;
+using TORTEZA.ADExchangeManager;
+using Microsoft.Identity.Client;
+
+namespace Office365EWSWriter
+{
+    public class Office365EWSWriter : TORTEZA.Writer.IMailboxWriter.ImailBoxWriter2, TORTEZA.Writer.IMailboxWriter.IMailboxWriter, TORTEZA.Writer.IWriter
+    {
+        #region - Declaration -
+
+        public static ExceptionLogger m_objLogFile = new ExceptionLogger("");
+        public ExchangeService m_objExhangeService;
+        public Office365Engine m_objOffice365Engine;
+        internal Guid m_writerGUID;//Generated at the time of Instantiation dynamically
+        private Dictionary<string, FolderId> m_objFolderColl = new Dictionary<string, FolderId>();
+        private AutoResetEvent m_objResetEvent;
+        private int m_intThreadCount;
+        private int m_intFlag;
+        private UserAuthentication m_userAuthenticationHandler;
+        private ExportCompleted m_exportCompletedHandler;
+        public ThreadParams[] m_objArrParams = new ThreadParams[2];
+        private string SerializeobjPath;
+        private Queue m_objQueue = new Queue();
+        private bool m_IsPaused = false;
+        private bool m_isItemSerialised;
+        private int m_noOfSerItem;
+        private int m_noOfExpoertedSerItem;
+        private List<string[]> m_SkippedMailList = new List<string[]>();
+        private int m_MaxThreadCount = 1;
+        private string m_strTempPath = "";
+        public List<Microsoft.Exchange.WebServices.Data.Folder> folders = new List<Microsoft.Exchange.WebServices.Data.Folder>();
+        #endregion
+        #region - Events -
+        public event TORTEZA.Writer.IMailboxWriter.UserAuthentication eve_UserAuthentication
+        {
+            add
+            {
+                UserAuthentication userAuthentication = this.m_userAuthenticationHandler;
+                while (true)
+                {
+                    UserAuthentication value2 = userAuthentication;
+                    UserAuthentication value3 = (UserAuthentication)Delegate.Combine(value2, value);
+                    userAuthentication = Interlocked.CompareExchange(ref this.m_userAuthenticationHandler, value3, value2);
+                    if ((object)userAuthentication == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+            remove
+            {
+                UserAuthentication userAuthentication = this.m_userAuthenticationHandler;
+                while (true)
+                {
+                    UserAuthentication value2 = userAuthentication;
+                    UserAuthentication value3 = (UserAuthentication)Delegate.Remove(value2, value);
+                    userAuthentication = Interlocked.CompareExchange(ref this.m_userAuthenticationHandler, value3, value2);
+                    if ((object)userAuthentication == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+
+        public event TORTEZA.Writer.IMailboxWriter.ExportCompleted OnExportCompleted
+        {
+            add
+            {
+                ExportCompleted exportCompleted = this.m_exportCompletedHandler;
+                while (true)
+                {
+                    ExportCompleted value2 = exportCompleted;
+                    ExportCompleted value3 = (ExportCompleted)Delegate.Combine(value2, value);
+                    exportCompleted = Interlocked.CompareExchange(ref this.m_exportCompletedHandler, value3, value2);
+                    if ((object)exportCompleted == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+            remove
+            {
+                ExportCompleted exportCompleted = this.m_exportCompletedHandler;
+                while (true)
+                {
+                    ExportCompleted value2 = exportCompleted;
+                    ExportCompleted value3 = (ExportCompleted)Delegate.Remove(value2, value);
+                    exportCompleted = Interlocked.CompareExchange(ref this.m_exportCompletedHandler, value3, value2);
+                    if ((object)exportCompleted == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+        #endregion
+        #region - Constructor -
+
+        /// <summary>
+        /// Initialise a new instance of the <see cref="Office365EWSWriter"/> class.
+        /// </summary> 
+        public Office365EWSWriter(string p_strTempPath)
+        {
+            
+
+            try
+            {
+                if (!Directory.Exists((Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)) + "\\" + "SerializedObjects" + "\\"))
+                {
+                    System.IO.Directory.CreateDirectory((Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)) + "\\" + "SerializedObjects" + "\\");
+                }
+
+            }
+            catch (Exception ex)
+            {
+
+            }
+            SerializeobjPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)) + "\\" + "SerializedObjects" + "\\" + Guid.NewGuid().ToString() + ".dat";
+            this.m_writerGUID = Guid.NewGuid();//Guid of the Writer 
+            m_strTempPath = p_strTempPath;
+            this.m_objOffice365Engine = new Office365Engine();
+            m_objOffice365Engine.m_strTempPath = m_strTempPath;
+            this.m_objResetEvent = new AutoResetEvent(false);
+            this.m_objResetEvent.Reset();
+            try
+            {
+                m_MaxThreadCount = Convert.ToInt32(ConfigurationManager.AppSettings["MaxThreadCount"].ToString());
+                if (m_MaxThreadCount > 5)
+                {
+                    m_MaxThreadCount = 5;
+                }
+            }
+            catch (Exception ex)
+            {
+                m_MaxThreadCount = 1;
+            }
+        }
+
+        #endregion
+
+        #region - Member Functions -
+        public bool StopMailboxWriter()
+        {
+            bool isSucceeded = false;
+            try
+            {
+
+                isSucceeded = m_objOffice365Engine.StopExportProcess();
+
+            }
+            catch (Exception ex)
+            {
+
+            }
+            return isSucceeded;
+        }
+        public object GetSkippedMailList()
+        {
+            return m_SkippedMailList;
+        }
+        public bool Resume()
+        {
+            string functionName = "Serialize";
+            try
+            {
+                DeSerialize(SerializeobjPath);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", functionName, ex);
+                return false;
+            }
+        }
+
+        public bool Serialize(string SerializeobjPath)
+        {
+            return false;
+        }
+        public bool DeSerialize(string SerializeobjPath)
+        {
+            string functionName = "DeSerialize";
+            bool isSucceeded = false;
+            try
+            {
+                if (m_isItemSerialised)
+                {
+                    m_objOffice365Engine.eve_ExportDeserialisedObj += new Office365Engine.ExportDeserialisedObj(ExportSerializdsItem);
+                    m_noOfSerItem = m_objOffice365Engine.m_noOfSerItem;
+                    isSucceeded = m_objOffice365Engine.DeSerializeObjects(SerializeobjPath);
+
+                }
+                else
+                {
+                    RaiseExportCompleted();
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", functionName, ex);
+
+            }
+
+            return isSucceeded;
+        }
+        private void ExportSerializdsItem(SerializeParams p_objSerializeParams)
+        {
+
+            FileStream input = null;
+
+            try
+            {
+                if (!m_objOffice365Engine.isExportStopped)
+                {
+                    GenericMessageItem objGenricMsgItem = p_objSerializeParams.GenericMessageItem;
+                    TORTEZA.SysMessagingItems.Folder objSYSFolder = p_objSerializeParams.SysFolderObj;
+                    try
+                    {
+                        switch (objGenricMsgItem.GetType().ToString().ToUpperInvariant())
+                        {
+                            case "TORTEZA.SYSMESSAGINGITEMS.MAIL":
+                                {
+                                    input = new FileStream(((Mail)objGenricMsgItem).m_strEMLFilePath, FileMode.Create, FileAccess.Write);
+
+                                    break;
+                                }
+                            case "TORTEZA.SYSMESSAGINGITEMS.APPOINTMENTITEM":
+                                {
+                                    input = new FileStream(((AppointmentItem)objGenricMsgItem).ICSPath, FileMode.Create, FileAccess.Write);
+                                    break;
+                                }
+                            case "TORTEZA.SYSMESSAGINGITEMS.CONTACTITEM":
+                                {
+                                    break;
+                                }
+                            case "TORTEZA.SYSMESSAGINGITEMS.TASKITEM":
+                                {
+                                    break;
+                                }
+
+                            case "TORTEZA.SYSMESSAGINGITEMS.JOURNALITEM":
+                                {
+                                    break;
+                                }
+                            case "TORTEZA.SYSMESSAGINGITEMS.DISTLISTITEM":
+                                {
+                                    break;
+                                }
+                            case "TORTEZA.SYSMESSAGINGITEMS.NOTEITEM":
+                                {
+                                    break;
+                                }
+                        }
+                        if (input != null)
+                        {
+                            byte[] message = p_objSerializeParams.TempEmlBytes;
+                            input.Write(message, 0, message.Length);
+                            input.Close();
+                        }
+
+                    }
+                    catch (Exception ex)
+                    {
+                        m_objLogFile.LogError("Office365EWSWriter", "-> ExportSerializdsItem: ", ex);
+                    }
+
+                    CreateParams p_CreateParam = new CreateParams();
+                    p_CreateParam.objGenericMsgItem = objGenricMsgItem;
+                    AddItem(objSYSFolder, p_CreateParam);
+
+                }
+
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", "-> ExportSerializdsItem: ", ex);
+
+            }
+        }
+        public bool AddFolder(TORTEZA.SysMessagingItems.Folder p_objFolder)
+        {
+            string functionName = "AddFolder";
+            bool isSucceeded = false;
+            Microsoft.Exchange.WebServices.Data.Folder objFolder = null;
+            char[] splitter = { '\\' };
+            try
+            {
+                if (string.IsNullOrEmpty(p_objFolder.m_folderPath))
+                {
+                    return isSucceeded;
+                }
+                for (int i = 1; i <= 3; i++)
+                {
+                    try
+                    {
+                        if (isSucceeded == true)
+                        {
+                            break;
+                        }
+                        string[] folderName = p_objFolder.m_folderPath.Split(splitter, StringSplitOptions.RemoveEmptyEntries);
+                        string strFidName = @"\";
+                        FolderId fid = null;
+                        string strFolderType = null;
+                        foreach (string folder in folderName)
+                        {
+                            if (folder.Equals(p_objFolder.m_strMailboxName))
+                            {
+                                strFolderType = "Note";
+                            }
+                            else
+                            {
+                                strFolderType = p_objFolder.m_FolderType.ToString();
+                            }
+                            strFidName = strFidName + @"\" + folder;
+                            if (m_objFolderColl.ContainsKey(strFidName))
+                            {
+                                fid = m_objFolderColl[strFidName];
+                            }
+                            else
+                            {
+                                if (fid == null)
+                                {
+                                    objFolder = m_objOffice365Engine.AddFolder(folder, strFolderType, m_objArrParams[0].f_objExchangeService);
+                                }
+                                else
+                                {
+                                    objFolder = m_objOffice365Engine.AddFolder(fid, folder, strFolderType, m_objArrParams[0].f_objExchangeService);
+                                }
+                                fid = objFolder.Id;
+                                m_objFolderColl.Add(strFidName, objFolder.Id);
+                            }
+
+                        }
+                        if (null != objFolder)
+                        {
+                            folders.Add(objFolder);
+                            isSucceeded = true;
+                        }
+                    }
+                    catch (ServerBusyException ex)
+                    {
+                        isSucceeded = false;
+                        m_objLogFile.LogError("Office365EWSWriter", functionName, ex);
+                        Thread.Sleep(180000);
+
+                    }
+                    catch (Exception ex)
+                    {
+                        isSucceeded = false;
+                        if (InternetConnection())
+                        {
+                            m_objLogFile.LogError("Office365EWSWriter", functionName, ": " + ex.Message + " : " + i.ToString());
+                            if (ex.Message.Contains("The underlying connection was closed") || ex.Message.Contains("Unable to read data from the transport connection") || ex.Message.Contains("The mailbox database is temporarily unavailable"))
+                            {
+                                Thread.Sleep(60000);
+                            }
+                        }
+
+
+                    }
+
+                }
+           }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", functionName, ex);
+            }
+            return isSucceeded;
+        }
+
+
+        public bool AddFolderItems(TORTEZA.SysMessagingItems.Folder p_objFolder, CreateParams[] p_objParams)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool AddFolderItems(TORTEZA.SysMessagingItems.Folder p_objFolder, GenericMessageItem[] p_objItems)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool AddItem(TORTEZA.SysMessagingItems.Folder p_objFolder, CreateParams p_objParams)
+        {
+            string functionName = "AddItem";
+            bool isSucceeded = true;
+            try
+            {
+                if (p_objFolder != null && p_objParams != null)
+                {
+                    if (m_MaxThreadCount == 1)
+                    {
+                        ItemInfo itemInfo = new ItemInfo();
+                        itemInfo.ReaderID = m_writerGUID.ToString();
+                        isSucceeded = false;
+                        FolderId objFolderID = GetFolderID(p_objFolder.m_folderPath);
+                        string newAccessToken = null;
+                        AuthenticationResult authenticationResult = null;
+                        if (objFolderID != null)
+                        {
+                            if (m_objOffice365Engine.m_CurrentFolderID == null)
+                            {
+                                m_objOffice365Engine.m_CurrentFolderID = objFolderID;
+                            }
+                            ADOperations.accountMapping.TryGetValue(Office365Engine.userId, out authenticationResult);
+                            TimeSpan timeSpan = authenticationResult.ExpiresOn.LocalDateTime.Subtract(DateTime.Now);
+                            TimeSpan timeSpan1 = new TimeSpan(0, 15, 59);
+                            if (timeSpan < timeSpan1)
+                            {
+                                TORTEZA.ADExchangeManager.ADOperations.RefreshToken(Office365Engine.userId);
+                                ADOperations.tokenMapping.TryGetValue(Office365Engine.userId, out newAccessToken);
+                                if (!string.IsNullOrEmpty(newAccessToken))
+                                {
+                                    m_objArrParams[0].f_objExchangeService.Credentials = new OAuthCredentials(newAccessToken);
+                                }
+                            }
+                            isSucceeded = m_objOffice365Engine.addItem(objFolderID, p_objParams.objGenericMsgItem, ref itemInfo, m_objArrParams[0].f_objExchangeService);
+                        }
+                        if (objFolderID == null)
+                        {
+                            m_objLogFile.LogError("Office365EWSWriter", "p_objFolder.m_folderPath is getting null at writer side " + p_objFolder.m_folderPath, "");
+                        }
+                        if (isSucceeded == true)
+                        {
+                            RaiseOnExportSuccess(itemInfo);
+                        }
+                        else
+                        {
+                            RaiseOnExportFailure(itemInfo);
+                        }
+                    }
+                    else
+                    {
+                        CreateParams objCreateParams = p_objParams;
+                        if ((Interlocked.Increment(ref m_intThreadCount) >= m_MaxThreadCount && m_intThreadCount >= m_MaxThreadCount))
+                        {
+                            m_objResetEvent.WaitOne();
+                        }
+                        lock (this)
+                        {
+                            if (m_intFlag == 0)
+                            {
+                                m_objArrParams[0].f_Folder = p_objFolder;
+                                m_objArrParams[0].f_objCreateParams = objCreateParams;
+                                ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), m_objArrParams[0]);
+                                m_intFlag = 1;
+                            }
+                            else
+                            {
+                                m_objArrParams[1].f_Folder = p_objFolder;
+                                m_objArrParams[1].f_objCreateParams = objCreateParams;
+                                ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), m_objArrParams[1]);
+                                m_intFlag = 0;
+                            }
+                        }
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", functionName, ex);
+            }
+            return isSucceeded;
+        }
+        private void ThreadPoolCallBack(Object p_objThreadParams)
+        {
+            string functionName = "ThreadPoolCallBack";
+            ThreadParams objThreadParams = (ThreadParams)p_objThreadParams;
+            bool isSucceeded = false;
+            try
+            {
+                FolderId objFolderID = GetFolderID(objThreadParams.f_Folder.m_folderPath);
+                if (objFolderID == null)
+                {
+                    return;
+                }
+                if (m_objOffice365Engine.m_CurrentFolderID == null)
+                {
+                    m_objOffice365Engine.m_CurrentFolderID = objFolderID;
+                }
+                ItemInfo itemInfo = new ItemInfo();
+                itemInfo.ReaderID = m_writerGUID.ToString();
+                GenericMessageItem objGenricMsgItem = objThreadParams.f_objCreateParams.objGenericMsgItem;
+                //Adding the email to the particular folder
+                if (objFolderID != null)
+                {
+                    isSucceeded = m_objOffice365Engine.addItem(objFolderID, objGenricMsgItem, ref itemInfo, objThreadParams.f_objExchangeService);
+                    if (m_objOffice365Engine.m_isItemDeSerialised)
+                    {
+                        m_noOfExpoertedSerItem++;
+                    }
+
+                }
+                if (isSucceeded == true)
+                {
+                    RaiseOnExportSuccess(itemInfo);
+                }
+                else
+                {
+                    if (m_objOffice365Engine.m_isItemDeSerialised)
+                    {
+                        if (m_noOfExpoertedSerItem == m_noOfSerItem)
+                        {
+                            RaiseExportCompleted();
+                        }
+                    }
+                    RaiseOnExportFailure(itemInfo);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", functionName, ex);
+            }
+            finally
+            {
+                Interlocked.Decrement(ref m_intThreadCount);
+                m_objResetEvent.Set();
+                objThreadParams.IsProcessing = false;
+                GC.Collect();
+            }
+        }
+        private bool InternetConnection()
+        {
+            try
+            {
+                System.Net.Dns.GetHostEntry("www.google.com");
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+        internal FolderId GetFolderID(string p_folderPath)
+        {
+            string functionName = "GetFolderID";
+            FolderId objFolder = null;
+            try
+            {
+                if (m_objFolderColl.ContainsKey(p_folderPath))
+                {
+                    objFolder = m_objFolderColl[p_folderPath];
+                }
+
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", functionName, ex);
+            }
+            return objFolder;
+        }
+
+        public bool DiskFullContinue
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+            set
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public Guid GetWriterID()
+        {
+            return this.m_writerGUID;
+        }
+        private TORTEZA.Writer.ExportDriveFull m_exportDriveFullHandler;
+
+        public event ExportDriveFull OnExportDriveFull
+        {
+            add
+            {
+                ExportDriveFull exportDriveFull = this.m_exportDriveFullHandler;
+                while (true)
+                {
+                    ExportDriveFull value2 = exportDriveFull;
+                    ExportDriveFull value3 = (ExportDriveFull)Delegate.Combine(value2, value);
+                    exportDriveFull = Interlocked.CompareExchange(ref this.m_exportDriveFullHandler, value3, value2);
+                    if ((object)exportDriveFull == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+            remove
+            {
+                ExportDriveFull exportDriveFull = this.m_exportDriveFullHandler;
+                while (true)
+                {
+                    ExportDriveFull value2 = exportDriveFull;
+                    ExportDriveFull value3 = (ExportDriveFull)Delegate.Remove(value2, value);
+                    exportDriveFull = Interlocked.CompareExchange(ref this.m_exportDriveFullHandler, value3, value2);
+                    if ((object)exportDriveFull == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+
+        private TORTEZA.Writer.ExportFailure m_exportFailureHandler;
+
+        public event ExportFailure OnExportFailure
+        {
+            add
+            {
+                ExportFailure exportFailure = this.m_exportFailureHandler;
+                while (true)
+                {
+                    ExportFailure value2 = exportFailure;
+                    ExportFailure value3 = (ExportFailure)Delegate.Combine(value2, value);
+                    exportFailure = Interlocked.CompareExchange(ref this.m_exportFailureHandler, value3, value2);
+                    if ((object)exportFailure == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+            remove
+            {
+                ExportFailure exportFailure = this.m_exportFailureHandler;
+                while (true)
+                {
+                    ExportFailure value2 = exportFailure;
+                    ExportFailure value3 = (ExportFailure)Delegate.Remove(value2, value);
+                    exportFailure = Interlocked.CompareExchange(ref this.m_exportFailureHandler, value3, value2);
+                    if ((object)exportFailure == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+        private TORTEZA.Writer.ExportSuccess m_exportSuccessHandler;
+
+        public event ExportSuccess OnExportSuccess
+        {
+            add
+            {
+                ExportSuccess exportSuccess = this.m_exportSuccessHandler;
+                while (true)
+                {
+                    ExportSuccess value2 = exportSuccess;
+                    ExportSuccess value3 = (ExportSuccess)Delegate.Combine(value2, value);
+                    exportSuccess = Interlocked.CompareExchange(ref this.m_exportSuccessHandler, value3, value2);
+                    if ((object)exportSuccess == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+            remove
+            {
+                ExportSuccess exportSuccess = this.m_exportSuccessHandler;
+                while (true)
+                {
+                    ExportSuccess value2 = exportSuccess;
+                    ExportSuccess value3 = (ExportSuccess)Delegate.Remove(value2, value);
+                    exportSuccess = Interlocked.CompareExchange(ref this.m_exportSuccessHandler, value3, value2);
+                    if ((object)exportSuccess == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+        public void RaiseOnExportDriveFull()
+        {
+        }
+        public void RaiseOnExportFailure(ItemInfo p_Info)
+        {
+            if (this.m_exportFailureHandler != null)
+            {
+                this.m_exportFailureHandler(p_Info);
+            }
+        }
+        public void RaiseExportCompleted()
+        {
+            if (this.m_exportCompletedHandler != null)
+            {
+                this.m_exportCompletedHandler();
+            }
+        }
+        public void RaiseOnExportSuccess(ItemInfo p_Info)
+        {
+            if (this.m_exportSuccessHandler != null)
+            {
+                this.m_exportSuccessHandler(p_Info);
+            }
+        }
+
+        public void RaiseOnFileNameChanged(ExportFileInfo p_objEptFileInfo)
+        {
+        }
+        #endregion
+
+        public void Release()
+        {
+            if (m_objFolderColl != null)
+            {
+                m_objFolderColl.Clear();
+            }
+        }
+
+        private ExportFileNameChanged m_exportFileNameChangedHandler;
+
+        public event ExportFileNameChanged onExportFileNameChanged
+        {
+            add
+            {
+                ExportFileNameChanged Event = this.m_exportFileNameChangedHandler;
+                while (true)
+                {
+                    ExportFileNameChanged value2 = Event;
+                    ExportFileNameChanged value3 = (ExportFileNameChanged)Delegate.Combine(value2, value);
+                    Event = Interlocked.CompareExchange(ref this.m_exportFileNameChangedHandler, value3, value2);
+                    if ((object)Event == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+            remove
+            {
+                ExportFileNameChanged Event = this.m_exportFileNameChangedHandler;
+                while (true)
+                {
+                    ExportFileNameChanged value2 = Event;
+                    ExportFileNameChanged value3 = (ExportFileNameChanged)Delegate.Remove(value2, value);
+                    Event = Interlocked.CompareExchange(ref this.m_exportFileNameChangedHandler, value3, value2);
+                    if ((object)Event == value2)
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+
+        #region IMailboxWriter Members
+
+
+        public void AppendChunk(TORTEZA.SysMessagingItems.Folder objFolder, TORTEZA.SysMessagingItems.DocumentChunk objDocumentChunk)
+        {
+
+        }
+
+        #endregion
+
+        #region ImailBoxWriter2 Members
+
+
+        public bool Deseriallize(string p_DeserializePath)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DataTable GetMigratedIDCollection(string p_dataFilePath)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+    }
+}
