@@ -1,0 +1,5 @@
+namespace SysFramework.Tools.SysMVPCommon
+{
+    /// <summary>Licence type of the viewer shell.</summary>
+    public enum LicType { PRO }
+}
