@@ -537,7 +537,7 @@ namespace Office365EWSWriter
         {
             try
             {
-                System.Net.Dns.GetHostEntry("www.google.com");
+                System.Net.Dns.GetHostEntry(ConfigurationManager.AppSettings["InternetCheckHost"] ?? "www.google.com");
                 return true;
             }
             catch (Exception)

@@ -645,7 +645,7 @@ namespace Office365EWSWriter
         {
             try
             {
-                System.Net.Dns.GetHostEntry("www.google.com");                          //To cross check that Exception is throw of Internet Connection Failed.
+                System.Net.Dns.GetHostEntry(System.Configuration.ConfigurationManager.AppSettings["InternetCheckHost"] ?? "www.google.com");                          //To cross check that Exception is throw of Internet Connection Failed.
                 return true;                                                            //Returns True if Got any Host
             }
             catch (Exception e)
@@ -901,7 +901,7 @@ namespace Office365EWSWriter
             {
                 if (p_tempMail != null)
                 {
-                    if (System.IO.File.Exists(p_tempMail.m_strEMLFilePath) == false)
+                    if (System.IO.File.Exists(p_tempMail.m_strEMLFilePath) == true)
                     {
                         try
                         {
@@ -1753,12 +1753,6 @@ namespace Office365EWSWriter
                     if (!string.IsNullOrEmpty(f_sysContactItem.Spouse))
                     {
                         p_objEWSWriter.SpouseName = m_regEx.Replace(f_sysContactItem.Spouse, m_replacementString);
-                    }
-                    #endregion
-                    #region Children 
-                    if (!string.IsNullOrEmpty(f_sysContactItem.Children))
-                    {
-                        p_objEWSWriter.Children.Add(m_regEx.Replace(f_sysContactItem.Children, m_replacementString));
                     }
                     #endregion
                     #region Office Location 
@@ -3841,21 +3835,6 @@ namespace Office365EWSWriter
         }
         
 
-        #region Serialization
-        [Serializable]
-        public class SerializeParams
-        {
-            public FolderId m_FolderID;
-            public List<string> m_lstTORTEZAMailIds = null;
-            public List<string> m_lstTORTEZAContactIds = null;
-            public List<string> m_lstTORTEZACalenderIds = null;
-            public List<string> m_lstTORTEZATaskIds = null;
-            public List<string> m_lstCDTDLIds = null;
-            public List<string> m_lstTORTEZAStickyNoteIds = null;
-            public List<string> m_lstTORTEZAJournalIds = null;
-            public List<string> m_lstTORTEZAHolidaysIds = null;
-        }
-        #endregion
         #endregion
     }
 }

@@ -164,6 +164,30 @@ namespace PrinoVex.ISearch
             FuzzySearch = 3,
             StemSearch = 4,
             ProximitySearch = 5,
+            // names used by the search program (004)
+            GENERALSEARCH = 6,
+            GENERAL_SEARCH = 7,
+            RegularExpression = 8,
+            FuzzyThreeThirdsSearch = 9,
+            FuzzyThreeThirdsAndSeparateBlocksSearch = 10,
+            WordWheel = 11,
+            WordWheelProximity = 12,
+            PROXIMITY_WITHING0_SENTENCE = 13,
+            Proximity = 14,
+            SearchString = 15,
+            WILDCARD = 16,
+            WILDCARD_SEARCH = 17,
+            ACCURATE = 18,
+            ANY = 19,
+            ALL = 20,
+            Live = 21,
+            // modes the Lucene engine (006) handles
+            eMail_Contains = 22,
+            eMail_Contains_AND = 23,
+            eMail_Contains_NEAR = 24,
+            eMail_Contains_WordStem = 25,
+            eMail_RegularExpression = 26,
+            eMail_ProximitySearch = 27,
         }
 
         /// <summary>
@@ -178,7 +202,16 @@ namespace PrinoVex.ISearch
             Task = 3,
             Notes = 4,
             Journal = 5,
-            ATTACHMENT = 6
+            ATTACHMENT = 6,
+            // names used by the search program (004)
+            MailItem = 7,
+            CalendarItem = 8,
+            ContactItem = 9,
+            Attachment = 10,
+            // values the Lucene engine (006) reads from the indexed "ItemType" field
+            eml = 11,
+            calendar = 12,
+            contact = 13,
         }
 
         [Serializable]
@@ -188,7 +221,21 @@ namespace PrinoVex.ISearch
             CONTACTITEM = 1,
             ATTACHMENT = 2,
             NONE = 3,
-            APPOINTMENTITEM = 4
+            APPOINTMENTITEM = 4,
+            // names used by the search program (004)
+            CALENDAR = 5,
+            EMAIL = 6,
+            Email = 7,
+            NOTES = 8,
+            SKYPE = 9,
+            ALL = 10,
+            // names used by the Lucene engine (006)
+            eMail = 11,
+            Calendar = 12,
+            eMailAttachment = 13,
+            CalendarAttachment = 14,
+            None = 15,
+            MSGL_ATTACHMENT = 16,
         }
 
         /// <summary>
@@ -198,15 +245,21 @@ namespace PrinoVex.ISearch
         public enum Conjuntions
         {
             NONE = 0, 
-            And = 1,
-            Or = 2,
-            Not = 3,
+            AND = 1,
+            OR = 2,
+            NOT = 3,
         };
 
         public enum SearchType
         {
             String = 0,
             DateTime = 1,
+            // names used by the search program (004)
+            ExactMatch = 2,
+            _General = 3,
+            // names used by the Lucene engine (006)
+            Contains = 4,
+            SearchDateTime = 5,
         }
 
         public enum Operators
@@ -226,6 +279,12 @@ namespace PrinoVex.ISearch
             NOT_ANALYZED = 2,
             NOT_ANALYZED_NO_NORMS = 3,
             ANALYZED_NO_NORMS = 4,
+            // names used by the Lucene engine (006)
+            Analyzed = 5,
+            AnalyzedNoNorms = 6,
+            No = 7,
+            NoAnalyzed = 8,
+            NoAnalyzedNoNorms = 9,
         }
 
         public enum SearchFilterItem
@@ -234,6 +293,17 @@ namespace PrinoVex.ISearch
             Folders = 1,
             ReaderIds = 2,
             ItemType = 3,
+            // keys used by the search program (004)
+            GlobalQuery = 4,
+            ItemTypeQuery = 5,
+            FolderFilters = 6,
+            ReaderFilters = 7,
+            // keys the Lucene engine (006) reads
+            SPL_MESSAGECLASS = 8,
+            PATH_FILTER = 9,
+            FIELDS_FILTER = 10,
+            READER_ID_FILTER = 11,
+            LOCATION_FILTER = 12,
         }
 
         #endregion

@@ -10,15 +10,10 @@ using System.Drawing.Imaging;
 using System.Diagnostics;
 using System.Security.Principal;
 using System.Security.Cryptography;
-using O_LocalLibrary;
-using WindowsSecurity;
 using AxDSOFramer;
-using MessagingPreviewList.Messaging;
-using SelriVel.Tools.SearchUI.SearchUI;
 using System.Drawing.Drawing2D;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
-using Logger_Utility;
 
 namespace SelriVel.Tools.SearchUI
 {
@@ -545,7 +540,7 @@ namespace SelriVel.Tools.SearchUI
                                     }
                                     else if (!bOpenxls_for_Excel_2007)
                                     {
-                                        SelriVel.Tools.SearchUI.SearchUI.SearchUserControl.LogError(CLASS_NAME, "ShowAttachment", new Exception("Excel 2003 installed and file is of 2003."));
+                                        SelriVel.Tools.SearchUI.SearchUserControl.LogError(CLASS_NAME, "ShowAttachment", new Exception("Excel 2003 installed and file is of 2003."));
                                         p_objAxFramerControl.Open(p_objAttachmentDetails.AttachmentPath);
                                     }
                                     else

@@ -7,8 +7,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 using PrinoVex.ISearch;
 using TORTEZA.SysMessagingItems;
 using SelriVel.Tools.SearchUI.ProcessResultItem;
-using SelriVel.Tools.SearchUI.UserControls.AdvanceSearch;
-using SelriVel.Tools.SearchUI.UserControls.PreDefinedSearch;
+using static SelriVel.Tools.SearchUI.UserControls.AdvanceSearch;
+using static SelriVel.Tools.SearchUI.UserControls.PreDefinedSearch;
 using SelriVel.UI.MailPreview;
 using System.Globalization;
 using System.Windows.Forms;
@@ -1613,11 +1613,11 @@ namespace SelriVel.Tools.SearchUI
 
                     if (p_objQueryBuilder.m_filtersFromUI.ContainsKey(p_messaingItemType))
                     {
-                        if (p_objQueryBuilder.m_filtersFromUI[p_messaingItemType].ContainsKey(TORTEZA.SysMessagingItems.FilterType.Global))
-                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[p_messaingItemType][TORTEZA.SysMessagingItems.FilterType.Global]);
+                        if (p_objQueryBuilder.m_filtersFromUI[p_messaingItemType].ContainsKey(FilterType.Global))
+                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[p_messaingItemType][FilterType.Global]);
 
-                        if (p_objQueryBuilder.m_filtersFromUI[p_messaingItemType].ContainsKey(TORTEZA.SysMessagingItems.FilterType.None))
-                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[p_messaingItemType][TORTEZA.SysMessagingItems.FilterType.None]);
+                        if (p_objQueryBuilder.m_filtersFromUI[p_messaingItemType].ContainsKey(FilterType.None))
+                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[p_messaingItemType][FilterType.None]);
 
                         Query.Add(ISearch.SearchFilterItem.GlobalQuery, (ISearch.Filter[])ListArray.ToArray(typeof(ISearch.Filter)));
                         ListArray = null;
@@ -1628,11 +1628,11 @@ namespace SelriVel.Tools.SearchUI
                     }
                     else if (p_objQueryBuilder.m_filtersFromUI.ContainsKey(MessagingItemType.ATTACHMENT))
                     {
-                        if (p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT].ContainsKey(TORTEZA.SysMessagingItems.FilterType.Global))
-                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT][TORTEZA.SysMessagingItems.FilterType.Global]);
+                        if (p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT].ContainsKey(FilterType.Global))
+                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT][FilterType.Global]);
 
-                        if (p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT].ContainsKey(TORTEZA.SysMessagingItems.FilterType.None))
-                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT][TORTEZA.SysMessagingItems.FilterType.None]);
+                        if (p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT].ContainsKey(FilterType.None))
+                            ListArray.AddRange(p_objQueryBuilder.m_filtersFromUI[MessagingItemType.ATTACHMENT][FilterType.None]);
 
                         Query.Add(ISearch.SearchFilterItem.GlobalQuery, (ISearch.Filter[])ListArray.ToArray(typeof(ISearch.Filter)));
                         ListArray = null;
@@ -2784,7 +2784,7 @@ namespace SelriVel.Tools.SearchUI
                     // create filters for all other filters
                     if (p_objQueryBuilder.m_filtersFromUI != null)
                     {
-                        foreach (KeyValuePair<MessagingItemType, Dictionary<TORTEZA.SysMessagingItems.FilterType, ArrayList>> Key in p_objQueryBuilder.m_filtersFromUI)
+                        foreach (KeyValuePair<MessagingItemType, Dictionary<FilterType, ArrayList>> Key in p_objQueryBuilder.m_filtersFromUI)
                         {
 
                             ArrayList Filters = null;
@@ -2792,9 +2792,9 @@ namespace SelriVel.Tools.SearchUI
 
                             try
                             {
-                                if (Key.Value.ContainsKey(TORTEZA.SysMessagingItems.FilterType.None))
+                                if (Key.Value.ContainsKey(FilterType.None))
                                 {
-                                    Filters = Key.Value[TORTEZA.SysMessagingItems.FilterType.None];
+                                    Filters = Key.Value[FilterType.None];
                                 }
                                 if (Filters == null)
                                 {
@@ -3028,9 +3028,9 @@ namespace SelriVel.Tools.SearchUI
 
                         try
                         {
-                            if (Key.Value.ContainsKey(TORTEZA.SysMessagingItems.FilterType.None))
+                            if (Key.Value.ContainsKey(FilterType.None))
                             {
-                                Filters = Key.Value[TORTEZA.SysMessagingItems.FilterType.None];
+                                Filters = Key.Value[FilterType.None];
                             }
 
                             if (Filters == null)

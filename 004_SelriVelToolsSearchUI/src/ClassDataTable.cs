@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
-using TORTEZA.Properties;
 namespace SelriVel.Tools.SearchUI
 {
      public class ClassDataTable

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
-using TORTEZA.Properties;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SYSLocalLibrary;
 
 namespace SelriVel.Tools.SearchUI
 {

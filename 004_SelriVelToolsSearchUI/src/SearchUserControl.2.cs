@@ -12,34 +12,14 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using CG.Controls.Grid;
-using SelriVel.Tools.SearchUI.UserControls.PreDefinedSearch;
-using SelriVel.Tools.SearchUI.Utils;
-using SelriVel.UI.AttachmentPreview;
-using SelriVel.UI.CalendarPreview;
-using SelriVel.UI.CalendarPreview.TabControl;
-using SelriVel.UI.ContactPreview;
+using static SelriVel.Tools.SearchUI.UserControls.PreDefinedSearch;
 using SelriVel.UI.MailPreview;
-using DSOFramer;
-using ExBuilder;
 using Logger;
-using MailExaminer.Logger;
-using MailPreview;
-using MessagingLIB.BAL.MailPreview;
-using CDT.MailExaminerCommon;
-using MessagingPreviewPlugin;
-using PDFView;
-using ValreRex.Tools.Index.Frm.mdi;
-using SombraLib.Forms.DSOView;
-using SombraLib.Forms.SOMessageBar;
-using SombraLib.Forms.SOWordView;
-using SombraLib.MimeConverter;
-using SombraMailUtil;
+using TORTEZA.MailExaminerCommon;
 using PrinoVex.ISearch;
-using PrinoVex.ISearch.Lucene;
 using SysFramework.Tools.SysMVPCommon;
-using SelriVel.Tools.SearchUI.UserControls.AdvanceSearch;
+using static SelriVel.Tools.SearchUI.UserControls.AdvanceSearch;
 using SysFramework.Widgets.SysMessagingPreviewList.TabControls;
-using SysFramework.ExceptionXPHandling;
 
 #endregion
 
@@ -639,7 +619,7 @@ namespace SelriVel.Tools.SearchUI
 
         private void m_objBusinessLogicLayer_StartSearchEvent(SearchType p_SearchType)
         {
-            if (p_SearchType == SearchType.GeneralSearch)
+            if (p_SearchType == SearchType.General)
             {
                 btnSearch_Click(null, null);
             }

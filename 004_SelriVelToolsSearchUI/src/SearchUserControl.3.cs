@@ -671,7 +671,7 @@ namespace SelriVel.Tools.SearchUI
 				{						
 					objQueryBuilder.m_globalFilter = GetGlobalFilter(blRegularExpression);
 				}
-				objQueryBuilder.m_globalFilterConjection = GetConjunctionObject(this.Combx_GlobalConjection.Text);			
+				objQueryBuilder.m_globalFilterConjection = (ISearch.Conjuntions)GetConjunctionObject(this.Combx_GlobalConjection.Text);			
 
                 LogInfo(CLASS_NAME, "StartQueryBuilding", "End");
 			}

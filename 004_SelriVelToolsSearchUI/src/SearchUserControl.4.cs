@@ -10,15 +10,11 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using SelriVel;
-using SelriVel.Tools.SearchUI.Base;
 using SelriVel.Tools.SearchUI.Classes;
-using SelriVel.AdditionalTools.SubsetOptionForm;
 using SelriVel.Tools.SearchUI.UserControls;
 using Logger;
-using MixedMode;
 using SysFramework.Tools;
 using SysFramework.Tools.SysMVPCommon;
-using SysLocalLibrary;
 using ISearch = PrinoVex.ISearch;
 
 namespace SelriVel.Tools.SearchUI

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using TORTEZA.SysMailLogic;
 using PrinoVex.ISearch;
 using System.IO;
 using System.Drawing;

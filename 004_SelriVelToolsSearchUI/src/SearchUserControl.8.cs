@@ -135,7 +135,9 @@ namespace SelriVel.Tools.SearchUI
             [System.ComponentModel.Description("Advance")]
             Advance = 2,
             [System.ComponentModel.Description("Proximity")]
-            Proximity = 3
+            Proximity = 3,
+            [System.ComponentModel.Description("Unknown")]
+            Unknown = 4
         }
 
 

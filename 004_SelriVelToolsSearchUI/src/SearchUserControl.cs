@@ -10,10 +10,6 @@ using SysFramework.Tools.SysMVPCommon;
 using SysFramework.Widgets.SysMessagingPreviewList.TabControls;
 using SelriVel.Tools.SearchUI.Classes;
 using SelriVel.Tools.SearchUI.UserControls;
-using SelriVel.Tools.SearchUI.Interfaces;
-using SysFramework.Widgets.SysMailPreview;
-using SysFramework.Widgets.SysMessagingPreviewList.CustomControls;
-using SysFramework.Widgets.SysMessagingPreviewList.VOClasses.Enums;
 
 namespace SelriVel.Tools.SearchUI
 {

@@ -22,6 +22,14 @@ namespace SelriVel.Tools.SearchUI
         internal delegate Tokens[] GetTokensForAutoPreview(Mail p_objEmailItem);
         
         private const string CLASS_NAME = "TreeListViewForResults";
+
+        /// <summary>
+        /// Column positions of the result grid: the check box is the first column.
+        /// </summary>
+        internal enum COLINDEX
+        {
+            CHECKSTATE = 0,
+        }
         internal TreeListViewWithPaging m_treeListView;
         /// <summary>
         /// Current selected tree view row

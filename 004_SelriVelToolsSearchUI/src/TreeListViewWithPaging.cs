@@ -5,7 +5,6 @@ using CG.Controls.Grid.Data;
 using CG.Controls.Grid.Filter;
 using CG.Controls.Grid.Render;
 using SelriVel.Tools.SearchUI.ProcessResultItem;
-using SelriVel.Tools.SearchUI.ProcessResultTable;
 using Logger;
 using System;
 using System.Collections.Generic;

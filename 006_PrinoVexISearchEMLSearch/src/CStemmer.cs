@@ -4,7 +4,10 @@ namespace PrinoVex.ISearch.EMLSearch
     using System;
     using System.IO;
     using Lucene.Net.Analysis;
-    using Lucene.Net.Analysis.Tokenattributes;
+    using Lucene.Net.Analysis.TokenAttributes;
+    using Lucene.Net.Analysis.Core;
+    using Lucene.Net.Analysis.En;
+    using Lucene.Net.Util;
 
     using Lucene.Net.Analysis.Standard;
 
@@ -26,21 +29,24 @@ namespace PrinoVex.ISearch.EMLSearch
 
             document = new StringReader(p_strSearchString);
 
-            tokenizer = new StandardTokenizer(Lucene.Net.Util.Version.LUCENE_23, document);
+            tokenizer = new StandardTokenizer(LuceneVersion.LUCENE_48, document);
 
             // Lower-casing runs before the stop filter and stemmer, since the stop set and the
             // Porter rules match lower-case words.
-            tokenizer = new StandardFilter(tokenizer); tokenizer = new LowerCaseFilter(tokenizer);
-            tokenizer = new StopFilter(true, tokenizer, StopAnalyzer.ENGLISH_STOP_WORDS_SET);
+            tokenizer = new StandardFilter(LuceneVersion.LUCENE_48, tokenizer); tokenizer = new LowerCaseFilter(LuceneVersion.LUCENE_48, tokenizer);
+            tokenizer = new StopFilter(LuceneVersion.LUCENE_48, tokenizer, StopAnalyzer.ENGLISH_STOP_WORDS_SET);
             tokenizer = new PorterStemFilter(tokenizer);
 
-            ITermAttribute termAtt = tokenizer.GetAttribute<ITermAttribute>();
+            ICharTermAttribute termAtt = tokenizer.GetAttribute<ICharTermAttribute>();
+            tokenizer.Reset();
             // Each pass overwrites the result, so only the last token's stem is returned; empty
             // input or all stop words give an empty string.
             while (tokenizer.IncrementToken())
             {
-                itemSerachString = termAtt.Term;
+                itemSerachString = termAtt.ToString();
             }
+            tokenizer.End();
+            tokenizer.Dispose();
             return itemSerachString;
         }
     }

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 
-using Lucene.Net.Analysis.CJK;
+using Lucene.Net.Analysis.Cjk;
 using Lucene.Net.Analysis.Standard;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
@@ -17,6 +17,7 @@ using PrinoVex.ISearch;
 using System.Text;
 using PrinoVex.ISearch.EMLSearch;
 using System.Runtime.CompilerServices;
+using IndexType = PrinoVex.ISearch.ISearch.IndexType;
 
 namespace PrinoVex.ISearch.EMLSearch
 {
@@ -60,13 +61,13 @@ namespace PrinoVex.ISearch.EMLSearch
                     // The match is case-sensitive: "english", "Korean" or any other value falls to
                     // the default StandardAnalyzer.
                     case "English":
-                        p_analyzer = new StandardAnalyzer(Lucene.Net.Util.Version.LUCENE_30);
+                        p_analyzer = new StandardAnalyzer(LuceneVersion.LUCENE_48);
                         break;
                     case "korean":
-                        p_analyzer = new CJKAnalyzer(Lucene.Net.Util.Version.LUCENE_30);
+                        p_analyzer = new CJKAnalyzer(LuceneVersion.LUCENE_48);
                         break;
                     default:
-                        p_analyzer = new StandardAnalyzer(Lucene.Net.Util.Version.LUCENE_30);
+                        p_analyzer = new StandardAnalyzer(LuceneVersion.LUCENE_48);
                         break;
                 }
 
@@ -77,7 +78,7 @@ namespace PrinoVex.ISearch.EMLSearch
                     indexDirInfo = new DirectoryInfo(IndexFolderPath);
                     m_Directory = Lucene.Net.Store.FSDirectory.Open(indexDirInfo);
 
-                    writer = new IndexWriter(m_Directory, p_analyzer, true, IndexWriter.MaxFieldLength.UNLIMITED);
+                    writer = new IndexWriter(m_Directory, NewConfig(p_analyzer, true));
                 }
                 else
                 {
@@ -86,7 +87,7 @@ namespace PrinoVex.ISearch.EMLSearch
                         indexDirInfo = new DirectoryInfo(IndexFolderPath);
                         m_Directory = Lucene.Net.Store.FSDirectory.Open(indexDirInfo);
 
-                        writer = new IndexWriter(m_Directory, p_analyzer, false, IndexWriter.MaxFieldLength.UNLIMITED);
+                        writer = new IndexWriter(m_Directory, NewConfig(p_analyzer, false));
                     }
                     catch (Lucene.Net.Store.LockObtainFailedException)
                     {
@@ -96,15 +97,11 @@ namespace PrinoVex.ISearch.EMLSearch
                         // open here. If another writer really holds the folder, both may write to
                         // it at once.
                         IndexWriter.Unlock(m_Directory);
-                        writer = new IndexWriter(m_Directory, p_analyzer, false, IndexWriter.MaxFieldLength.UNLIMITED);
+                        writer = new IndexWriter(m_Directory, NewConfig(p_analyzer, false));
                     }
                 }
-                // MergeFactor 800 lets many segments build up before a merge, and MaxMergeDocs
-                // caps merged segments at 100000 documents. This trades more open files for fewer
-                // merges during bulk indexing.
-                writer.MergeFactor = 800;
-                writer.MaxMergeDocs = 100000;
-                writer.SetRAMBufferSizeMB(10d);
+                // The merge settings (MergeFactor 800, MaxMergeDocs 100000) come with NewConfig.
+                writer.Config.RAMBufferSizeMB = 10d;
                 //Add index writer into Dictionary against folder id
                 lock (lockObj)
                 {
@@ -174,7 +171,7 @@ namespace PrinoVex.ISearch.EMLSearch
 
         #region Optimize And Commit
         /// <summary>
-        /// Optimize(false) starts the merge and returns without waiting for it. Commit then makes
+        /// ForceMerge(1, false) starts the merge and returns without waiting for it. Commit then makes
         /// the added documents visible to new readers.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -193,7 +190,7 @@ namespace PrinoVex.ISearch.EMLSearch
                 if (writer != null)
                 {
                     //Optimize index
-                    writer.Optimize(false);
+                    writer.ForceMerge(1, false);
 
                     //Commit writer operation
                     writer.Commit();
@@ -241,12 +238,12 @@ namespace PrinoVex.ISearch.EMLSearch
                 if (writer != null)
                 {
                     // Lets close the Lucene writer & Directory
-                    writer.Close();
+                    writer.Dispose();
                     // The writer is closed before its Directory because closing it writes the
                     // final segments and releases the lock through that Directory.
                     if (directory != null)
                     {
-                        directory.Close();
+                        directory.Dispose();
                     }
                 }
             }
@@ -291,9 +288,10 @@ namespace PrinoVex.ISearch.EMLSearch
                             string extension = Path.GetExtension(FilePath);
                             if (!string.IsNullOrEmpty(extension) && extension.ToUpper() == ".PDF")
                             {
-                                // PDFs get no extraction, so Content stays empty and the "empty"
-                                // message always logs for them.
+                                // PDF text comes from PDFParser; the "empty" message logs for a PDF
+                                // with no text (scanned pages).
                                 PDFParser objPdfParser = new PDFParser();
+                                Content = objPdfParser.Extract(FilePath);
                                 if (Content.Trim() == "")
                                 {
                                     MessageClass.ObjLogger.Info("--- IFilter ReadContent is Empty or no IFilter Found for FileName:: " + FilePath);
@@ -377,7 +375,7 @@ namespace PrinoVex.ISearch.EMLSearch
                 {
                     // DocId is stored as BinaryFormatter bytes, stored but not indexed, so it can
                     // be read back but not searched.
-                    doc.Add(new Field(MessageClass.DocID, ObjectToByteArray(DocId), Field.Store.YES));
+                    doc.Add(new StoredField(MessageClass.DocID, ObjectToByteArray(DocId)));
                 }
                 if (!string.IsNullOrEmpty(FilePath))
                 {
@@ -404,8 +402,8 @@ namespace PrinoVex.ISearch.EMLSearch
                     {
                         doc.Add(new Field(MessageClass.AttachmentContent, Content, Field.Store.YES, Field.Index.ANALYZED));
                         // The whole text is also kept as one untokenized term for exact-match
-                        // lookup. Oversized terms can throw, which the empty catch swallows.
-                        doc.Add(new Field("ATTACHMENT_NOT_ANALYZED", Content, Field.Store.YES, Field.Index.NOT_ANALYZED));
+                        // lookup. Oversized terms are cut by LimitTerm.
+                        doc.Add(new Field("ATTACHMENT_NOT_ANALYZED", LimitTerm(Content, Field.Index.NOT_ANALYZED), Field.Store.YES, Field.Index.NOT_ANALYZED));
                     }
                     catch { }
                 }
@@ -421,7 +419,8 @@ namespace PrinoVex.ISearch.EMLSearch
                                 // Each field uses the index type from p_FieldNamesAndItsIndexType,
                                 // or ANALYZED when it is not listed. A failure on one field is
                                 // logged and the rest continue.
-                                doc.Add(new Field(obj.Key.ToString(), obj.Value.ToString(), Field.Store.YES, GetIndexTypeForField(p_FieldNamesAndItsIndexType, obj.Key.ToString())));
+                                Field.Index l_Index = GetIndexTypeForField(p_FieldNamesAndItsIndexType, obj.Key.ToString());
+                                doc.Add(new Field(obj.Key.ToString(), LimitTerm(obj.Value.ToString(), l_Index), Field.Store.YES, l_Index));
 
                                 if (ConcatAllSearchableFieldsIntoNewField)
                                 {
@@ -460,7 +459,7 @@ namespace PrinoVex.ISearch.EMLSearch
                                 // Dates are stored as sortable text at second precision, for
                                 // example 2020-03-05 14:07:09 becomes "20200305140709". Values
                                 // Convert.ToDateTime cannot parse are logged and skipped.
-                                doc.Add(new Field(obj.Key.ToString(), DateTools.DateToString(Convert.ToDateTime(obj.Value), DateTools.Resolution.SECOND), Field.Store.YES, Field.Index.NOT_ANALYZED));
+                                doc.Add(new Field(obj.Key.ToString(), DateTools.DateToString(Convert.ToDateTime(obj.Value), DateResolution.SECOND), Field.Store.YES, Field.Index.NOT_ANALYZED));
                             }
                         }
                         catch (Exception Ex)
@@ -482,7 +481,7 @@ namespace PrinoVex.ISearch.EMLSearch
                     // The "All" fields are added even when empty, so every entry has them whenever
                     // concatenation is on.
                     doc.Add(new Field("All", str.ToString(), Field.Store.YES, Field.Index.ANALYZED));
-                    doc.Add(new Field("AllNotAnalyzed", str.ToString(), Field.Store.YES, Field.Index.NOT_ANALYZED));
+                    doc.Add(new Field("AllNotAnalyzed", LimitTerm(str.ToString(), Field.Index.NOT_ANALYZED), Field.Store.YES, Field.Index.NOT_ANALYZED));
                 }
 
                 if (writer != null)
@@ -582,6 +581,31 @@ namespace PrinoVex.ISearch.EMLSearch
         }
 
         /// <summary>
+        /// Writer settings: a new index or one appended to. MergeFactor 800 lets many segments build
+        /// up before a merge, and MaxMergeDocs caps merged segments at 100000 documents. This trades
+        /// more open files for fewer merges during bulk indexing.
+        /// </summary>
+        private static IndexWriterConfig NewConfig(Lucene.Net.Analysis.Analyzer p_analyzer, bool p_blCreate)
+        {
+            IndexWriterConfig l_objConfig = new IndexWriterConfig(LuceneVersion.LUCENE_48, p_analyzer);
+            l_objConfig.OpenMode = p_blCreate ? OpenMode.CREATE : OpenMode.APPEND;
+            l_objConfig.MergePolicy = new LogByteSizeMergePolicy { MergeFactor = 800, MaxMergeDocs = 100000 };
+            return l_objConfig;
+        }
+
+        /// <summary>
+        /// Lucene refuses a whole document when one untokenized term is longer than 32766 UTF-8
+        /// bytes, so such values keep only their first MAX_TERM_CHARS characters.
+        /// </summary>
+        private const int MAX_TERM_CHARS = 8000;
+        private static string LimitTerm(string p_strValue, Field.Index p_Index)
+        {
+            if ((p_Index == Field.Index.NOT_ANALYZED || p_Index == Field.Index.NOT_ANALYZED_NO_NORMS) && p_strValue != null && p_strValue.Length > MAX_TERM_CHARS)
+                return p_strValue.Substring(0, MAX_TERM_CHARS);
+            return p_strValue;
+        }
+
+        /// <summary>
         /// Extract text from a CSV file
         /// </summary>
         /// <param name="FilePath"></param>
@@ -677,7 +701,7 @@ namespace PrinoVex.ISearch.EMLSearch
             List<string> Indexes2BDeleted = new List<string>();
             try
             {
-                tempAnalyzer = new StandardAnalyzer(Lucene.Net.Util.Version.LUCENE_30);
+                tempAnalyzer = new StandardAnalyzer(LuceneVersion.LUCENE_48);
 
 
                 mergedIndexFolderPath = Path.Combine(rootIndexFolderPath, MessageClass.MergedIndexFolderName);
@@ -726,27 +750,27 @@ namespace PrinoVex.ISearch.EMLSearch
                 if (!Directory.Exists(mergeIndexFolderPath))
                 {
                     _mergeFSDir = Lucene.Net.Store.FSDirectory.Open(new DirectoryInfo(mergeIndexFolderPath));
-                    mergewriter = new IndexWriter(_mergeFSDir, tempAnalyzer, true, IndexWriter.MaxFieldLength.UNLIMITED);
+                    mergewriter = new IndexWriter(_mergeFSDir, NewConfig(tempAnalyzer, true));
                 }
                 else
                 {
                     try
                     {
                         _mergeFSDir = Lucene.Net.Store.FSDirectory.Open(new DirectoryInfo(mergeIndexFolderPath));
-                        mergewriter = new IndexWriter(_mergeFSDir, tempAnalyzer, false, IndexWriter.MaxFieldLength.UNLIMITED);
+                        mergewriter = new IndexWriter(_mergeFSDir, NewConfig(tempAnalyzer, false));
                     }
                     catch (Lucene.Net.Store.LockObtainFailedException)
                     {
                         _mergeFSDir = Lucene.Net.Store.FSDirectory.Open(new DirectoryInfo(mergeIndexFolderPath));
                         IndexWriter.Unlock(_mergeFSDir);
-                        mergewriter = new IndexWriter(_mergeFSDir, tempAnalyzer, false, IndexWriter.MaxFieldLength.UNLIMITED);
+                        mergewriter = new IndexWriter(_mergeFSDir, NewConfig(tempAnalyzer, false));
                     }
 
                 }
 
 
 
-                mergewriter.SetRAMBufferSizeMB(50d);
+                mergewriter.Config.RAMBufferSizeMB = 50d;
 
                 Lucene.Net.Store.Directory[] dir1 = null;
                 for (int i = 0; i < toBeMergedIndexPath.Count; i++)
@@ -759,8 +783,8 @@ namespace PrinoVex.ISearch.EMLSearch
                         dir1[0] = Lucene.Net.Store.FSDirectory.Open(_indexDir);
                         // Sources go in one at a time, so a corrupt one fails alone and is left in
                         // place rather than deleted.
-                        mergewriter.AddIndexesNoOptimize(dir1);
-                        dir1[0].Close();
+                        mergewriter.AddIndexes(dir1);
+                        dir1[0].Dispose();
                         dir1 = null;
                         Indexes2BDeleted.Add(toBeMergedIndexPath[i]);
                     }
@@ -770,15 +794,15 @@ namespace PrinoVex.ISearch.EMLSearch
                         {
                             if (dir1[0] != null)
                             {
-                                dir1[0].Close();
+                                dir1[0].Dispose();
                             }
                         }
                         dir1 = null;
                         MessageClass.ObjLogger.Error(m_ClassName + " - > mergeIndex:: " + Ex.StackTrace + Ex.Message);
                     }
                 }
-                mergewriter.Close();
-                _mergeFSDir.Close();
+                mergewriter.Dispose();
+                _mergeFSDir.Dispose();
                 mergewriter = null;
                 _mergeFSDir = null;
 
@@ -935,7 +959,7 @@ namespace PrinoVex.ISearch.EMLSearch
             {
                 // Expects text like "03/05/2020 02:07:09:PM", with a colon before AM/PM, and keeps
                 // minute precision. A mismatch logs the error and returns an empty string.
-                strDateTime = DateTools.DateToString(DateTime.ParseExact(p_dateString, "MM/dd/yyyy hh:mm:ss:tt", CultureInfo.InvariantCulture), DateTools.Resolution.MINUTE);
+                strDateTime = DateTools.DateToString(DateTime.ParseExact(p_dateString, "MM/dd/yyyy hh:mm:ss:tt", CultureInfo.InvariantCulture), DateResolution.MINUTE);
             }
             catch (Exception Ex)
             {

@@ -3,14 +3,12 @@
 #pragma warning disable 108
 #pragma warning disable 168
 using System;
-using TORTEZA.MailExaminer;
 using PrinoVex.ISearch.EMLSearch;
 using System.Collections;
 using System.IO;
 using System.Text;
 using System.Threading;
 using System.Reflection;
-using TORTEZA.Indexing;
 using System.Diagnostics;
 using System.Xml;
 using System.Collections.Generic;
@@ -150,13 +148,13 @@ namespace PrinoVex.ISearch.EMLSearch
 				int _AttachmentsIndexed = 0;
 				int _CalendarIndexed = 0;
 				MessageClass.Language objLang = null;
-				// Waits only while workers are still outstanding and no stop was requested. The
-				// event is reset first so that a signal left over from an earlier run cannot
-				// release the wait early.
-				if ((m_objWorkerCount.ActiveWorkerCount != 0) && (m_objWorkerCount.StopIndex == false))
+				// Waits only while workers are still outstanding and no stop was requested. The count
+				// is checked again after each signal or short timeout, so a signal left over from an
+				// earlier item cannot release the wait early and a signal that came before the wait
+				// cannot be missed.
+				while ((m_objWorkerCount.ActiveWorkerCount != 0) && (m_objWorkerCount.StopIndex == false))
 				{
-					m_objWorkerCount.AllWorkerCompletedEvent.Reset();
-					m_objWorkerCount.AllWorkerCompletedEvent.WaitOne();
+					m_objWorkerCount.AllWorkerCompletedEvent.WaitOne(100);
 				}
 				foreach (KeyValuePair<string, MessageClass.Language> _Pair in LanguageDictionary)
 				{
@@ -1285,17 +1283,17 @@ namespace PrinoVex.ISearch.EMLSearch
 		{
 			// The language folder sits under the index root. For example, root "C:\Idx" with "Eng"
 			// gives "C:\Idx\Eng\" followed by the mail folder name.
-			return Path.Combine(m_IndexFolderPath + "\\" + f_strLanguageFolderName, MessageClass.MailFolderName);
+			return Path.Combine(m_IndexFolderPath, f_strLanguageFolderName, MessageClass.MailFolderName);
 		}
 		
 		private string GetCalendarIndexFolderPath(string f_strLanguageFolderName)
 		{
-			return Path.Combine(m_IndexFolderPath + "\\" + f_strLanguageFolderName, MessageClass.CalendarFolderName);
+			return Path.Combine(m_IndexFolderPath, f_strLanguageFolderName, MessageClass.CalendarFolderName);
 		}
 		
 		private string getAttachmentIndexFolderPath(string f_strLanguageFolderName)
 		{
-			return Path.Combine(m_IndexFolderPath + "\\" + f_strLanguageFolderName, MessageClass.AttachmentFolder);
+			return Path.Combine(m_IndexFolderPath, f_strLanguageFolderName, MessageClass.AttachmentFolder);
 		}
 		
 		//This method creates an MD5 hash of the input string and returns it as a hex string
@@ -1335,8 +1333,8 @@ namespace PrinoVex.ISearch.EMLSearch
 		
 		/// <summary>
 		/// Builds the list of extensions that have a registered persistent handler. Names are
-		/// lower-cased and duplicates dropped, and null is returned if the Classes key cannot be
-		/// opened.
+		/// lower-cased and duplicates dropped; the list is empty if the Classes key cannot be
+		/// opened (no registry, as under Mono).
 		/// </summary>
 		public ArrayList GetFilterList()
 		{
@@ -1345,7 +1343,7 @@ namespace PrinoVex.ISearch.EMLSearch
 			RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Classes");
 			if (regKey == null)
 			{
-				return null;
+				return extensions;
 			}
 			// Iterate through all the registry subkeys
 			using (regKey)

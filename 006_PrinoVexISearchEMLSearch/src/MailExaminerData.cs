@@ -15,6 +15,8 @@ using Lucene.Net.QueryParsers;
 using System.Resources;
 
 using PrinoVex.ISearch;
+using AttachField = PrinoVex.ISearch.ISearch.AttachField;
+using IndexType = PrinoVex.ISearch.ISearch.IndexType;
 
 using log4net;
 using log4net.Appender;
@@ -174,7 +176,7 @@ namespace PrinoVex.ISearch.EMLSearch
             /// The path is built once, when the class is first used, from the executing assembly's
             /// folder, so the XML folder must sit beside that assembly.
             /// </summary>
-            internal static string XML_File_PATH = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\XML\\SearchLanguages.xml";
+            internal static string XML_File_PATH = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "XML", "SearchLanguages.xml");
         }
         /// <summary>
         /// Class to hold language details.

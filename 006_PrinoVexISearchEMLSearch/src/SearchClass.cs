@@ -7,11 +7,11 @@ using TORTEZA.SysMessagingItems;
 using Lucene.Net.Analysis;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
 using Lucene.Net.Util;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 using PrinoVex.ISearch;
 using Contrib.Regex;
 using Lucene.Net.Search.Highlight;
@@ -21,9 +21,17 @@ using System.Reflection;
 using TORTEZA.MailExaminerCommon;
 using System.Xml;
 using Lucene.Net.Analysis.Standard;
-using Lucene.Net.Analysis.CJK;
+using Lucene.Net.Analysis.Cjk;
 using System.Threading;
 using System.Globalization;
+using System.Linq;
+using Filter = PrinoVex.ISearch.ISearch.Filter;
+using Result = PrinoVex.ISearch.ISearch.Result;
+using SearchMode = PrinoVex.ISearch.ISearch.SearchMode;
+using SearchFilterItem = PrinoVex.ISearch.ISearch.SearchFilterItem;
+using MessagingItemType = PrinoVex.ISearch.ISearch.MessagingItemType;
+using Conjuntions = PrinoVex.ISearch.ISearch.Conjuntions;
+using SearchType = PrinoVex.ISearch.ISearch.SearchType;
 
 namespace PrinoVex.ISearch.EMLSearch
 {
@@ -34,7 +42,7 @@ namespace PrinoVex.ISearch.EMLSearch
         string m_IndexFolderPath;
         Lucene.Net.Store.Directory m_Directory;
         Lucene.Net.Analysis.Analyzer m_Analyzer;
-        MultiSearcher m_SearcherPM;
+        IndexSearcher m_SearcherPM;
         /// <summary>
         /// Chooses English-only searching with StandardAnalyzer and "*word*" wildcards; when it is
         /// off, the multi-language path searches the "korean" index and each filter's text is
@@ -47,7 +55,7 @@ namespace PrinoVex.ISearch.EMLSearch
         IndexSearcher indexSearcher;
         internal class SearchDataStructures
         {
-            internal MultiSearcher objMultiSearcher;
+            internal IndexSearcher objMultiSearcher;
             internal ScoreDoc[] scoreDocs;
             internal int TotalHits;
             internal bool RemoveDuplicates;
@@ -57,7 +65,7 @@ namespace PrinoVex.ISearch.EMLSearch
         internal class SaveSearchDataStructuresParams
         {
             internal MessagingItemType ItemType;
-            internal MultiSearcher objMultiSearcher;
+            internal IndexSearcher objMultiSearcher;
             internal ScoreDoc[] scoreDocs;
             internal int TotalHits;
             internal bool RemoveDuplicates;
@@ -218,7 +226,7 @@ namespace PrinoVex.ISearch.EMLSearch
                             if (objLang.m_strName == "English")
                             {
                                 objLang.m_blUseForSearching = true;
-                                m_Analyzer = new Lucene.Net.Analysis.Standard.StandardAnalyzer(Version.LUCENE_30);
+                                m_Analyzer = new Lucene.Net.Analysis.Standard.StandardAnalyzer(Version.LUCENE_48);
                             }
                         }
                         else
@@ -232,16 +240,16 @@ namespace PrinoVex.ISearch.EMLSearch
                                 }
                                 else
                                 {
-                                    m_Analyzer = new Lucene.Net.Analysis.Standard.StandardAnalyzer(Version.LUCENE_30);
+                                    m_Analyzer = new Lucene.Net.Analysis.Standard.StandardAnalyzer(Version.LUCENE_48);
                                 }
                             }
                         }
                     }
                 }
                 string[] searchFolderPaths = getSearchFolderPath(m_IndexFolderPath, isAttachSearch, p_Params.DicFilterObj, p_Params.itemType);
-                // A slot stays null when its path was blank or its index failed to open;
-                // MultiSearcher is then built with that null entry.
-                Searchable[] searchIndexFolderpath = new Searchable[searchFolderPaths.Length];
+                // A slot stays null when its path was blank or its index failed to open; such
+                // slots are left out of the MultiReader.
+                IndexReader[] searchIndexFolderpath = new IndexReader[searchFolderPaths.Length];
                 for (int i = 0; i < searchFolderPaths.Length; i++)
                 {
                     try
@@ -256,7 +264,7 @@ namespace PrinoVex.ISearch.EMLSearch
                             m_Directory = FSDirectory.Open(indexDirectory);
 
                             // The readers are opened read-only.
-                            searchIndexFolderpath[i] = new IndexSearcher(m_Directory, true);
+                            searchIndexFolderpath[i] = DirectoryReader.Open(m_Directory);
                         }
                     }
                     catch (Exception ex)
@@ -267,7 +275,7 @@ namespace PrinoVex.ISearch.EMLSearch
                 }
                 // The searcher is kept in a field so the non-thread-safe path can save it for
                 // later paging.
-                m_SearcherPM = new MultiSearcher(searchIndexFolderpath);
+                m_SearcherPM = new IndexSearcher(new MultiReader(searchIndexFolderpath.Where(r => r != null).ToArray()));
 
                 if (p_Params.objSearchMode == SearchMode.eMail_Contains_AND || p_Params.objSearchMode == SearchMode.eMail_Contains || p_Params.objSearchMode == SearchMode.eMail_Contains_NEAR
                     || p_Params.objSearchMode == SearchMode.eMail_Contains_WordStem)
@@ -380,7 +388,7 @@ namespace PrinoVex.ISearch.EMLSearch
                     m_ReaderIdAndItsFolderIDsList = GetListOfFolderIDsAndItsReaderID(ObjMultiFilter);
                     BooleanQuery ConjunctionBooleanQuery = GetBooleanQuery(ObjMultiFilter, ObjFilter, searchParam.objSearchMode);
 
-                    QueryParser queryPars = new QueryParser(Version.LUCENE_30, "", m_Analyzer);
+                    QueryParser queryPars = new QueryParser(Version.LUCENE_48, "", m_Analyzer);
                     queryPars.AllowLeadingWildcard = true;
                     // The built query is turned into text and parsed again so the analyzer,
                     // wildcards and "~" markers embedded in the term text take effect; the
@@ -510,7 +518,7 @@ namespace PrinoVex.ISearch.EMLSearch
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool GetDocumentAndIncludeItInResult(MultiSearcher multiSearcher, bool IsAttachmentSearch, bool RemoveDuplicates, Dictionary<string, List<string>> ReaderIdAndItsFolderIDsList, List<Result> SearchResult, int DocNumber)
+        private bool GetDocumentAndIncludeItInResult(IndexSearcher multiSearcher, bool IsAttachmentSearch, bool RemoveDuplicates, Dictionary<string, List<string>> ReaderIdAndItsFolderIDsList, List<Result> SearchResult, int DocNumber)
         {
             bool res = false;
             try
@@ -524,7 +532,7 @@ namespace PrinoVex.ISearch.EMLSearch
 
                 // GetBinaryValue returns null when a document has no DocID field; the
                 // NullReferenceException is caught below and the hit is dropped.
-                objItemID = ByteArrayToObject(doc.GetBinaryValue(MessageClass.DocID));
+                objItemID = ByteArrayToObject(BytesOf(doc.GetBinaryValue(MessageClass.DocID)));
 
                 // Attachment documents are skipped for non-attachment searches; the caller does
                 // not count them against the page size.
@@ -778,7 +786,7 @@ namespace PrinoVex.ISearch.EMLSearch
                     {
                         SearchResultsItemIDsList.Add(MD5);
 
-                        res.ItemID = ByteArrayToObject(doc.GetBinaryValue(MessageClass.DocID));
+                        res.ItemID = ByteArrayToObject(BytesOf(doc.GetBinaryValue(MessageClass.DocID)));
                         res.FilePath = doc.Get(MessageClass.FilePath);
                         res.EMLHashCode = doc.Get(MessageClass.EMLHashCode);
                         res.MD5 = MD5;
@@ -787,7 +795,7 @@ namespace PrinoVex.ISearch.EMLSearch
                 }
                 else
                 {
-                    res.ItemID = ByteArrayToObject(doc.GetBinaryValue(MessageClass.DocID));
+                    res.ItemID = ByteArrayToObject(BytesOf(doc.GetBinaryValue(MessageClass.DocID)));
                     res.FilePath = doc.Get(MessageClass.FilePath);
                     res.EMLHashCode = doc.Get(MessageClass.EMLHashCode);
                     res.MD5 = MD5;
@@ -1333,6 +1341,7 @@ namespace PrinoVex.ISearch.EMLSearch
         {
             Lucene.Net.Search.BooleanQuery incBooleans = new Lucene.Net.Search.BooleanQuery();
             Lucene.Net.Search.BooleanQuery orcBooleans = new Lucene.Net.Search.BooleanQuery();
+            Lucene.Net.Search.BooleanQuery readerBooleans = new Lucene.Net.Search.BooleanQuery();
 
             string strProximityOutcome = "";
             string strTemp = "";
@@ -1340,9 +1349,10 @@ namespace PrinoVex.ISearch.EMLSearch
             bool blMustSubQueryContainsCondition = false;
             try
             {
-                // Unlike the keyword path, location filters are also applied here.
-                preparePartialQuery(ObjMultiFilter, SearchFilterItem.LOCATION_FILTER, orcBooleans, incBooleans);
-                preparePartialQuery(ObjMultiFilter, SearchFilterItem.READER_ID_FILTER, orcBooleans, incBooleans);
+                // Unlike the keyword path, location filters are also applied here. They form their
+                // own group, which must match as well as the phrases.
+                preparePartialQuery(ObjMultiFilter, SearchFilterItem.LOCATION_FILTER, readerBooleans, incBooleans);
+                preparePartialQuery(ObjMultiFilter, SearchFilterItem.READER_ID_FILTER, readerBooleans, incBooleans);
                 if (objSearchMode == SearchMode.eMail_ProximitySearch)
                 {
                     strProximityOutcome = "";
@@ -1494,6 +1504,10 @@ namespace PrinoVex.ISearch.EMLSearch
                 if (blMustSubQueryContainsCondition == true)
                 {
                     incBooleans.Add(orcBooleans, Occur.MUST);
+                }
+                if (readerBooleans.Clauses.Count > 0)
+                {
+                    incBooleans.Add(readerBooleans, Occur.MUST);
                 }
             }
             catch (Exception ex)
@@ -1655,6 +1669,18 @@ namespace PrinoVex.ISearch.EMLSearch
             return ExpressionQuery;
         }
 
+
+        /// <summary>
+        /// Copies the stored bytes out of a BytesRef; null stays null.
+        /// </summary>
+        private static byte[] BytesOf(BytesRef p_objBytes)
+        {
+            if (p_objBytes == null)
+                return null;
+            byte[] l_arrBytes = new byte[p_objBytes.Length];
+            Array.Copy(p_objBytes.Bytes, p_objBytes.Offset, l_arrBytes, 0, p_objBytes.Length);
+            return l_arrBytes;
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private object ByteArrayToObject(byte[] arrBytes)
@@ -1821,7 +1847,7 @@ namespace PrinoVex.ISearch.EMLSearch
             {
                 // The input must match MM/dd/yyyy hh:mm:ss:tt exactly, including a colon before
                 // the AM/PM marker; any other form logs an error and returns an empty string.
-                strConvertedDateString = DateTools.DateToString(DateTime.ParseExact(p_dateString, "MM/dd/yyyy hh:mm:ss:tt", CultureInfo.InvariantCulture), DateTools.Resolution.MINUTE);
+                strConvertedDateString = DateTools.DateToString(DateTime.ParseExact(p_dateString, "MM/dd/yyyy hh:mm:ss:tt", CultureInfo.InvariantCulture), DateResolution.MINUTE);
             }
             catch (Exception ex)
             {
@@ -1859,7 +1885,7 @@ namespace PrinoVex.ISearch.EMLSearch
                     BooleanQuery ConjunctionBooleanQuery = GetBooleanQueryForProximitySearch(ObjMultiFilter, ObjFilter,
                                                                                              searchParam.objSearchMode);
 
-                    QueryParser queryPars = new QueryParser(Version.LUCENE_30, "", m_Analyzer);
+                    QueryParser queryPars = new QueryParser(Version.LUCENE_48, "", m_Analyzer);
                     queryPars.AllowLeadingWildcard = true;
                     string parsedQueryStr = ConjunctionBooleanQuery.ToString();
                     Query query = queryPars.Parse(parsedQueryStr);
@@ -1950,10 +1976,10 @@ namespace PrinoVex.ISearch.EMLSearch
             // DateTools at millisecond resolution yields a 17-digit string of the form
             // yyyyMMddHHmmssfff, which fits in a long, so TryParse succeeds for any date
             // Convert.ToDateTime accepts.
-            string strOperand2FormatedTime = DateTools.DateToString(Convert.ToDateTime(operand2), DateTools.Resolution.MILLISECOND);
+            string strOperand2FormatedTime = DateTools.DateToString(Convert.ToDateTime(operand2), DateResolution.MILLISECOND);
             if (long.TryParse(strOperand2FormatedTime, out lTemp))
                 strOperand2FormatedTime = Convert.ToString(lTemp - 1);
-            string strOperand3FormatedTime = DateTools.DateToString(Convert.ToDateTime(operand3), DateTools.Resolution.MILLISECOND);
+            string strOperand3FormatedTime = DateTools.DateToString(Convert.ToDateTime(operand3), DateResolution.MILLISECOND);
             if (long.TryParse(strOperand3FormatedTime, out lTemp))
                 strOperand3FormatedTime = Convert.ToString(lTemp + 1);
             // These two terms are built but not passed to the query; only the strings above feed
@@ -1964,7 +1990,7 @@ namespace PrinoVex.ISearch.EMLSearch
             // Both bounds are inclusive and carry a trailing "*", which TermRangeQuery compares as
             // a plain character rather than a wildcard; a stored term that equals the upper digits
             // exactly sorts below that bound string and is still matched.
-            return new TermRangeQuery(operand1, strOperand2FormatedTime + "*", strOperand3FormatedTime + "*", true, true);
+            return TermRangeQuery.NewStringRange(operand1, strOperand2FormatedTime + "*", strOperand3FormatedTime + "*", true, true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -2079,11 +2105,11 @@ namespace PrinoVex.ISearch.EMLSearch
                 // StandardAnalyzer.
                 if (p_strLanName == "korean")
                 {
-                    objAnalyzer = new CJKAnalyzer(Version.LUCENE_30);
+                    objAnalyzer = new CJKAnalyzer(Version.LUCENE_48);
                 }
                 else
                 {
-                    objAnalyzer = new StandardAnalyzer(Version.LUCENE_30);
+                    objAnalyzer = new StandardAnalyzer(Version.LUCENE_48);
                 }
             }
             catch (Exception ex)

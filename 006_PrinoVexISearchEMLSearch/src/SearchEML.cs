@@ -4,9 +4,9 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
-using ISearch;
-using MessagingHelper;
 using PrinoVex.ISearch.EMLSearch;
+using SearchFilterItem = PrinoVex.ISearch.ISearch.SearchFilterItem;
+using MessagingItemType = PrinoVex.ISearch.ISearch.MessagingItemType;
 
 
 
@@ -35,7 +35,7 @@ namespace PrinoVex.ISearch.EMLSearch
 
         #region Internal Methods 
 
-        internal List<global::ISearch.Result> GetResults(GetResultsParams p_GetResultsParams)
+        internal List<ISearch.Result> GetResults(GetResultsParams p_GetResultsParams)
         {
             return m_SearchClass.GetResults(p_GetResultsParams);
         }
@@ -53,7 +53,7 @@ namespace PrinoVex.ISearch.EMLSearch
             }
             
             SearchClass objSearchClass;
-            global::ISearch.Filter[] ObjFilter = null;
+            ISearch.Filter[] ObjFilter = null;
             SearchReturnTypeParams objSearchReturnTypeParams = null;
             try
             {
@@ -131,7 +131,7 @@ namespace PrinoVex.ISearch.EMLSearch
             return objSearchReturnTypeParams;
         }
  
-        internal string GetHighlightedToken(string body, global::ISearch.MessagingItemType ItemType)
+        internal string GetHighlightedToken(string body, ISearch.MessagingItemType ItemType)
         {
             string returnType = "";
             try
@@ -145,7 +145,7 @@ namespace PrinoVex.ISearch.EMLSearch
             return returnType;              
         }
 
-        internal bool IsAllEnglishLanguageTokens(global::ISearch.Filter[] p_ObjFilter)
+        internal bool IsAllEnglishLanguageTokens(ISearch.Filter[] p_ObjFilter)
         {
             bool ReturnValue = true;
             string sFunName = "IsAllEnglishLanguageTokens";

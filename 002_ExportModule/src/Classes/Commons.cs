@@ -1,18 +1,11 @@
-using TORTEZA.IParser;
-using TORTEZA.PSTCreation;
-using TORTEZA.Writer.IWriter;
 using TORTEZA.Writer.SysWriterCommon;
-using Settings;
+using ExportModule.Settings;
 using SYSLocalLibrary;
 using System.Windows.Forms;
 
-namespace ExportModule.Classes
+// Commons stores the application wide commonly used global values.
+namespace ExportModule.Classes.Commons
 {
-    /// <summary>
-    /// This class stores the application wide commonly used global values.
-    /// </summary>
-    public class Commons
-    {
         /// <summary>
         /// Provides access to the objects created in the application.
         /// </summary>
@@ -34,5 +27,4 @@ namespace ExportModule.Classes
             /// </summary>
             public static string AppLanguage = "en-US";
         }
-    }
 }

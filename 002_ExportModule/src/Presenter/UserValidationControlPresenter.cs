@@ -1,7 +1,7 @@
 using TORTEZA.ADExchangeManager;
 using TORTEZA.Writer.SysWriterCommon;
 using Logger;
-using Settings;
+using ExportModule.Settings;
 using System;
 
 namespace ExportModule.Presenter

@@ -1,4 +1,4 @@
-using ADExchangeManager;
+using TORTEZA.ADExchangeManager;
 using ExportModule.Classes.Commons;
 using static ExportModule.Classes.Commons.ClassObjects;
 using SYSLocalLibrary;
@@ -15,7 +15,7 @@ using SysFramework.Tools.SysComboBox;
 using SysFramework.Tools.SysCheckBox;
 using SysFramework.Tools.SysButton;
 using SysFramework.Tools.SysRadioButton;
-using Settings;
+using ExportModule.Settings;
 
 namespace ExportModule.UserControls
 {

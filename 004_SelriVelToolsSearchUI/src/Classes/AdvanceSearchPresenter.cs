@@ -6,13 +6,11 @@ using System.Xml;
 using System.Collections;
 using System.IO;
 using SysFramework.Tools;
-using SysUtils.Utils;
 using SysFramework;
 using System.Collections.Generic;
 using Logger;
 using SelriVel.Tools.SearchUI.Classes;
 using System.Drawing;
-using AECommonLib;
 using SelriVel.Tools.SearchUI.UserControls;
 using PrinoVex.ISearch;
 using TORTEZA.MailExaminerCommon;
@@ -157,8 +155,8 @@ namespace SelriVel.Tools.SearchUI.Classes
             try
             {
                 this.m_AdvanceSearchUserControl = p_AdvanceSearch;
-                this.m_AdvanceSearchXMlPath = System.Windows.Forms.Application.StartupPath + @"\XML\" + m_XMLFileName;
-                this.m_SearchField_XMLPath = System.Windows.Forms.Application.StartupPath + @"\XML\" + m_SearchField_XMLFileName;
+                this.m_AdvanceSearchXMlPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "XML", m_XMLFileName);
+                this.m_SearchField_XMLPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "XML", m_SearchField_XMLFileName);
                 this.m_SearchFields = GetSearchFieldsFromXmlFile(m_SearchField_XMLPath);
                 this.m_RegExpTemplates = GetRegExpTemplatesFromXMlFile(this.m_AdvanceSearchXMlPath);
             }

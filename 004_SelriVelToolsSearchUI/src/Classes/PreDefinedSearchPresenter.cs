@@ -51,11 +51,11 @@ namespace SelriVel.Tools.SearchUI.Classes
                 // The template file is resolved next to the executing assembly, while the field
                 // file uses the startup path; these differ if the assembly is loaded from
                 // elsewhere.
-                PreDefinedSearch_XML_PATH = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\XML\\" + PreDefinedSearch_XML_File_Name;
+                PreDefinedSearch_XML_PATH = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "XML", PreDefinedSearch_XML_File_Name);
 
                 m_regularExpCategoryAndTemplates = GetRegularExpressionCategoryAndTemplatesFromXML(PreDefinedSearch_XML_PATH);
 
-                m_SearchField_XMLPath = System.Windows.Forms.Application.StartupPath + "\\XML\\" + m_SearchField_XMLFileName;
+                m_SearchField_XMLPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "XML", m_SearchField_XMLFileName);
                 m_searchFields = GetSearchFieldsFromXmlFile(m_SearchField_XMLPath);
                 
             }

@@ -1,4 +1,5 @@
 using PrinoVex.ISearch;
+using Result = PrinoVex.ISearch.ISearch.Result;
 using System.Collections;
 using System.Windows.Forms;
 using System.Data;

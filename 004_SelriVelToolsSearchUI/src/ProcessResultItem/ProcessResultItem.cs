@@ -1,19 +1,5 @@
-using TORTEZA.ClassDataGrid;
-using TORTEZA.ClassDataTable;
-using TORTEZA.ClassMailMessages;
-using TORTEZA.FileFormat.ContainerHandler;
-using TORTEZA.MailConfigUtility;
-using TORTEZA.MailExaminerPopup;
-using TORTEZA.SysMessageTypes;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SysMVPCommon.SysConstants;
-using TORTEZA.SysMVPCommon.SysDelegates;
-using TORTEZA.SysMVPCommon.SysEnums;
-using TORTEZA.SysMVPCommon.SysInterfaces;
-using TORTEZA.SysMVPCommon.SysModels;
-using TORTEZA.SysSearchUI;
 using PrinoVex.ISearch;
-using PrinoVex.SearchUI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -336,7 +322,7 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
             string strFunctionName = "ClearAllCheckedEntry";
             try
             {
-                if (p_MsgType == MessagingItemType.EMAIL)
+                if (p_MsgType == MessagingItemType.MAIL)
                 {
                     m_CheckRowIDForMail = new ArrayList();
                 }
@@ -973,7 +959,7 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
         private int GetCheckedRowIDCount(PrinoVex.ISearch.ISearch.MessagingItemType messagingItemType)
         {
             int CheckedRowIDCount = 0;
-            if (messagingItemType == PrinoVex.ISearch.ISearch.MessagingItemType.EMAIL)
+            if (messagingItemType == PrinoVex.ISearch.ISearch.MessagingItemType.MAIL)
             {
                 if (m_CheckRowIDForMail != null)
                     CheckedRowIDCount = m_CheckRowIDForMail.Count;
@@ -1015,7 +1001,7 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
         {
             try
             {
-                if (messagingItemType == PrinoVex.ISearch.ISearch.MessagingItemType.EMAIL)
+                if (messagingItemType == PrinoVex.ISearch.ISearch.MessagingItemType.MAIL)
                 {
                     if (m_CheckRowIDForMail != null)
                     {

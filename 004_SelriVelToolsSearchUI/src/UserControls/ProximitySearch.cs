@@ -270,17 +270,17 @@ namespace SelriVel.Tools.SearchUI.UserControls
         internal void AssignValuesControl(QueryBuilderClass p_objQueryBuilder)
         {
             string strMethodName = "AssignValuesControl";
-            Dictionary<PrinoVex.ISearch.ISearch.MessagingItemType,
-                        Dictionary<PrinoVex.ISearch.ISearch.FilterType, System.Collections.ArrayList>> objFilters = p_objQueryBuilder.m_filtersFromUI;
+            Dictionary<MessagingItemType,
+                        Dictionary<FilterType, System.Collections.ArrayList>> objFilters = p_objQueryBuilder.m_filtersFromUI;
 
             try
             {
-                foreach (KeyValuePair<PrinoVex.ISearch.ISearch.MessagingItemType,
-                        Dictionary<PrinoVex.ISearch.ISearch.FilterType, System.Collections.ArrayList>> kvpItem in objFilters)
+                foreach (KeyValuePair<MessagingItemType,
+                        Dictionary<FilterType, System.Collections.ArrayList>> kvpItem in objFilters)
                 {
                     // If any item type has no FilterType.None entry, the indexer throws, and the
                     // catch below ends the restore for every item type that follows.
-                    foreach (object objFilter in kvpItem.Value[PrinoVex.ISearch.ISearch.FilterType.None])
+                    foreach (object objFilter in kvpItem.Value[FilterType.None])
                     {
                         if (objFilter != null && objFilter is PrinoVex.ISearch.ISearch.Filter)
                         {

@@ -575,7 +575,8 @@ namespace EDB_Recovery
                 Configuration objConfig = ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath);
                 ConfigurationSection objSection = objConfig.GetSection(p_strSectName);
 
-                if (!objSection.SectionInformation.IsProtected)
+                // Mono has no DPAPI: its failing Save would empty the .config, so the section stays plain there.
+                if (!objSection.SectionInformation.IsProtected && Type.GetType("Mono.Runtime") == null)
                 {
                     objSection.SectionInformation.ProtectSection("DataProtectionConfigurationProvider");
                     objSection.SectionInformation.ForceSave = true;
@@ -615,7 +616,13 @@ namespace EDB_Recovery
             try
             {
                 string proName = Process.GetCurrentProcess().ProcessName;
-                Process[] processes = Process.GetProcessesByName(proName);
+                // Mono names another instance after the runtime (mono-sgen): it is found by the exe on its command line.
+                Process[] processes = Type.GetType("Mono.Runtime") == null ? Process.GetProcessesByName(proName)
+                    : Array.FindAll(Process.GetProcesses(), p =>
+                    {
+                        try { return p.ProcessName == proName || p.ProcessName.StartsWith("mono") && Array.Exists(System.IO.File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0'), a => System.IO.Path.GetFileName(a) == proName + ".exe"); }
+                        catch (Exception) { return false; } // the process has ended meanwhile
+                    });
                 if (processes.Length > 1)
                     isFound = true;
             }

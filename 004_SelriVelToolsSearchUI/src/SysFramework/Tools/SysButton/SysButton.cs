@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using SelriVel.Tools.SearchUI;
 
 namespace SysFramework.Tools.SysButton
 {
@@ -10,7 +9,10 @@ namespace SysFramework.Tools.SysButton
         {
         }
     }
+}
 
+namespace SysFramework.Tools.SysLabel
+{
 
     /// <summary>
     /// When Movable is set, a left-button drag on this label moves its topmost ancestor control.

@@ -1,0 +1,11 @@
+namespace TORTEZA.SysMessagingItems
+{
+    /// <summary>
+    /// One member of a distribution list.
+    /// </summary>
+    public class DistListEntry
+    {
+        public string Name { get; set; }
+        public string EmailID { get; set; }
+    }
+}

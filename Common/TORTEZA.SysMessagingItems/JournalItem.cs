@@ -1,0 +1,9 @@
+namespace TORTEZA.SysMessagingItems
+{
+    /// <summary>
+    /// A journal entry.
+    /// </summary>
+    public class JournalItem : GenericMessageItem
+    {
+    }
+}

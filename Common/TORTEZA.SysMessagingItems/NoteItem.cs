@@ -1,0 +1,9 @@
+namespace TORTEZA.SysMessagingItems
+{
+    /// <summary>
+    /// A sticky note.
+    /// </summary>
+    public class NoteItem : GenericMessageItem
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace TORTEZA.SysMessagingItems
+{
+    /// <summary>
+    /// Kind of recurrence pattern.
+    /// </summary>
+    public enum RecType { Day, Week, Month, Year }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Tests.TestHelpers
+{
+    /// <summary>
+    /// Runs code that opens windows or alerts (SysUtil.ShowAlert -> MessageBox) on an STA thread, while a WinForms timer
+    /// records each window as it shows and closes it, so that nothing blocks.
+    /// </summary>
+    public static class WindowCatcher
+    {
+        /// <summary>
+        /// Gives one line per window, in the order they showed: "TypeName: title", plus " | message" for a message box.
+        /// </summary>
+        public static List<string> Run(Action p_Action, int p_iTimeoutMs = 60000)
+        {
+            List<string> l_Windows = new List<string>();
+            Exception l_Error = null;
+            Thread l_Thread = new Thread(() =>
+            {
+                HashSet<Form> l_Seen = new HashSet<Form>();
+                System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 100 };
+                l_Timer.Tick += (s, e) =>
+                {
+                    foreach (Form l_Form in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (!l_Form.Visible || !l_Seen.Add(l_Form))
+                            continue;
+                        // Mono's message box keeps its text in a private field.
+                        object l_Message = l_Form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(l_Form);
+                        l_Windows.Add(l_Form.GetType().Name + ": " + l_Form.Text + (l_Message != null ? " | " + l_Message : ""));
+                        l_Form.Close();
+                    }
+                };
+                l_Timer.Start();
+                try { p_Action(); }
+                catch (Exception ex) { l_Error = ex; }
+                finally { l_Timer.Dispose(); }
+            });
+            l_Thread.IsBackground = true;
+            l_Thread.SetApartmentState(ApartmentState.STA);
+            l_Thread.Start();
+            if (!l_Thread.Join(p_iTimeoutMs))
+                throw new TimeoutException("Windows still open: " + string.Join("; ", l_Windows));
+            if (l_Error != null)
+                throw new TargetInvocationException(l_Error);
+            return l_Windows;
+        }
+    }
+}
