@@ -200,15 +200,17 @@ namespace ExportModule
                     }
 
                     // The writer deletes the EML it is given once the mail is saved, so it gets a copy.
-                    if (File.Exists(l_objMail.m_strEMLFilePath))
+                    string l_strEMLFilePath = l_objMail.m_strEMLFilePath;
+                    if (File.Exists(l_strEMLFilePath))
                     {
-                        string l_strCopy = Path.Combine(l_objParams.tempPath, Guid.NewGuid().ToString() + ".eml");
-                        File.Copy(l_objMail.m_strEMLFilePath, l_strCopy);
-                        l_objMail.m_strEMLFilePath = l_strCopy;
+                        l_objMail.m_strEMLFilePath = Path.Combine(l_objParams.tempPath, Guid.NewGuid().ToString() + ".eml");
+                        File.Copy(l_strEMLFilePath, l_objMail.m_strEMLFilePath);
                     }
                     TORTEZA.Writer.CreateParams l_objCreateParams = new TORTEZA.Writer.CreateParams();
                     l_objCreateParams.objGenericMsgItem = l_objMail;
-                    if (l_objWriter.AddItem(l_objFolder, l_objCreateParams))
+                    bool l_blAdded = l_objWriter.AddItem(l_objFolder, l_objCreateParams);
+                    l_objMail.m_strEMLFilePath = l_strEMLFilePath;
+                    if (l_blAdded)
                     {
                         l_iExported++;
                     }

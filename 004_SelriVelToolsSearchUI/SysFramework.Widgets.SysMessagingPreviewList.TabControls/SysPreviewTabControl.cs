@@ -14,7 +14,7 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
     /// Base of the item previews: a tab control with the item's normal view (header lines and the
     /// body, with the search hits highlighted) and its properties. The body goes through
     /// OnGetHighlightedHtmlBody, which marks hits as span elements with a background colour; the
-    /// view shows the text in a RichTextBox with those spans coloured.
+    /// view shows the text in a RichTextBox with those spans in that colour and in bold.
     /// </summary>
     public class SysPreviewTabControl : UserControl
     {
@@ -234,6 +234,8 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
             {
                 m_rtbBody.Select(l_objHit.Key.X, l_objHit.Key.Y);
                 m_rtbBody.SelectionBackColor = l_objHit.Value;
+                // Mono's RichTextBox draws no background colour; the hit is also set in bold.
+                m_rtbBody.SelectionFont = new Font(m_rtbBody.Font, FontStyle.Bold);
             }
             m_rtbBody.Select(0, 0);
         }

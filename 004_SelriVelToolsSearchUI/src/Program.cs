@@ -129,6 +129,7 @@ namespace SelriVel.Tools.SearchUI
                 {
                     Mail l_objMail = ReadMail(MimeMessage.Load(l_arrFiles[i]), new MailID(m_objFolderID, Convert.ToString(i)));
                     l_objMail.m_strEMLFilePath = l_arrFiles[i];
+                    l_objMail.FolderPath = Path.GetFileName(m_strMailFolder);
                     l_objMail.Size = new FileInfo(l_arrFiles[i]).Length;
                     m_dictItems[l_objMail.m_objMail_ID.GetUniqueID()] = l_objMail;
                     m_objSearcher.Index(GetIndexParams(l_objMail, l_objWorkerCount));
@@ -255,6 +256,18 @@ namespace SelriVel.Tools.SearchUI
             p_objSearchUserControl.OnStopSearchEngine += new SearchUserControl.StopSearchEngine(m_objSearcher.StopSearch);
             p_objSearchUserControl.OnResetSearch += new SearchUserControl.ResetSearchDelegate(m_objSearcher.ResetSearch);
             p_objSearchUserControl.OnGetFolderID += new SearchUserControl.GetFolderIDs(GetFolderIDs);
+            // "Export Selected" opens the export view on the checked items; the event is static, so
+            // the handler goes with the control.
+            ListViewForResults.ExportSelectedBtnClick l_objExport = delegate { ExportSelected(p_objSearchUserControl); };
+            ListViewForResults.EventExportBtnClick += l_objExport;
+            p_objSearchUserControl.Disposed += delegate { ListViewForResults.EventExportBtnClick -= l_objExport; };
+        }
+
+        private void ExportSelected(SearchUserControl p_objSearchUserControl)
+        {
+            ExportModule.ExportOptionView l_objView = new ExportModule.ExportOptionView(p_objSearchUserControl.GetSelectedItems());
+            l_objView.OnRequestItem += new ExportModule.ExportOptionView.RequestItem(GetResultItem);
+            l_objView.ShowDialog(p_objSearchUserControl.FindForm());
         }
 
         /// <summary>

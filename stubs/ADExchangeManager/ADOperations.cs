@@ -133,7 +133,7 @@ namespace TORTEZA.ADExchangeManager
         }
 
         /// <summary>
-        /// The account whose SMTP address or SAM account name is p_strName, or null.
+        /// The account whose SMTP address or SAM account name (also as DOMAIN\name) is p_strName, or null.
         /// </summary>
         internal static DirectoryAccount FindAccount(string p_strName)
         {
@@ -150,7 +150,7 @@ namespace TORTEZA.ADExchangeManager
                 {
                     continue;
                 }
-                if (string.Equals(l_strFields[0].Trim(), p_strName.Trim(), StringComparison.OrdinalIgnoreCase) || string.Equals(l_strFields[2].Trim(), p_strName.Trim(), StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(l_strFields[0].Trim(), p_strName.Trim(), StringComparison.OrdinalIgnoreCase) || string.Equals(l_strFields[2].Trim(), p_strName.Substring(p_strName.LastIndexOf('\\') + 1).Trim(), StringComparison.OrdinalIgnoreCase))
                 {
                     return new DirectoryAccount { m_strSmtp = l_strFields[0].Trim(), m_strPassword = l_strFields[1], m_strSamAccountName = l_strFields[2].Trim(), m_blCanImpersonate = l_strFields[3].Trim().Equals("yes", StringComparison.OrdinalIgnoreCase) };
                 }

@@ -67,20 +67,21 @@ namespace Microsoft.Exchange.WebServices.Data
             {
                 Body = message.HtmlBody != null ? new MessageBody(BodyType.HTML, message.HtmlBody) : new MessageBody(BodyType.Text, message.TextBody ?? "");
             }
-            foreach (MimeEntity entity in message.Attachments)
+            foreach (MimeEntity entity in message.BodyParts)
             {
                 using (MemoryStream content = new MemoryStream())
                 {
                     MessagePart part = entity as MessagePart;
+                    MimePart file = entity as MimePart;
                     if (part != null)
                     {
                         part.Message.WriteTo(content);
                         Attachments.AddFileAttachment(part.ContentDisposition?.FileName ?? (part.Message.Subject + ".eml"), content.ToArray());
                     }
-                    else
+                    else if (file != null && (file.IsAttachment || !(file is TextPart)))
                     {
-                        ((MimePart)entity).Content.DecodeTo(content);
-                        Attachments.AddFileAttachment(((MimePart)entity).FileName, content.ToArray());
+                        file.Content.DecodeTo(content);
+                        Attachments.AddFileAttachment(file.FileName, content.ToArray());
                     }
                 }
             }

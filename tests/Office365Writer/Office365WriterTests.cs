@@ -250,7 +250,7 @@ namespace Tests
             Assert.True(l_objSaved.IsReminderSet);
             Assert.Equal(15, l_objSaved.ReminderMinutesBeforeStart);
             Recurrence.WeeklyPattern l_objPattern = Assert.IsType<Recurrence.WeeklyPattern>(l_objSaved.Recurrence);
-            Assert.Equal(new[] { DayOfTheWeek.Monday, DayOfTheWeek.Wednesday }, l_objPattern.DaysOfTheWeek);
+            Assert.Equal("Monday,Wednesday", string.Join(",", l_objPattern.DaysOfTheWeek));
             Assert.Equal(1, l_objPattern.Interval);
             Assert.Equal(10, l_objPattern.NumberOfOccurrences);
             Assert.Equal(TORTEZA.Writer.ItemType.Calendar, Assert.Single(m_Success).Type);
@@ -374,7 +374,7 @@ namespace Tests
             EwsFolder l_objRoot = l_objBox.FindFolder(m_strRoot);
             Assert.Single(l_objBox.Folders, f => f.DisplayName == m_strRoot);
             Assert.Single(l_objBox.Folders, f => l_objRoot.Id.Equals(f.ParentFolderId));
-            Assert.Equal(new[] { "Call back", "Eva", "Lunch", "Second run" }, ItemsIn("Inbox").Select(i => i.Subject).OrderBy(s => s));
+            Assert.Equal(new[] { "Call back", "Eva", "Lunch", "Second run" }, ItemsIn("Inbox").Select(i => i is Contact ? ((Contact)i).GivenName : i.Subject).OrderBy(s => s));
         }
 
         [Fact]
@@ -429,7 +429,7 @@ namespace Tests
             Assert.Equal(new DateTime(2024, 5, 1), l_objSaved["Holiday"].Start);
             Assert.Equal(new DateTime(2024, 5, 2), l_objSaved["Holiday"].End);
             Recurrence.WeeklyPattern l_objReport = Assert.IsType<Recurrence.WeeklyPattern>(Assert.IsType<Task>(Assert.Single(ItemsIn("Tasks"))).Recurrence);
-            Assert.Equal(new[] { DayOfTheWeek.Friday }, l_objReport.DaysOfTheWeek);
+            Assert.Equal("Friday", string.Join(",", l_objReport.DaysOfTheWeek));
             Assert.Equal(new DateTime(2024, 3, 1), l_objReport.EndDate);
         }
 

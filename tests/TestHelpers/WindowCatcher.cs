@@ -16,7 +16,9 @@ namespace Tests.TestHelpers
         /// <summary>
         /// Gives one line per window, in the order they showed: "TypeName: title", plus " | message" for a message box.
         /// </summary>
-        public static List<string> Run(Action p_Action, int p_iTimeoutMs = 60000)
+        /// <param name="p_Keep">A form for which it answers true (e.g. the program's own window) is left open.</param>
+        /// <param name="p_Answer">The answer (button) given to a window instead of closing it; None closes it.</param>
+        public static List<string> Run(Action p_Action, int p_iTimeoutMs = 60000, Func<Form, bool> p_Keep = null, Func<Form, DialogResult> p_Answer = null)
         {
             List<string> l_Windows = new List<string>();
             Exception l_Error = null;
@@ -28,12 +30,16 @@ namespace Tests.TestHelpers
                 {
                     foreach (Form l_Form in Application.OpenForms.Cast<Form>().ToArray())
                     {
-                        if (!l_Form.Visible || !l_Seen.Add(l_Form))
+                        if (!l_Form.Visible || (p_Keep != null && p_Keep(l_Form)) || !l_Seen.Add(l_Form))
                             continue;
                         // Mono's message box keeps its text in a private field.
                         object l_Message = l_Form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(l_Form);
                         l_Windows.Add(l_Form.GetType().Name + ": " + l_Form.Text + (l_Message != null ? " | " + l_Message : ""));
-                        l_Form.Close();
+                        DialogResult l_Answer = p_Answer != null ? p_Answer(l_Form) : DialogResult.None;
+                        if (l_Answer != DialogResult.None)
+                            l_Form.DialogResult = l_Answer;
+                        else
+                            l_Form.Close();
                     }
                 };
                 l_Timer.Start();

@@ -4,6 +4,7 @@ using SYSLocalLibrary;
 
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -228,6 +229,9 @@ namespace ExportModule.UserControls
                 SelectColor.AnyColor = false;
                 SelectColor.SolidColorOnly = false;
                 SelectColor.ShowDialog();
+                // Mono's dialog gives its palette colours unnamed; the named colour of the same value is taken.
+                Color l_objNamedColor = Enum.GetValues(typeof(KnownColor)).Cast<KnownColor>().Select(Color.FromKnownColor).FirstOrDefault(c => !c.IsSystemColor && c.ToArgb() == SelectColor.Color.ToArgb());
+                if (!l_objNamedColor.IsEmpty) SelectColor.Color = l_objNamedColor;
                 // A colour picked from the dialog that has no name reports its Name as hex digits,
                 // so a match here means the colour is not one of the named colours and is rejected
                 // with the note below; named colours pass to the else branch.

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using SelriVel.Tools.SearchUI;
+using Tests.TestHelpers;
+using Xunit;
+
+namespace Tests.SearchUI
+{
+    /// <summary>
+    /// The search program's jobs, through its own start (Program.CreateSearchForm) on a folder of
+    /// .eml files made here, driven through the search control's own buttons and lists.
+    /// </summary>
+    public class SearchProgramTests
+    {
+        #region Helpers
+
+        /// <summary>
+        /// Three mails with "zeppelin" (two in the body, one in an attached text file) and one
+        /// without.
+        /// </summary>
+        private static string MakeMailFolder()
+        {
+            string l_strFolder = Path.Combine(Path.GetTempPath(), "SearchUITests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(l_strFolder, "mails"));
+            WriteMail(l_strFolder, "a.eml", "Alice <alice@example.com>", "Budget meeting", "Mon, 01 Jun 2020 10:00:00 +0000",
+                "multipart/mixed; boundary=\"XX\"",
+                "--XX\r\nContent-Type: text/plain; charset=utf-8\r\n\r\nThe quarterly budget is ready.\r\n" +
+                "--XX\r\nContent-Type: text/plain; name=\"notes.txt\"\r\nContent-Disposition: attachment; filename=\"notes.txt\"\r\n\r\n" +
+                "The budget notes mention the zeppelin project.\r\n--XX--\r\n");
+            WriteMail(l_strFolder, "b.eml", "Carol <carol@example.com>", "Lunch", "Tue, 02 Jun 2020 12:00:00 +0000",
+                "text/plain; charset=utf-8", "Shall we have lunch on Friday?\r\nThe zeppelin museum is nearby.\r\n");
+            WriteMail(l_strFolder, "c.eml", "Dave <dave@example.com>", "Holiday photos", "Wed, 03 Jun 2020 09:00:00 +0000",
+                "text/plain; charset=utf-8", "Here are the photos from the zeppelin trip.\r\n");
+            WriteMail(l_strFolder, "d.eml", "Erin <erin@example.com>", "Invoice", "Thu, 04 Jun 2020 09:00:00 +0000",
+                "text/plain; charset=utf-8", "Please pay the invoice.\r\n");
+            return l_strFolder;
+        }
+
+        private static void WriteMail(string p_strFolder, string p_strName, string p_strFrom, string p_strSubject, string p_strDate, string p_strContentType, string p_strBody)
+        {
+            File.WriteAllText(Path.Combine(p_strFolder, "mails", p_strName),
+                "From: " + p_strFrom + "\r\nTo: Bob <bob@example.com>\r\nSubject: " + p_strSubject + "\r\nDate: " + p_strDate +
+                "\r\nMIME-Version: 1.0\r\nContent-Type: " + p_strContentType + "\r\n\r\n" + p_strBody);
+        }
+
+        /// <summary>
+        /// Starts the program on a new mail folder, shows its window and hands it to the test; the
+        /// program's window stays open, any other window (an alert) is closed and reported.
+        /// </summary>
+        private static List<string> RunSearchWindow(Action<string, Form, Control> p_Test)
+        {
+            log4net.Config.BasicConfigurator.Configure(); // DEBUG
+            string l_strFolder = MakeMailFolder();
+            return WindowCatcher.Run(() =>
+            {
+                Form l_objForm = Program.CreateSearchForm(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"));
+                try
+                {
+                    l_objForm.Show();
+                    Control l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
+                    WaitFor(() => l_objSearch.Created);
+                    p_Test(l_strFolder, l_objForm, l_objSearch);
+                }
+                finally
+                {
+                    l_objForm.Close();
+                }
+            }, 120000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any());
+        }
+
+        private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
+        {
+            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iTimeoutMs);
+            while (!p_Condition())
+            {
+                if (DateTime.Now > l_dtEnd)
+                    throw new TimeoutException("Condition not met in time");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        private static T Find<T>(Control p_objParent, string p_strName) where T : Control
+        {
+            return (T)p_objParent.Controls.Find(p_strName, true).Single();
+        }
+
+        /// <summary>
+        /// Types the text into the general search box, clicks Search and waits for the search to end.
+        /// </summary>
+        private static void Search(Control p_objSearch, string p_strText)
+        {
+            SearchUserControl l_objSearch = (SearchUserControl)p_objSearch;
+            bool l_blStarted = false;
+            SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
+            l_objSearch.OnSearchStarted += l_objStarted;
+            Find<TextBox>(p_objSearch, "txtSearchString").Text = p_strText;
+            Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
+            // The click first stops the previous search, which completes too; the new search has
+            // ended once it has started and completed.
+            try { WaitFor(() => l_blStarted && l_objSearch.SearchState == enumSearchState.Completed); } catch (TimeoutException) { throw new Exception("DEBUG started=" + l_blStarted + " state=" + l_objSearch.SearchState); }
+            l_objSearch.OnSearchStarted -= l_objStarted;
+        }
+
+        /// <summary>
+        /// The text of every row of the result list on the result tab of the given name.
+        /// </summary>
+        private static List<string> ResultRows(Control p_objSearch, string p_strTabName)
+        {
+            TabControl l_objTabs = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
+            TabPage l_objPage = l_objTabs.TabPages[p_strTabName];
+            if (l_objPage == null)
+                return new List<string>();
+            DataGridView l_objGrid = AllControls(l_objPage).OfType<DataGridView>().Single();
+            return l_objGrid.Rows.Cast<DataGridViewRow>()
+                .Select(r => string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))).ToList();
+        }
+
+        private static IEnumerable<Control> AllControls(Control p_objParent)
+        {
+            foreach (Control l_objChild in p_objParent.Controls)
+            {
+                yield return l_objChild;
+                foreach (Control l_objGrandChild in AllControls(l_objChild))
+                    yield return l_objGrandChild;
+            }
+        }
+
+        #endregion
+
+        [Fact]
+        public void Start_IndexesTheFolderAndShowsTheSearchWindow()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objForm, p_objSearch) =>
+            {
+                Assert.True(p_objForm.Visible);
+                Assert.Equal("General Search", Find<TabControl>(p_objSearch, "tabControl_Search").TabPages["tabPage_GeneralSearch"].Text);
+                Assert.True(Find<TextBox>(p_objSearch, "txtSearchString").Visible);
+                // The engine's mail index of the folder was written.
+                Assert.NotEmpty(Directory.GetDirectories(Path.Combine(p_strFolder, "work", "index"), "MailStorage", SearchOption.AllDirectories));
+            });
+            Assert.Empty(l_lstAlerts);
+        }
+
+        [Fact]
+        public void GeneralSearch_ShowsMatchingMailsAndAttachmentsWithTheFoundCount()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objForm, p_objSearch) =>
+            {
+                // An empty search box finds nothing and says so.
+                Search(p_objSearch, "");
+                Label l_lblNoResult = Find<Label>(p_objSearch, "lblNoResult");
+                Assert.True(l_lblNoResult.Visible);
+                Assert.Equal("No result found.", l_lblNoResult.Text);
+
+                Search(p_objSearch, "zeppelin");
+                WaitFor(() => ResultRows(p_objSearch, "tabPageMail").Count == 2 && ResultRows(p_objSearch, "tabPageAttachment").Count == 1);
+                Assert.Equal("3", Find<Label>(p_objSearch, "lblFoundItems").Text);
+                Assert.False(l_lblNoResult.Visible);
+                List<string> l_lstMails = ResultRows(p_objSearch, "tabPageMail");
+                Assert.Contains(l_lstMails, r => r.Contains("Lunch"));
+                Assert.Contains(l_lstMails, r => r.Contains("Holiday photos"));
+                Assert.Contains(ResultRows(p_objSearch, "tabPageAttachment"), r => r.Contains("notes.txt"));
+            });
+            Assert.Empty(l_lstAlerts);
+        }
+
+        [Fact]
+        public void SelectingAResult_ShowsTheMailInThePreviewWithTheHitsHighlighted()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objForm, p_objSearch) =>
+            {
+                Search(p_objSearch, "zeppelin");
+                WaitFor(() => ResultRows(p_objSearch, "tabPageMail").Count == 2);
+                TabPage l_objMailPage = Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"];
+                DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
+                int l_iRow = ResultRows(p_objSearch, "tabPageMail").FindIndex(r => r.Contains("Holiday photos"));
+
+                l_objGrid.ClearSelection();
+                l_objGrid.Rows[l_iRow].Selected = true;
+
+                Panel l_objPreviewPane = Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2;
+                RichTextBox l_rtbBody = null;
+                WaitFor(() => (l_rtbBody = AllControls(l_objPreviewPane).OfType<RichTextBox>().FirstOrDefault()) != null
+                    && l_rtbBody.Text.Contains("photos from the zeppelin trip"));
+                Assert.Contains("Subject: Holiday photos", AllControls(l_objPreviewPane).OfType<TextBox>().First(t => t.Name == "txtHeader").Text);
+                int l_iHit = l_rtbBody.Text.IndexOf("zeppelin", StringComparison.Ordinal);
+                l_rtbBody.Select(l_iHit, "zeppelin".Length);
+                Assert.True(l_rtbBody.SelectionFont.Bold);
+                l_rtbBody.Select(0, 4);
+                Assert.False(l_rtbBody.SelectionFont.Bold);
+            });
+            Assert.Empty(l_lstAlerts);
+        }
+    }
+}
