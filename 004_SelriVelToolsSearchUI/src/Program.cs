@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
 using System.Windows.Forms;
 using MimeKit;
 using PrinoVex.ISearch;
@@ -256,6 +258,9 @@ namespace SelriVel.Tools.SearchUI
             p_objSearchUserControl.OnStopSearchEngine += new SearchUserControl.StopSearchEngine(m_objSearcher.StopSearch);
             p_objSearchUserControl.OnResetSearch += new SearchUserControl.ResetSearchDelegate(m_objSearcher.ResetSearch);
             p_objSearchUserControl.OnGetFolderID += new SearchUserControl.GetFolderIDs(GetFolderIDs);
+            p_objSearchUserControl.GetFieldsToSearchInEvent += new SearchUserControl.GetFieldsToSearchInDelegate(GetFieldsToSearchIn);
+            p_objSearchUserControl.GetProperFieldNameEvent += new SearchUserControl.GetProperFieldNameDelegate(GetProperFieldName);
+            p_objSearchUserControl.KeywordCSVNameAndKeywordList += delegate(string p_strCSVFileName, string p_strKeywordList) { SearchKeywords(p_objSearchUserControl, p_strCSVFileName, p_strKeywordList); };
             // "Export Selected" opens the export view on the checked items; the event is static, so
             // the handler goes with the control.
             ListViewForResults.ExportSelectedBtnClick l_objExport = delegate { ExportSelected(p_objSearchUserControl); };
@@ -276,6 +281,80 @@ namespace SelriVel.Tools.SearchUI
         private void GetFolderIDs(out List<object> p_folderIdArray)
         {
             p_folderIdArray = new List<object>(new object[] { m_objFolderID });
+        }
+
+        /// <summary>
+        /// The fields a predefined template is matched in: the mail's whole text as indexed,
+        /// since addresses and numbers span what the analyzer splits into words.
+        /// </summary>
+        private List<string> GetFieldsToSearchIn(Classes.RegularExpressionDetails p_objExpressionDetails)
+        {
+            return new List<string>(new string[] { ISearch.FIELD_ALL_NOT_ANALYSED });
+        }
+
+        /// <summary>
+        /// The index field of an advanced search row: the fields are indexed under the names of
+        /// the field list (IndexAttribute.xml).
+        /// </summary>
+        private object GetProperFieldName(object p_objFieldName, object p_objSelectedTemplate)
+        {
+            return p_objFieldName;
+        }
+
+        /// <summary>
+        /// Searches the keywords (typed one per line, or the values of the CSV file) one by one on
+        /// a worker thread, writes each keyword's hits as the result file the search control
+        /// reads, and has the control load it.
+        /// </summary>
+        private void SearchKeywords(SearchUserControl p_objSearchUserControl, string p_strCSVFileName, string p_strKeywordList)
+        {
+            string l_strText = p_strKeywordList;
+            if (!string.IsNullOrEmpty(p_strCSVFileName))
+                l_strText += "\n" + File.ReadAllText(p_strCSVFileName);
+            List<string> l_lstKeywords = new List<string>();
+            foreach (string l_strKeyword in l_strText.Split(new char[] { '\r', '\n', ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (l_strKeyword.Trim().Length > 0 && !l_lstKeywords.Contains(l_strKeyword.Trim()))
+                    l_lstKeywords.Add(l_strKeyword.Trim());
+            }
+            Thread l_objThread = new Thread(delegate()
+            {
+                for (int i = 0; i < l_lstKeywords.Count; i++)
+                {
+                    try
+                    {
+                        ISearch.KeywordSearchResult l_objResult = new ISearch.KeywordSearchResult();
+                        l_objResult.MailResult = SearchKeyword(l_lstKeywords[i], ISearch.MessagingItemType.MAIL, out l_objResult.TotalMailHits);
+                        l_objResult.AttachmentResult = SearchKeyword(l_lstKeywords[i], ISearch.MessagingItemType.ATTACHMENT, out l_objResult.TotalAttachmentHits);
+                        string l_strPath = Path.Combine(StoreFolder, "Keyword" + i + ".bin");
+                        using (FileStream l_objStream = File.Create(l_strPath))
+                            new BinaryFormatter().Serialize(l_objStream, l_objResult);
+                        p_objSearchUserControl.LoadKeywordResults(l_lstKeywords[i], l_strPath);
+                    }
+                    catch (Exception ex)
+                    {
+                        SearchUserControl.LogError(CLASS_NAME, "SearchKeywords: " + l_lstKeywords[i], ex);
+                    }
+                }
+            });
+            l_objThread.IsBackground = true;
+            l_objThread.Start();
+        }
+
+        private List<ISearch.Result> SearchKeyword(string p_strKeyword, ISearch.MessagingItemType p_itemType, out int p_iTotalHits)
+        {
+            ISearch.Filter l_objFilter = new ISearch.Filter();
+            l_objFilter.Operand1 = ISearch.FIELD_ALL;
+            l_objFilter.Operand2 = p_strKeyword;
+            SearchParams l_objParams = new SearchParams();
+            l_objParams.itemType = p_itemType;
+            l_objParams.objSearchMode = ISearch.SearchMode.GeneralSearch;
+            l_objParams.DicFilterObj = new Dictionary<ISearch.SearchFilterItem, ISearch.Filter[]>();
+            l_objParams.DicFilterObj.Add(ISearch.SearchFilterItem.GlobalQuery, new ISearch.Filter[] { l_objFilter });
+            SearchReturnTypeParams l_objResult;
+            Search(l_objParams, out l_objResult);
+            p_iTotalHits = l_objResult.TotalHits;
+            return l_objResult.Results;
         }
 
         private void Search(SearchParams p_objParams, out SearchReturnTypeParams p_objResult)
@@ -414,6 +493,8 @@ namespace SelriVel.Tools.SearchUI
                     return ISearch.SearchMode.eMail_Contains_WordStem;
                 case ISearch.SearchMode.RegularExpression:
                 case ISearch.SearchMode.RegularExpressionSearch:
+                // The predefined and advanced searches send their patterns as SearchString.
+                case ISearch.SearchMode.SearchString:
                     return ISearch.SearchMode.eMail_RegularExpression;
                 case ISearch.SearchMode.Proximity:
                 case ISearch.SearchMode.ProximitySearch:

@@ -75,10 +75,7 @@ namespace SelriVel.Tools.SearchUI
                 thrdGetFolderIDArray.Name = "ThreadGetFolderId";
                 thrdGetFolderIDArray.Start();
                 
-                // The guard checks PreDefinedSearchUserControl, but the builder comes from
-                // proximitySearch1. So when the predefined control is null, no proximity query is
-                // built and the method returns null.
-                if (PreDefinedSearchUserControl != null)
+                if (proximitySearch1 != null)
                 {
                     objQueryBuilder = proximitySearch1.GenerateQueryBuilderClass();
                 }

@@ -1040,15 +1040,16 @@ namespace SelriVel.Tools.SearchUI
                     if (objSearchReturnTypeParams.Results != null)
                     {
                         // This may be reached from a non-UI thread, so the check-all box is
-                        // updated through Invoke there.
-                        if (checkAllItem.InvokeRequired)
+                        // updated through Invoke there. The control itself is asked, because the
+                        // hidden check box has no window yet and would answer false.
+                        if (this.InvokeRequired)
                         {
                             MethodInvoker _InvokerAssignVisibityToTabControl = new MethodInvoker(() =>
                             {
                                 checkAllItem.Visible = true;
                                 checkAllItem.Checked = false;
                             });
-                            checkAllItem.Invoke(_InvokerAssignVisibityToTabControl);
+                            this.Invoke(_InvokerAssignVisibityToTabControl);
                         }
                         else
                         {

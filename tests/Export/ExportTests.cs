@@ -75,7 +75,7 @@ namespace Tests.Export
                 {
                     l_objView.Close();
                 }
-            }, 120000, p_objForm => p_objForm is ExportOptionView);
+            }, 120000, p_objForm => p_objForm is ExportOptionView || p_objForm.Text == "Color");
         }
 
         private static void SignIn(Control p_objView, string p_strUser, string p_strPassword)
@@ -280,7 +280,7 @@ namespace Tests.Export
                 Find<ComboBox>(p_objView, "cmbNamingConvention").SelectedItem, Find<ComboBox>(p_objView, "cmb_Delimier").SelectedItem,
                 Find<RadioButton>(p_objView, "rdbPortrait").Checked ? "Portrait" : "Landscape", Find<ComboBox>(p_objView, "cmBoxPageSize").SelectedItem,
                 Find<TextBox>(p_objView, "sysTxtBxHeaderText").Text, Find<TextBox>(p_objView, "sysTxtBxFooterText").Text,
-                Find<ComboBox>(p_objView, "SysCmbBoxPdfFont").SelectedItem, Find<NumericUpDown>(p_objView, "PageFontSize").Value, Find<Label>(p_objView, "sysLabel1").Text);
+                Find<ComboBox>(p_objView, "SysCmbBoxPdfFont").SelectedItem, Find<NumericUpDown>(p_objView, "PageFontSize").Value, Find<Label>(Find<TabPage>(p_objView, "tabPagePaperPreference"), "sysLabel1").Text);
 
             RunView(new ArrayList(), p_objView =>
             {
@@ -305,7 +305,7 @@ namespace Tests.Export
             });
 
             Assert.Equal(new[] { "Subject_Date, _, Portrait, A4, , , Helvetica, 3, Black", "6 conventions, 4 delimiters, 4 page sizes, 5 fonts" }, l_lstShown);
-            Assert.Equal(new[] { "MD5, -, Landscape, Letter, Case 42, Confidential, Courier, 5, Red" }, l_lstHeld);
+            Assert.Equal("MD5, -, Landscape, Letter, Case 42, Confidential, Courier, 5, Red", l_lstHeld.Single());
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace Tests.Export
             List<string> l_lstAlerts = RunView(new ArrayList(), p_objView =>
             {
                 PickColour(Find<ComboBox>(p_objView, "cmbx_pdf_fontcolor"), Color.FromArgb(255, 128, 128));
-                l_strColour = Find<Label>(p_objView, "sysLabel1").Text + " " + Find<ComboBox>(p_objView, "cmbx_pdf_fontcolor").BackColor.Name;
+                l_strColour = Find<Label>(Find<TabPage>(p_objView, "tabPagePaperPreference"), "sysLabel1").Text + " " + Find<ComboBox>(p_objView, "cmbx_pdf_fontcolor").BackColor.Name;
             });
 
             Assert.Equal("Black Black", l_strColour);

@@ -2,26 +2,34 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using PrinoVex.ISearch;
 using SelriVel.Tools.SearchUI;
 using SelriVel.Tools.SearchUI.Classes;
+using SelriVel.Tools.SearchUI.UserControls;
 using Tests.TestHelpers;
 using Xunit;
 
 namespace Tests.SearchFeatures
 {
     /// <summary>
-    /// The search program's query builder, search modes, predefined, advanced and proximity
-    /// searches, stop, settings and keywords, through its own start (Program.CreateSearchForm) on
-    /// mails made here, driven through the search control's own buttons, lists and dialogs.
+    /// The search program's search modes, query builder, predefined, advanced and proximity
+    /// searches, stop, search settings and keywords, through its own start
+    /// (Program.CreateSearchForm) on mails made here, driven through the search control's own
+    /// buttons, lists and dialogs.
     /// </summary>
     public class SearchFeaturesTests
     {
+        private const string ANOTHER_RESULT_OPEN = "Another search result is open";
+        private const string SEARCH_BUSY = "A search is running";
+
         #region Helpers
 
         /// <summary>
-        /// Four mails: a (budget meeting, a phone number, an attachment with "zeppelin"), b and c
-        /// (zeppelin in the body; c holds a web address), d (invoice).
+        /// Four mails: a (budget meeting, a phone number, an attached text with "zeppelin"), b
+        /// (lunch, zeppelin), c (holiday photos, zeppelin) and d (invoice).
         /// </summary>
         private static string MakeMailFolder()
         {
@@ -35,7 +43,7 @@ namespace Tests.SearchFeatures
             WriteMail(l_strFolder, "b.eml", "Carol <carol@example.com>", "Lunch", "Tue, 02 Jun 2020 12:00:00 +0000",
                 "text/plain; charset=utf-8", "Shall we have lunch on Friday?\r\nThe zeppelin museum is nearby.\r\n");
             WriteMail(l_strFolder, "c.eml", "Dave <dave@example.com>", "Holiday photos", "Wed, 03 Jun 2020 09:00:00 +0000",
-                "text/plain; charset=utf-8", "Here are the photos from the zeppelin trip, see www.example.org for more.\r\n");
+                "text/plain; charset=utf-8", "Here are the photos from the zeppelin trip.\r\n");
             WriteMail(l_strFolder, "d.eml", "Erin <erin@example.com>", "Invoice", "Thu, 04 Jun 2020 09:00:00 +0000",
                 "text/plain; charset=utf-8", "Please pay the invoice before the meeting.\r\n");
             return l_strFolder;
@@ -49,11 +57,11 @@ namespace Tests.SearchFeatures
         }
 
         /// <summary>
-        /// Starts the program on a new mail folder and hands its search control to the test; the
-        /// program's window and the dialogs the test fills stay open, any other window (an alert)
-        /// is answered with the given answer (or closed) and reported.
+        /// Starts the program on a new mail folder and hands its search control to the test. The
+        /// program's window and the dialogs a test fills stay open; a message box gets the answer
+        /// that p_Answer gives for its text (closed if none) and is reported.
         /// </summary>
-        private static List<string> RunSearchWindow(Action<SearchUserControl> p_Test, Func<Form, DialogResult> p_Answer = null)
+        private static List<string> RunSearchWindow(Action<string, SearchUserControl> p_Test, Func<string, DialogResult> p_Answer = null)
         {
             string l_strFolder = MakeMailFolder();
             return WindowCatcher.Run(() =>
@@ -64,13 +72,20 @@ namespace Tests.SearchFeatures
                     l_objForm.Show();
                     SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
-                    p_Test(l_objSearch);
+                    SynchronizationContext.SetSynchronizationContext(new WindowContext(l_objForm));
+                    p_Test(l_strFolder, l_objSearch);
                 }
                 finally
                 {
                     l_objForm.Close();
                 }
-            }, 120000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is KeywordForm || p_objForm is SearchSettingsForm, p_Answer);
+            }, 120000,
+            p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is KeywordForm || p_objForm is SearchSettingsForm,
+            p_objForm =>
+            {
+                object l_objText = p_objForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(p_objForm);
+                return p_Answer == null || l_objText == null ? DialogResult.None : p_Answer(l_objText.ToString());
+            });
         }
 
         private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
@@ -80,9 +95,18 @@ namespace Tests.SearchFeatures
             {
                 if (DateTime.Now > l_dtEnd)
                     throw new TimeoutException("Condition not met in time");
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
+                Pump(20);
             }
+        }
+
+        private static void Pump(int p_iMs)
+        {
+            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iMs);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            } while (DateTime.Now < l_dtEnd);
         }
 
         private static T Find<T>(Control p_objParent, string p_strName) where T : Control
@@ -101,7 +125,28 @@ namespace Tests.SearchFeatures
         }
 
         /// <summary>
-        /// Runs the click (a search button) and waits until the search it starts has ended.
+        /// A user's click on a control that has no PerformClick (picture boxes, labels).
+        /// </summary>
+        private static void Click(Control p_objControl)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p_objControl, new object[] { EventArgs.Empty });
+        }
+
+        private static void Select(ComboBox p_cmbBox, string p_strItemName)
+        {
+            p_cmbBox.SelectedItem = p_cmbBox.Items.Cast<object>().Single(i => (i is ComboBoxItem ? ((ComboBoxItem)i).ItemName : i.ToString()) == p_strItemName);
+        }
+
+        private static void SelectSearchTab(SearchUserControl p_objSearch, string p_strTabName)
+        {
+            TabControl l_objTabs = Find<TabControl>(p_objSearch, "tabControl_Search");
+            l_objTabs.SelectedTab = l_objTabs.TabPages[p_strTabName];
+            Pump(100);
+        }
+
+        /// <summary>
+        /// Runs the click (a search button) and waits until the search it starts has ended and
+        /// its result rows are loaded.
         /// </summary>
         private static void RunSearch(SearchUserControl p_objSearch, Action p_Click)
         {
@@ -109,16 +154,10 @@ namespace Tests.SearchFeatures
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             p_objSearch.OnSearchStarted += l_objStarted;
             p_Click();
-            try { WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed); }
-            catch (TimeoutException) { throw new TimeoutException("started=" + l_blStarted + " state=" + p_objSearch.SearchState); }
+            WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
             p_objSearch.OnSearchStarted -= l_objStarted;
-            // Result rows are added by the control's result workers after the search ends.
-            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(1500);
-            while (DateTime.Now < l_dtEnd)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
+            // The result workers add their rows after the search has ended.
+            Pump(1500);
         }
 
         /// <summary>
@@ -126,8 +165,7 @@ namespace Tests.SearchFeatures
         /// </summary>
         private static void GeneralSearch(SearchUserControl p_objSearch, string p_strMode, string p_strText)
         {
-            ComboBox l_cmbMode = FilterControl(p_objSearch).m_ComboBx_SearchType;
-            l_cmbMode.SelectedItem = l_cmbMode.Items.Cast<ComboBoxItem>().Single(i => i.ItemName == p_strMode);
+            Select(FilterControl(p_objSearch).m_ComboBx_SearchType, p_strMode);
             Find<TextBox>(p_objSearch, "txtSearchString").Text = p_strText;
             RunSearch(p_objSearch, () => Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick());
         }
@@ -138,10 +176,33 @@ namespace Tests.SearchFeatures
         }
 
         /// <summary>
+        /// Opens a dialog through p_Open and, once it shows, fills it through p_Fill (which
+        /// closes it).
+        /// </summary>
+        private static void UseDialog<T>(Action p_Open, Action<T> p_Fill) where T : Form
+        {
+            bool l_blFilled = false;
+            System.Windows.Forms.Timer l_objTimer = new System.Windows.Forms.Timer { Interval = 100 };
+            l_objTimer.Tick += delegate
+            {
+                T l_objDialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (l_objDialog == null)
+                    return;
+                l_objTimer.Stop();
+                l_blFilled = true;
+                p_Fill(l_objDialog);
+            };
+            l_objTimer.Start();
+            p_Open();
+            l_objTimer.Dispose();
+            Assert.True(l_blFilled);
+        }
+
+        /// <summary>
         /// The subjects (mails) or file names (attachments) on the result tab of the given name,
         /// sorted; none when the tab is not there.
         /// </summary>
-        private static List<string> Hits(SearchUserControl p_objSearch, string p_strTabName)
+        private static List<string> Hits(SearchUserControl p_objSearch, string p_strTabName = "tabPageMail")
         {
             TabPage l_objPage = Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages[p_strTabName];
             if (l_objPage == null)
@@ -152,39 +213,287 @@ namespace Tests.SearchFeatures
             return l_objGrid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[l_iColumn].Value)).OrderBy(s => s).ToList();
         }
 
-        private static List<string> MailHits(SearchUserControl p_objSearch)
+        private static DialogResult AnswerNoToSaving(string p_strMessage)
         {
-            return Hits(p_objSearch, "tabPageMail");
+            return p_strMessage.StartsWith(ANOTHER_RESULT_OPEN) ? DialogResult.No : DialogResult.None;
         }
 
         #endregion
 
         [Fact]
-        public void SearchModes_EachModeFindsItsOwnHits()
+        public void SearchModes_EachModeOfTheSearchBoxFindsItsOwnHits()
         {
-            List<string> l_lstAlerts = RunSearchWindow(p_objSearch =>
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
             {
                 GeneralSearch(p_objSearch, "General Search", "zeppelin");
-                Assert.Equal(new[] { "Holiday photos", "Lunch" }, MailHits(p_objSearch));
+                Assert.Equal(new[] { "Holiday photos", "Lunch" }, Hits(p_objSearch));
                 Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
 
+                // A misspelling: found only by the fuzzy search.
                 GeneralSearch(p_objSearch, "General Search", "zepelin");
-                Assert.Empty(MailHits(p_objSearch));
-
+                Assert.Empty(Hits(p_objSearch));
                 GeneralSearch(p_objSearch, "Fuzzy Search", "zepelin");
-                Assert.Equal(new[] { "Holiday photos", "Lunch" }, MailHits(p_objSearch));
+                Assert.Equal(new[] { "Holiday photos", "Lunch" }, Hits(p_objSearch));
 
                 GeneralSearch(p_objSearch, "Wildcard Search", "lu?ch");
-                Assert.Equal(new[] { "Lunch" }, MailHits(p_objSearch));
+                Assert.Equal(new[] { "Lunch" }, Hits(p_objSearch));
 
                 GeneralSearch(p_objSearch, "Regular Expression Search", "inv[a-z]+e");
-                Assert.Equal(new[] { "Invoice" }, MailHits(p_objSearch));
+                Assert.Equal(new[] { "Invoice" }, Hits(p_objSearch));
 
+                // Another form of the word: found only by the stem search.
                 GeneralSearch(p_objSearch, "General Search", "meetings");
-                Assert.Empty(MailHits(p_objSearch));
-
+                Assert.Empty(Hits(p_objSearch));
                 GeneralSearch(p_objSearch, "Stem Search", "meetings");
-                Assert.Equal(new[] { "Budget meeting", "Invoice" }, MailHits(p_objSearch));
+                Assert.Equal(new[] { "Budget meeting", "Invoice" }, Hits(p_objSearch));
+            }, AnswerNoToSaving);
+            Assert.NotEmpty(l_lstAlerts);
+            Assert.All(l_lstAlerts, a => Assert.Contains(ANOTHER_RESULT_OPEN, a));
+        }
+
+        [Fact]
+        public void QueryBuilder_CriteriaAndDateRangeNarrowTheSearch()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
+            {
+                Find<Button>(p_objSearch, "btnExpandQueryBuilder").PerformClick();
+                FiltersUserControl l_objFilters = FilterControl(p_objSearch);
+                ((Button)l_objFilters.BtnAddCriteria).PerformClick();
+                Control l_objRow = Find<ComboBox>(l_objFilters, "cmbField").Parent;
+                Select((ComboBox)l_objRow.Controls["cmbField"], "MAIL|Subject");
+                l_objRow.Controls["txtValue"].Text = "lunch";
+                ComboBox l_cmbGlobalConjunction = Find<ComboBox>(p_objSearch, "Combx_GlobalConjection");
+
+                // The search text joined to the criterion by AND, NOT and OR.
+                Select(l_cmbGlobalConjunction, "AND");
+                GeneralSearch(p_objSearch, "General Search", "zeppelin");
+                Assert.Equal(new[] { "Lunch" }, Hits(p_objSearch));
+                Select(l_cmbGlobalConjunction, "NOT");
+                GeneralSearch(p_objSearch, "General Search", "zeppelin");
+                Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
+                l_objRow.Controls["txtValue"].Text = "invoice";
+                Select(l_cmbGlobalConjunction, "OR");
+                GeneralSearch(p_objSearch, "General Search", "zeppelin");
+                Assert.Equal(new[] { "Holiday photos", "Invoice", "Lunch" }, Hits(p_objSearch));
+
+                // A date range on the sent date: of the two zeppelin mails (2 and 3 June) only the
+                // later one was sent from 3 to 5 June.
+                Select((ComboBox)l_objRow.Controls["cmbField"], "MAIL|SentOn");
+                DateTimePicker l_dtpFrom = (DateTimePicker)l_objRow.Controls["dtpFrom"];
+                DateTimePicker l_dtpTo = (DateTimePicker)l_objRow.Controls["dtpTo"];
+                Assert.True(l_dtpFrom.Visible);
+                l_dtpFrom.Value = new DateTime(2020, 6, 3);
+                l_dtpTo.Value = new DateTime(2020, 6, 5);
+                Select(l_cmbGlobalConjunction, "AND");
+                GeneralSearch(p_objSearch, "General Search", "zeppelin");
+                Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
+
+                // A range that ends before it starts is refused and nothing is searched.
+                l_dtpFrom.Value = new DateTime(2020, 6, 5);
+                l_dtpTo.Value = new DateTime(2020, 6, 3);
+                bool l_blStarted = false;
+                p_objSearch.OnSearchStarted += () => l_blStarted = true;
+                Find<Button>(p_objSearch, "btnSearch").PerformClick();
+                Pump(500);
+                Assert.False(l_blStarted);
+                Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
+            }, AnswerNoToSaving);
+            Assert.Equal("MessageBoxForm: PrinoVex Search | The date filter range is not valid.", l_lstAlerts.Last());
+            Assert.All(l_lstAlerts.Take(l_lstAlerts.Count - 1), a => Assert.Contains(ANOTHER_RESULT_OPEN, a));
+        }
+
+        [Fact]
+        public void PredefinedSearch_FindsTheMailsThatHoldTheTemplate()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
+            {
+                SelectSearchTab(p_objSearch, "tabPage_PreDefined");
+                PreDefinedSearch l_objPreDefined = Find<PreDefinedSearch>(p_objSearch, "PreDefinedSearchUserControl");
+                Select(Find<ComboBox>(l_objPreDefined, "comboBox_Category"), "Numbers");
+                Select(Find<ComboBox>(l_objPreDefined, "comboBox_ExpressionTemplate"), "Phone Number");
+                RunSearch(p_objSearch, () => Find<Button>(l_objPreDefined, "btnSearch").PerformClick());
+                // "555-123-4567" is a match in the text of the budget mail only.
+                Assert.Equal(new[] { "Budget meeting" }, Hits(p_objSearch));
+            });
+            Assert.Empty(l_lstAlerts);
+        }
+
+        [Fact]
+        public void AdvancedSearch_CriteriaRowsFindTheMatchingMails()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
+            {
+                SelectSearchTab(p_objSearch, "tabPage_AdvanceSearch");
+                AdvanceSearch l_objAdvance = Find<AdvanceSearch>(p_objSearch, "AdvanceSearchUserControl");
+                Action<int, string, string, string, string> l_SetRow = (p_iRow, p_strField, p_strTemplate, p_strValue, p_strConjunction) =>
+                {
+                    Select(Find<ComboBox>(l_objAdvance, "comboBox_SearchFields_" + p_iRow), p_strField);
+                    Select(Find<ComboBox>(l_objAdvance, "comboBox_RegExpTemplates_" + p_iRow), p_strTemplate);
+                    Find<TextBox>(l_objAdvance, "txt_Val_" + p_iRow).Text = p_strValue;
+                    Select(Find<ComboBox>(l_objAdvance, "comboBox_Conjunction_" + p_iRow), p_strConjunction);
+                };
+                Click(Find<PictureBox>(l_objAdvance, "pict_AddCriteria_1"));
+
+                // Subject starts with "lun" OR ends with "ice".
+                l_SetRow(1, "Subject", "StartsWith", "Lun", "OR");
+                l_SetRow(2, "Subject", "EndsWith", "ice", "OR");
+                RunSearch(p_objSearch, () => Click(Find<PictureBox>(l_objAdvance, "pict_Search")));
+                Assert.Equal(new[] { "Invoice", "Lunch" }, Hits(p_objSearch));
+                Assert.Equal(new[] { "Subject" }, l_objAdvance.GetRegexFieldNames());
+
+                // Body contains "zeppelin" AND subject starts with "hol".
+                l_SetRow(1, "Body", "Contains", "zeppelin", "AND");
+                l_SetRow(2, "Subject", "StartsWith", "hol", "OR");
+                RunSearch(p_objSearch, () => Click(Find<PictureBox>(l_objAdvance, "pict_Search")));
+                Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
+            }, AnswerNoToSaving);
+            Assert.All(l_lstAlerts, a => Assert.Contains(ANOTHER_RESULT_OPEN, a));
+        }
+
+        [Fact]
+        public void ProximitySearch_FindsTwoWordsWithinTheDistance()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
+            {
+                SelectSearchTab(p_objSearch, "tabPage_Proximity");
+                ProximitySearch l_objProximity = Find<ProximitySearch>(p_objSearch, "proximitySearch1");
+                TextBox l_txtWords = Find<TextBox>(l_objProximity, "textBox_ProximityGlobalSearch");
+                NumericUpDown l_numDistance = Find<NumericUpDown>(l_objProximity, "numericUpDown_Distance");
+                Button l_btnSearch = Find<Button>(l_objProximity, "btnSearch");
+
+                // "The zeppelin museum is nearby": two words lie between the two.
+                l_txtWords.Text = "zeppelin nearby";
+                l_numDistance.Value = 1;
+                RunSearch(p_objSearch, () => l_btnSearch.PerformClick());
+                Assert.Empty(Hits(p_objSearch));
+                l_numDistance.Value = 2;
+                RunSearch(p_objSearch, () => l_btnSearch.PerformClick());
+                Assert.Equal(new[] { "Lunch" }, Hits(p_objSearch));
+
+                // One word is refused and nothing is searched.
+                l_txtWords.Text = "zeppelin";
+                bool l_blStarted = false;
+                p_objSearch.OnSearchStarted += () => l_blStarted = true;
+                l_btnSearch.PerformClick();
+                Pump(500);
+                Assert.False(l_blStarted);
+            }, AnswerNoToSaving);
+            Assert.Equal(new[] { "MessageBoxForm: PrinoVex Search | Please enter at least two words for a proximity search." }, l_lstAlerts);
+        }
+
+        [Fact]
+        public void StopAndNewSearchAndClose_EndTheSearchAndClearTheResults()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
+            {
+                // The engine is held in each search until the test lets it go, as a slow search
+                // over many mails would be.
+                ManualResetEvent l_objGate = new ManualResetEvent(true);
+                bool l_blInEngine = false;
+                FieldInfo l_objField = typeof(SearchUserControl).GetField("OnSearchClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                SearchUserControl.StartSearchEventHandler l_objEngine = (SearchUserControl.StartSearchEventHandler)l_objField.GetValue(p_objSearch);
+                l_objField.SetValue(p_objSearch, new SearchUserControl.StartSearchEventHandler((SearchParams p_objParams, out SearchReturnTypeParams p_objResult) =>
+                {
+                    l_blInEngine = true;
+                    l_objEngine(p_objParams, out p_objResult);
+                    l_objGate.WaitOne();
+                }));
+                TextBox l_txtSearch = Find<TextBox>(p_objSearch, "txtSearchString");
+                Button l_btnSearch = Find<Button>(p_objSearch, "btnSearch");
+                Action<Action> l_StopRunningSearch = p_Stop =>
+                {
+                    l_objGate.Reset();
+                    l_blInEngine = false;
+                    l_txtSearch.Text = "zeppelin";
+                    l_btnSearch.PerformClick();
+                    WaitFor(() => l_blInEngine && p_objSearch.SearchState == enumSearchState.Running);
+                    p_Stop();
+                    Pump(300);
+                    l_objGate.Set();
+                    WaitFor(() => p_objSearch.SearchState != enumSearchState.Running);
+                    Pump(1500);
+                    Assert.Equal(0, Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages.Count);
+                };
+
+                // Stop: asks, then ends the running search with no results shown.
+                l_StopRunningSearch(() => Find<Button>(p_objSearch, "btnStopCurrentSearch").PerformClick());
+
+                // Start Search while a search runs: asks, then stops it.
+                l_StopRunningSearch(() => ((ToolStripMenuItem)Find<ToolStrip>(p_objSearch, "toolStripSearch").Items.OfType<ToolStripDropDownButton>().Single()
+                    .DropDownItems["startSearchToolStripMenuItem"]).PerformClick());
+
+                // The search runs normally after being stopped; closing its results asks whether
+                // to save them first, and on No clears them and the search box.
+                GeneralSearch(p_objSearch, "General Search", "zeppelin");
+                Assert.Equal(new[] { "Holiday photos", "Lunch" }, Hits(p_objSearch));
+                Find<ToolStrip>(p_objSearch, "toolStripSearch").Items["btnCloseSearchResults"].PerformClick();
+                WaitFor(() => Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages.Count == 0);
+                Assert.Equal("", l_txtSearch.Text);
+            }, p_strMessage => p_strMessage.StartsWith(SEARCH_BUSY) ? DialogResult.Yes : AnswerNoToSaving(p_strMessage));
+            Assert.Equal(3, l_lstAlerts.Count);
+            Assert.Contains(SEARCH_BUSY, l_lstAlerts[0]);
+            Assert.Contains(SEARCH_BUSY, l_lstAlerts[1]);
+            Assert.Contains(ANOTHER_RESULT_OPEN, l_lstAlerts[2]);
+        }
+
+        [Fact]
+        public void SearchSettings_TheNextSearchLooksOnlyInTheChosenItemTypes()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
+            {
+                ToolStripItem l_btnSettings = Find<ToolStrip>(p_objSearch, "toolStripSearch").Items["toolStripButtonSearchSettings"];
+                Action<string[]> l_Choose = p_arrItemTypes => UseDialog<SearchSettingsForm>(() => l_btnSettings.PerformClick(), p_objDialog =>
+                {
+                    CheckedListBox l_chkItemTypes = Find<CheckedListBox>(p_objDialog, "chkItemTypes");
+                    for (int i = 0; i < l_chkItemTypes.Items.Count; i++)
+                        l_chkItemTypes.SetItemChecked(i, p_arrItemTypes.Contains(l_chkItemTypes.Items[i].ToString()));
+                    Find<Button>(p_objDialog, "btnSave").PerformClick();
+                    if (p_objDialog.Visible)
+                        Find<Button>(p_objDialog, "btnCancel").PerformClick();
+                });
+
+                // Attachments only.
+                l_Choose(new[] { "ATTACHMENT" });
+                GeneralSearch(p_objSearch, "General Search", "zeppelin");
+                Assert.Empty(Hits(p_objSearch));
+                Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
+
+                // None is refused; the choice stays.
+                l_Choose(new string[0]);
+                GeneralSearch(p_objSearch, "General Search", "zeppelin");
+                Assert.Empty(Hits(p_objSearch));
+                Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
+            }, AnswerNoToSaving);
+            Assert.Equal(new[] {
+                "MessageBoxForm: PrinoVex Search | The settings were saved successfully.",
+                "MessageBoxForm: PrinoVex Search | Select at least one item type to search in." },
+                l_lstAlerts.Where(a => !a.Contains(ANOTHER_RESULT_OPEN)));
+        }
+
+        [Fact]
+        public void Keywords_EachKeywordIsSearchedAndItsResultsLoad()
+        {
+            List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
+            {
+                string l_strCSVFile = Path.Combine(p_strFolder, "keywords.csv");
+                File.WriteAllText(l_strCSVFile, "zeppelin\r\n");
+                List<string> l_lstLoaded = new List<string>();
+                p_objSearch.OnProcessKeywordComplete += () => l_lstLoaded.Add(Find<Label>(p_objSearch, "lblFoundItems").Text);
+
+                UseDialog<KeywordForm>(() => Find<ToolStrip>(p_objSearch, "toolStripSearch").Items["toolStripBtn_AddKeywords"].PerformClick(), p_objDialog =>
+                {
+                    Find<TextBox>(p_objDialog, "txtKeywords").Text = "invoice";
+                    Find<TextBox>(p_objDialog, "txtCSVFile").Text = l_strCSVFile;
+                    Find<Button>(p_objDialog, "btnOk").PerformClick();
+                });
+
+                // The typed keyword first (one mail), then the one of the CSV file (two mails and
+                // an attachment); the last one loaded stays on show.
+                WaitFor(() => l_lstLoaded.Count == 2);
+                Pump(1500);
+                Assert.Equal(new[] { "1", "3" }, l_lstLoaded);
+                Assert.Equal(new[] { "Holiday photos", "Lunch" }, Hits(p_objSearch));
+                Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
             });
             Assert.Empty(l_lstAlerts);
         }

@@ -52,7 +52,6 @@ namespace Tests.SearchUI
         /// </summary>
         private static List<string> RunSearchWindow(Action<string, Form, Control> p_Test)
         {
-            log4net.Config.BasicConfigurator.Configure(); // DEBUG
             string l_strFolder = MakeMailFolder();
             return WindowCatcher.Run(() =>
             {
@@ -62,6 +61,9 @@ namespace Tests.SearchUI
                     l_objForm.Show();
                     Control l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
+                    // Each test has a UI thread of its own; Mono's WinForms context posts to the first
+                    // one only, so the search's background workers report back through the window.
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowContext(l_objForm));
                     p_Test(l_strFolder, l_objForm, l_objSearch);
                 }
                 finally
@@ -69,6 +71,26 @@ namespace Tests.SearchUI
                     l_objForm.Close();
                 }
             }, 120000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any());
+        }
+
+        private class WindowContext : System.Threading.SynchronizationContext
+        {
+            private readonly Control m_objWindow;
+
+            internal WindowContext(Control p_objWindow)
+            {
+                m_objWindow = p_objWindow;
+            }
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state)
+            {
+                m_objWindow.BeginInvoke(d, state);
+            }
+
+            public override void Send(System.Threading.SendOrPostCallback d, object state)
+            {
+                m_objWindow.Invoke(d, state);
+            }
         }
 
         private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
@@ -101,7 +123,7 @@ namespace Tests.SearchUI
             Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
             // The click first stops the previous search, which completes too; the new search has
             // ended once it has started and completed.
-            try { WaitFor(() => l_blStarted && l_objSearch.SearchState == enumSearchState.Completed); } catch (TimeoutException) { throw new Exception("DEBUG started=" + l_blStarted + " state=" + l_objSearch.SearchState); }
+            WaitFor(() => l_blStarted && l_objSearch.SearchState == enumSearchState.Completed);
             l_objSearch.OnSearchStarted -= l_objStarted;
         }
 
@@ -175,20 +197,23 @@ namespace Tests.SearchUI
             {
                 Search(p_objSearch, "zeppelin");
                 WaitFor(() => ResultRows(p_objSearch, "tabPageMail").Count == 2);
-                TabPage l_objMailPage = Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"];
-                DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
-                int l_iRow = ResultRows(p_objSearch, "tabPageMail").FindIndex(r => r.Contains("Holiday photos"));
-
-                l_objGrid.ClearSelection();
-                l_objGrid.Rows[l_iRow].Selected = true;
-
                 Panel l_objPreviewPane = Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2;
-                RichTextBox l_rtbBody = null;
-                WaitFor(() => (l_rtbBody = AllControls(l_objPreviewPane).OfType<RichTextBox>().FirstOrDefault()) != null
-                    && l_rtbBody.Text.Contains("photos from the zeppelin trip"));
-                Assert.Contains("Subject: Holiday photos", AllControls(l_objPreviewPane).OfType<TextBox>().First(t => t.Name == "txtHeader").Text);
-                int l_iHit = l_rtbBody.Text.IndexOf("zeppelin", StringComparison.Ordinal);
-                l_rtbBody.Select(l_iHit, "zeppelin".Length);
+                Func<TextBox> l_objHeader = () => AllControls(l_objPreviewPane).OfType<TextBox>().FirstOrDefault(t => t.Name == "txtHeader");
+                // On the Mail tab the first mail found is shown at once; the other one is picked in
+                // the list.
+                TabControl l_objResultTabs = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
+                TabPage l_objMailPage = l_objResultTabs.TabPages["tabPageMail"];
+                l_objResultTabs.SelectedTab = l_objMailPage;
+                WaitFor(() => l_objHeader() != null && l_objHeader().Text.Contains("Subject: "));
+                string l_strOther = l_objHeader().Text.Contains("Subject: Lunch") ? "Holiday photos" : "Lunch";
+                DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
+                l_objGrid.ClearSelection();
+                l_objGrid.Rows[ResultRows(p_objSearch, "tabPageMail").FindIndex(r => r.Contains(l_strOther))].Selected = true;
+
+                WaitFor(() => l_objHeader().Text.Contains("Subject: " + l_strOther));
+                RichTextBox l_rtbBody = AllControls(l_objPreviewPane).OfType<RichTextBox>().Single();
+                Assert.Contains(l_strOther == "Lunch" ? "The zeppelin museum is nearby." : "photos from the zeppelin trip", l_rtbBody.Text);
+                l_rtbBody.Select(l_rtbBody.Text.IndexOf("zeppelin", StringComparison.Ordinal), "zeppelin".Length);
                 Assert.True(l_rtbBody.SelectionFont.Bold);
                 l_rtbBody.Select(0, 4);
                 Assert.False(l_rtbBody.SelectionFont.Bold);
