@@ -92,7 +92,7 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
         {
             m_txtHeader = new TextBox() { Name = "txtHeader", Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, BackColor = SystemColors.Window };
             m_rtbBody = new RichTextBox() { Name = "rtbBody", ReadOnly = true, Dock = DockStyle.Fill, BackColor = SystemColors.Window };
-            m_splitContainer = new SplitContainer() { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
+            m_splitContainer = new SplitContainer() { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel1 };
             m_splitContainer.Panel1.Controls.Add(m_txtHeader);
             m_splitContainer.Panel2.Controls.Add(m_rtbBody);
             m_txtProperties = new TextBox() { Name = "txtProperties", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, BackColor = SystemColors.Window };

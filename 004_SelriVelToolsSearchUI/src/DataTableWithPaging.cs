@@ -329,6 +329,8 @@ namespace SelriVel.Tools.SearchUI
                         {
                             System.Threading.Interlocked.Increment(ref m_endIndex);
                         }
+                        // Through the property, so the start and end labels follow.
+                        EndIndex = m_endIndex;
                         return isSuccess = true;
                     }
                     finally
@@ -420,6 +422,8 @@ namespace SelriVel.Tools.SearchUI
                         }
                     }
                 }
+                // The scroll moved both ends; the property tells the listeners.
+                StartIndex = m_startIndex;
             }
             catch (Exception e)
             {

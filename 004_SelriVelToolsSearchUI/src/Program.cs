@@ -236,13 +236,26 @@ namespace SelriVel.Tools.SearchUI
         }
 
         /// <summary>
-        /// The engine asks for the attachment it is to index by the attachment's ID.
+        /// The engine asks for the attachment it is to index by the attachment's ID. It drops the
+        /// bytes of what it gets once they are indexed, so it gets a copy; the preview keeps the
+        /// original.
         /// </summary>
         private object GetIndexAttachmentData(object p_objAttachmentID)
         {
             object l_objItem;
             m_dictItems.TryGetValue(GetItemKey(p_objAttachmentID), out l_objItem);
-            return l_objItem;
+            Attachment l_objAttachment = l_objItem as Attachment;
+            if (l_objAttachment == null)
+                return null;
+            Attachment l_objCopy = new Attachment();
+            l_objCopy.Attachment_ID = l_objAttachment.Attachment_ID;
+            l_objCopy.FileName = l_objAttachment.FileName;
+            l_objCopy.Extension = l_objAttachment.Extension;
+            l_objCopy.AsArray = l_objAttachment.AsArray;
+            l_objCopy.FileSize = l_objAttachment.FileSize;
+            l_objCopy.IsEmbeded = l_objAttachment.IsEmbeded;
+            l_objCopy.EmbeddedMessage = l_objAttachment.EmbeddedMessage;
+            return l_objCopy;
         }
 
         #endregion

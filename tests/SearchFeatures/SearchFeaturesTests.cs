@@ -154,7 +154,8 @@ namespace Tests.SearchFeatures
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             p_objSearch.OnSearchStarted += l_objStarted;
             p_Click();
-            WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
+            try { WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed); }
+            catch (TimeoutException) { throw new TimeoutException("DEBUG started=" + l_blStarted + " state=" + p_objSearch.SearchState); }
             p_objSearch.OnSearchStarted -= l_objStarted;
             // The result workers add their rows after the search has ended.
             Pump(1500);

@@ -874,8 +874,9 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
                 {
                     // When the index is past the results held so far, the next batch is requested
                     // from the search engine starting at that index with paging on, and appended,
-                    // so m_ResultArray grows on demand while the grid pages forward.
-                    List<PrinoVex.ISearch.ISearch.Result> lstTempResults = OnGetSearchResultsEvent(MessageClass.GetMessagingTypeOfISearch(this.GetType()), p_index, true);
+                    // so m_ResultArray grows on demand while the grid pages forward. The engine
+                    // counts its start from one, as GetCheckedItems does.
+                    List<PrinoVex.ISearch.ISearch.Result> lstTempResults = OnGetSearchResultsEvent(MessageClass.GetMessagingTypeOfISearch(this.GetType()), p_index + 1, true);
                     if (lstTempResults != null && lstTempResults.Count > 0)
                     {
                         m_ResultArray.AddRange(lstTempResults);
