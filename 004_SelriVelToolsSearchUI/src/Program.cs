@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using MimeKit;
@@ -48,7 +50,7 @@ namespace SelriVel.Tools.SearchUI
             l_objParams.GridViewHeaders_XML_FileName = Path.Combine(SearchHost.ProgramFolder, "XML", "GridViewHeaders.xml");
             l_objParams.ShowFilterControl = true;
             l_objParams.ShowAttachemnts = true;
-            l_objParams.ShowCalendars = false;
+            l_objParams.ShowCalendars = true;
             l_objParams.ShowContacts = false;
             l_objParams.PerformGlobalSearchOnSingleConcatenatedField = true;
 
@@ -116,7 +118,7 @@ namespace SelriVel.Tools.SearchUI
 
         /// <summary>
         /// Reads every .eml file of the mail folder and hands its fields and attachments to the
-        /// engine.
+        /// engine, and every .ics file as a calendar item.
         /// </summary>
         internal void IndexFolder()
         {
@@ -141,7 +143,59 @@ namespace SelriVel.Tools.SearchUI
                     SearchUserControl.LogError(CLASS_NAME, "IndexFolder: " + l_arrFiles[i], ex);
                 }
             }
+            string[] l_arrCalendars = Directory.GetFiles(m_strMailFolder, "*.ics");
+            Array.Sort(l_arrCalendars, StringComparer.Ordinal);
+            for (int i = 0; i < l_arrCalendars.Length; i++)
+            {
+                try
+                {
+                    // The calendar items get IDs of their own, apart from the mails' numbers.
+                    AppointmentItem l_objAppointment = ReadAppointment(l_arrCalendars[i], new AppointmentID(m_objFolderID, "ics" + i));
+                    m_dictItems[GetItemKey(l_objAppointment.Appointment_ID)] = l_objAppointment;
+                    m_objSearcher.Index(GetIndexParams(l_objAppointment, l_objWorkerCount));
+                }
+                catch (Exception ex)
+                {
+                    SearchUserControl.LogError(CLASS_NAME, "IndexFolder: " + l_arrCalendars[i], ex);
+                }
+            }
             m_objSearcher.CloseIndex(l_objWorkerCount, l_strFolderID, m_strMailFolder);
+        }
+
+        /// <summary>
+        /// Reads the event of an .ics file: its summary, location, description, start and end.
+        /// </summary>
+        private static AppointmentItem ReadAppointment(string p_strPath, AppointmentID p_objID)
+        {
+            AppointmentItem l_objAppointment = new AppointmentItem();
+            l_objAppointment.Appointment_ID = p_objID;
+            l_objAppointment.ICSPath = p_strPath;
+            // A folded line goes on in the next line that starts with a space or a tab.
+            foreach (string l_strLine in Regex.Replace(File.ReadAllText(p_strPath), "\r?\n[ \t]", string.Empty).Split('\n'))
+            {
+                int l_iColon = l_strLine.IndexOf(':');
+                if (l_iColon < 0)
+                    continue;
+                string l_strValue = l_strLine.Substring(l_iColon + 1).TrimEnd('\r').Replace("\\n", "\n").Replace("\\N", "\n").Replace("\\,", ",").Replace("\\;", ";").Replace("\\\\", "\\");
+                switch (l_strLine.Substring(0, l_iColon).Split(';')[0].ToUpperInvariant())
+                {
+                    case "SUMMARY": l_objAppointment.Subject = l_strValue; break;
+                    case "LOCATION": l_objAppointment.Location = l_strValue; break;
+                    case "DESCRIPTION": l_objAppointment.Body = l_strValue; break;
+                    case "DTSTART": l_objAppointment.Start = ReadICSDate(l_strValue); break;
+                    case "DTEND": l_objAppointment.End = ReadICSDate(l_strValue); break;
+                }
+            }
+            return l_objAppointment;
+        }
+
+        /// <summary>
+        /// An .ics date: a day, a local time, or a UTC time (ending in Z), given as local time.
+        /// </summary>
+        private static DateTime ReadICSDate(string p_strValue)
+        {
+            return DateTime.ParseExact(p_strValue, new string[] { "yyyyMMdd'T'HHmmss'Z'", "yyyyMMdd'T'HHmmss", "yyyyMMdd" }, CultureInfo.InvariantCulture,
+                p_strValue.EndsWith("Z") ? DateTimeStyles.AssumeUniversal : DateTimeStyles.AssumeLocal);
         }
 
         private Mail ReadMail(MimeMessage p_objMessage, MailID p_objMailID)
@@ -232,6 +286,29 @@ namespace SelriVel.Tools.SearchUI
                 l_lstAttachFields.Add(l_objField);
             }
             l_objParams.AttachmentObj = l_lstAttachFields.ToArray();
+            return l_objParams;
+        }
+
+        private IndexParams GetIndexParams(AppointmentItem p_objAppointment, WorkerCounter p_objWorkerCount)
+        {
+            IndexParams l_objParams = new IndexParams();
+            l_objParams.FilePath = p_objAppointment.ICSPath;
+            l_objParams.FolderID = m_objFolderID.GetUniqueFolderID();
+            l_objParams.Id = p_objAppointment.Appointment_ID;
+            l_objParams.objWorkerCount = p_objWorkerCount;
+            l_objParams.AttachFolderPath = PreviewFolder;
+            l_objParams.Fields = new Hashtable();
+            l_objParams.Fields.Add("Subject", p_objAppointment.Subject);
+            l_objParams.Fields.Add("Location", p_objAppointment.Location);
+            l_objParams.Fields.Add("Body", p_objAppointment.Body);
+            l_objParams.Fields.Add("ItemType", ISearch.ItemType.calendar.ToString());
+            l_objParams.Fields.Add(MessageClass.FOLDER_ID, m_objFolderID.GetUniqueFolderID());
+            l_objParams.DateFields = new Hashtable();
+            l_objParams.DateFields.Add("Start", p_objAppointment.Start);
+            l_objParams.DateFields.Add("End", p_objAppointment.End);
+            l_objParams.ConcatAllSearchableFieldsIntoNewField = true;
+            l_objParams.SearchableFieldNames = new List<string>(new string[] { "Subject", "Location", "Body" });
+            l_objParams.AttachmentObj = new ISearch.AttachField[0];
             return l_objParams;
         }
 

@@ -407,19 +407,19 @@ namespace SelriVel.Tools.SearchUI
                     }
 
                     if (!File.Exists(
-                        m_strPreviewFolderPath + "\\" + l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf"))
+                        Path.Combine(m_strPreviewFolderPath, l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf")))
                     {
                         File.WriteAllBytes(
-                            m_strPreviewFolderPath + "\\" + l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf",
+                            Path.Combine(m_strPreviewFolderPath, l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf"),
                             ms.ToArray());
                     }
                     else
                     {
                         File.WriteAllBytes(
-                            m_strPreviewFolderPath + "\\" + l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf",
+                            Path.Combine(m_strPreviewFolderPath, l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf"),
                             ms.ToArray());
                     }
-                    FilePath = m_strPreviewFolderPath + "\\" + l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf";
+                    FilePath = Path.Combine(m_strPreviewFolderPath, l_strFileName + m_intcuurentViwedPage.ToString() + ".pdf");
                 }
 
                 // The worker is created just above, so IsBusy is always false here. The check
