@@ -72,7 +72,6 @@ namespace Tests.SearchFeatures
                     l_objForm.Show();
                     SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
-                    SynchronizationContext.SetSynchronizationContext(new WindowContext(l_objForm));
                     p_Test(l_strFolder, l_objSearch);
                 }
                 finally
@@ -145,6 +144,17 @@ namespace Tests.SearchFeatures
         }
 
         /// <summary>
+        /// Runs the click that starts a search. The search's background workers report back
+        /// through the window: the window context is set again, since WinForms puts its own back
+        /// whenever a control is created.
+        /// </summary>
+        private static void Start(SearchUserControl p_objSearch, Action p_Click)
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(p_objSearch));
+            p_Click();
+        }
+
+        /// <summary>
         /// Runs the click (a search button) and waits until the search it starts has ended and
         /// its result rows are loaded.
         /// </summary>
@@ -153,9 +163,8 @@ namespace Tests.SearchFeatures
             bool l_blStarted = false;
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             p_objSearch.OnSearchStarted += l_objStarted;
-            p_Click();
-            try { WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed); }
-            catch (TimeoutException) { throw new TimeoutException("DEBUG started=" + l_blStarted + " state=" + p_objSearch.SearchState); }
+            Start(p_objSearch, p_Click);
+            WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
             p_objSearch.OnSearchStarted -= l_objStarted;
             // The result workers add their rows after the search has ended.
             Pump(1500);
@@ -294,7 +303,7 @@ namespace Tests.SearchFeatures
                 l_dtpTo.Value = new DateTime(2020, 6, 3);
                 bool l_blStarted = false;
                 p_objSearch.OnSearchStarted += () => l_blStarted = true;
-                Find<Button>(p_objSearch, "btnSearch").PerformClick();
+                Start(p_objSearch, () => Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick());
                 Pump(500);
                 Assert.False(l_blStarted);
                 Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
@@ -375,7 +384,7 @@ namespace Tests.SearchFeatures
                 l_txtWords.Text = "zeppelin";
                 bool l_blStarted = false;
                 p_objSearch.OnSearchStarted += () => l_blStarted = true;
-                l_btnSearch.PerformClick();
+                Start(p_objSearch, () => l_btnSearch.PerformClick());
                 Pump(500);
                 Assert.False(l_blStarted);
             }, AnswerNoToSaving);
@@ -400,13 +409,13 @@ namespace Tests.SearchFeatures
                     l_objGate.WaitOne();
                 }));
                 TextBox l_txtSearch = Find<TextBox>(p_objSearch, "txtSearchString");
-                Button l_btnSearch = Find<Button>(p_objSearch, "btnSearch");
+                Button l_btnSearch = Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch");
                 Action<Action> l_StopRunningSearch = p_Stop =>
                 {
                     l_objGate.Reset();
                     l_blInEngine = false;
                     l_txtSearch.Text = "zeppelin";
-                    l_btnSearch.PerformClick();
+                    Start(p_objSearch, () => l_btnSearch.PerformClick());
                     WaitFor(() => l_blInEngine && p_objSearch.SearchState == enumSearchState.Running);
                     p_Stop();
                     Pump(300);

@@ -61,9 +61,6 @@ namespace Tests.SearchUI
                     l_objForm.Show();
                     Control l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
-                    // Each test has a UI thread of its own; Mono's WinForms context posts to the first
-                    // one only, so the search's background workers report back through the window.
-                    System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowContext(l_objForm));
                     p_Test(l_strFolder, l_objForm, l_objSearch);
                 }
                 finally
@@ -71,26 +68,6 @@ namespace Tests.SearchUI
                     l_objForm.Close();
                 }
             }, 120000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any());
-        }
-
-        private class WindowContext : System.Threading.SynchronizationContext
-        {
-            private readonly Control m_objWindow;
-
-            internal WindowContext(Control p_objWindow)
-            {
-                m_objWindow = p_objWindow;
-            }
-
-            public override void Post(System.Threading.SendOrPostCallback d, object state)
-            {
-                m_objWindow.BeginInvoke(d, state);
-            }
-
-            public override void Send(System.Threading.SendOrPostCallback d, object state)
-            {
-                m_objWindow.Invoke(d, state);
-            }
         }
 
         private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
