@@ -81,6 +81,11 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
         protected RichTextBox m_rtbBody;
         protected TextBox m_txtProperties;
 
+        /// <summary>
+        /// The highlighted body last shown, drawn again when the body box gets its window.
+        /// </summary>
+        private string m_strBodyHtml;
+
         private static readonly Regex s_regexSpan = new Regex("<span[^>]*background-color:\\s*([#A-Za-z0-9]+)[^>]*>(.*?)</span>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_regexBreak = new Regex("<br\\s*/?>|</p>|</div>|</tr>", RegexOptions.IgnoreCase);
         private static readonly Regex s_regexTag = new Regex("<[^>]*>", RegexOptions.Singleline);
@@ -92,6 +97,9 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
         {
             m_txtHeader = new TextBox() { Name = "txtHeader", Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, BackColor = SystemColors.Window };
             m_rtbBody = new RichTextBox() { Name = "rtbBody", ReadOnly = true, Dock = DockStyle.Fill, BackColor = SystemColors.Window };
+            // Mono's RichTextBox drops the formatting given before its window exists, as when an
+            // item is shown before the preview is put on screen; it is given again once it exists.
+            m_rtbBody.HandleCreated += delegate { m_rtbBody.BeginInvoke(new MethodInvoker(delegate { ShowHighlightedHtml(m_strBodyHtml); })); };
             m_splitContainer = new SplitContainer() { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel1 };
             m_splitContainer.Panel1.Controls.Add(m_txtHeader);
             m_splitContainer.Panel2.Controls.Add(m_rtbBody);
@@ -131,6 +139,7 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
             if (p_objItem == null)
             {
                 m_txtHeader.Text = string.Empty;
+                m_strBodyHtml = null;
                 m_rtbBody.Clear();
                 m_txtProperties.Text = string.Empty;
                 return;
@@ -211,6 +220,7 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
         /// </summary>
         private void ShowHighlightedHtml(string p_strHtml)
         {
+            m_strBodyHtml = p_strHtml;
             StringBuilder l_sbText = new StringBuilder();
             List<KeyValuePair<Point, Color>> l_lstHits = new List<KeyValuePair<Point, Color>>();
             string l_strHtml = s_regexBreak.Replace(p_strHtml ?? string.Empty, "\n");

@@ -180,9 +180,9 @@ namespace Tests.Export
                     Find<TextBox>(l_objSearch, "txtSearchString").Text = "zeppelin";
                     Find<Button>(Find<Panel>(l_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
                     TabPage l_objMailPage = null;
-                    try { WaitFor(() => (l_objMailPage = Find<TabControl>(l_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]) != null
+                    WaitFor(() => (l_objMailPage = Find<TabControl>(l_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]) != null
                         && AllControls(l_objMailPage).OfType<DataGridView>().Single().Rows.Count == 2
-                        && Find<Button>(l_objMailPage, "btnExportSelected").Enabled); } catch (TimeoutException) { throw new Exception("DIAG page=" + (l_objMailPage != null) + " tabs=" + string.Join(",", Find<TabControl>(l_objSearch, "CustomTabSearchResult").TabPages.Cast<TabPage>().Select(t => t.Name)) + (l_objMailPage == null ? "" : " rows=" + AllControls(l_objMailPage).OfType<DataGridView>().Single().Rows.Count + " en=" + Find<Button>(l_objMailPage, "btnExportSelected").Enabled) + " state=" + l_objSearch.SearchState); }
+                        && Find<Button>(l_objMailPage, "btnExportSelected").Enabled);
                     DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
                     Button l_btnExportSelected = Find<Button>(l_objMailPage, "btnExportSelected");
 

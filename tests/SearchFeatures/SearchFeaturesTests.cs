@@ -66,17 +66,22 @@ namespace Tests.SearchFeatures
             string l_strFolder = MakeMailFolder();
             return WindowCatcher.Run(() =>
             {
+                // The search's background workers report back through the window (WindowContext),
+                // which stays in place while WinForms installs no context of its own.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
                 Form l_objForm = Program.CreateSearchForm(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"));
                 try
                 {
                     l_objForm.Show();
                     SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
+                    SynchronizationContext.SetSynchronizationContext(new WindowContext(l_objForm));
                     p_Test(l_strFolder, l_objSearch);
                 }
                 finally
                 {
                     l_objForm.Close();
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
                 }
             }, 120000,
             p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is KeywordForm || p_objForm is SearchSettingsForm,
@@ -144,17 +149,6 @@ namespace Tests.SearchFeatures
         }
 
         /// <summary>
-        /// Runs the click that starts a search. The search's background workers report back
-        /// through the window: the window context is set again, since WinForms puts its own back
-        /// whenever a control is created.
-        /// </summary>
-        private static void Start(SearchUserControl p_objSearch, Action p_Click)
-        {
-            SynchronizationContext.SetSynchronizationContext(new WindowContext(p_objSearch));
-            p_Click();
-        }
-
-        /// <summary>
         /// Runs the click (a search button) and waits until the search it starts has ended and
         /// its result rows are loaded.
         /// </summary>
@@ -163,7 +157,7 @@ namespace Tests.SearchFeatures
             bool l_blStarted = false;
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             p_objSearch.OnSearchStarted += l_objStarted;
-            Start(p_objSearch, p_Click);
+            p_Click();
             WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
             p_objSearch.OnSearchStarted -= l_objStarted;
             // The result workers add their rows after the search has ended.
@@ -303,7 +297,7 @@ namespace Tests.SearchFeatures
                 l_dtpTo.Value = new DateTime(2020, 6, 3);
                 bool l_blStarted = false;
                 p_objSearch.OnSearchStarted += () => l_blStarted = true;
-                Start(p_objSearch, () => Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick());
+                Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
                 Pump(500);
                 Assert.False(l_blStarted);
                 Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
@@ -384,7 +378,7 @@ namespace Tests.SearchFeatures
                 l_txtWords.Text = "zeppelin";
                 bool l_blStarted = false;
                 p_objSearch.OnSearchStarted += () => l_blStarted = true;
-                Start(p_objSearch, () => l_btnSearch.PerformClick());
+                l_btnSearch.PerformClick();
                 Pump(500);
                 Assert.False(l_blStarted);
             }, AnswerNoToSaving);
@@ -415,7 +409,7 @@ namespace Tests.SearchFeatures
                     l_objGate.Reset();
                     l_blInEngine = false;
                     l_txtSearch.Text = "zeppelin";
-                    Start(p_objSearch, () => l_btnSearch.PerformClick());
+                    l_btnSearch.PerformClick();
                     WaitFor(() => l_blInEngine && p_objSearch.SearchState == enumSearchState.Running);
                     p_Stop();
                     Pump(300);

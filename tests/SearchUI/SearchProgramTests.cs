@@ -97,6 +97,9 @@ namespace Tests.SearchUI
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             l_objSearch.OnSearchStarted += l_objStarted;
             Find<TextBox>(p_objSearch, "txtSearchString").Text = p_strText;
+            // The search's background workers report back through the window (see WindowContext);
+            // set again before each search, since WinForms puts its own back when controls are made.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowContext(p_objSearch));
             Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
             // The click first stops the previous search, which completes too; the new search has
             // ended once it has started and completed.

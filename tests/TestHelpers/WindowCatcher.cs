@@ -43,11 +43,6 @@ namespace Tests.TestHelpers
                     }
                 };
                 l_Timer.Start();
-                // Mono's WinForms context posts to the first UI thread of the process only; each Run has
-                // a UI thread of its own, so what background workers post comes back through a control of it.
-                Control l_Marshal = new Control();
-                l_Marshal.CreateControl();
-                SynchronizationContext.SetSynchronizationContext(new ControlContext(l_Marshal));
                 try { p_Action(); }
                 catch (Exception ex) { l_Error = ex; }
                 finally { l_Timer.Dispose(); }
@@ -60,18 +55,6 @@ namespace Tests.TestHelpers
             if (l_Error != null)
                 throw new TargetInvocationException(l_Error);
             return l_Windows;
-        }
-
-        /// <summary>Posts to the thread of the given control.</summary>
-        private class ControlContext : SynchronizationContext
-        {
-            private readonly Control m_Control;
-
-            internal ControlContext(Control p_Control) { m_Control = p_Control; }
-
-            public override void Post(SendOrPostCallback d, object state) { m_Control.BeginInvoke(d, state); }
-
-            public override void Send(SendOrPostCallback d, object state) { m_Control.Invoke(d, state); }
         }
     }
 }
