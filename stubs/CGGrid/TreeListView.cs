@@ -364,7 +364,9 @@ namespace CG.Controls.Grid
             TreeListRow l_Row = RowAt(e.RowIndex);
             if (l_Row == null || l_Row.RowDetails == null || !l_Row.RowDetails.IsExpanded || l_Row.RowDetails.Height <= 0) return;
             int l_Before = RowHeightOf(l_Row);
-            Rectangle l_Bounds = new Rectangle(e.RowBounds.X, e.RowBounds.Bottom - l_Row.RowDetails.Height, e.RowBounds.Width, l_Row.RowDetails.Height);
+            // The band starts after a check box column: the grid draws the box in the middle of the row.
+            int l_Indent = Columns.Count > 0 && Columns[0] is TreeListCheckBoxColumn ? base.Columns[0].Width : 0;
+            Rectangle l_Bounds = new Rectangle(e.RowBounds.X + l_Indent, e.RowBounds.Bottom - l_Row.RowDetails.Height, e.RowBounds.Width - l_Indent, l_Row.RowDetails.Height);
             RowDetailsPaint?.Invoke(this, new RowDetailsEventArgs(l_Row, l_Bounds, e.Graphics));
             if (RowHeightOf(l_Row) != l_Before) BeginInvoke(new MethodInvoker(RefreshGrouping));
         }

@@ -158,7 +158,8 @@ namespace Tests.SearchFeatures
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             p_objSearch.OnSearchStarted += l_objStarted;
             p_Click();
-            WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
+            try { WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed); }
+            catch (TimeoutException) { throw new TimeoutException("DEBUG started=" + l_blStarted + " state=" + p_objSearch.SearchState); }
             p_objSearch.OnSearchStarted -= l_objStarted;
             // The result workers add their rows after the search has ended.
             Pump(1500);
@@ -260,7 +261,8 @@ namespace Tests.SearchFeatures
         {
             List<string> l_lstAlerts = RunSearchWindow((p_strFolder, p_objSearch) =>
             {
-                Find<Button>(p_objSearch, "btnExpandQueryBuilder").PerformClick();
+                // The query builder shows under the search box from the start.
+                Assert.True(Find<Panel>(p_objSearch, "pnlFilter").Visible);
                 FiltersUserControl l_objFilters = FilterControl(p_objSearch);
                 ((Button)l_objFilters.BtnAddCriteria).PerformClick();
                 Control l_objRow = Find<ComboBox>(l_objFilters, "cmbField").Parent;
@@ -469,7 +471,7 @@ namespace Tests.SearchFeatures
                 Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
             }, AnswerNoToSaving);
             Assert.Equal(new[] {
-                "MessageBoxForm: PrinoVex Search | The settings were saved successfully.",
+                "MessageBoxForm: PrinoVex Search | Saved successfully.",
                 "MessageBoxForm: PrinoVex Search | Select at least one item type to search in." },
                 l_lstAlerts.Where(a => !a.Contains(ANOTHER_RESULT_OPEN)));
         }

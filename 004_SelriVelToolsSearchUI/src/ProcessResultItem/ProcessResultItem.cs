@@ -182,7 +182,9 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
                 m_isDuplicatesRemoved = false;
                 // Reset to unsignalled so waiters block until the next ProcessResult finishes.
                 m_StopSearchManualResetEvent.Reset();
-                CheckedRows.Clear();
+                // Nothing is checked before the first check; the paging window is reset either way.
+                if (CheckedRows != null)
+                    CheckedRows.Clear();
                 base.Reset();
             }
             catch (Exception ex)
