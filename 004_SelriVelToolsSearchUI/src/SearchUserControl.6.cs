@@ -598,6 +598,7 @@ namespace SelriVel.Tools.SearchUI
                 this.m_TabPage_AdvanceSearch = tabPage_AdvanceSearch.Name;
 
                 this.m_TabPage_PreDefinedSearch = tabPage_PreDefined.Name;
+                this.m_TabPage_Proximity = tabPage_Proximity.Name;
 
                 // Every search tab starts with the default colour saved, including tabs that are
                 // removed just after.

@@ -158,8 +158,7 @@ namespace Tests.SearchFeatures
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             p_objSearch.OnSearchStarted += l_objStarted;
             p_Click();
-            try { WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed); }
-            catch (TimeoutException) { throw new TimeoutException("DEBUG started=" + l_blStarted + " state=" + p_objSearch.SearchState); }
+            WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
             p_objSearch.OnSearchStarted -= l_objStarted;
             // The result workers add their rows after the search has ended.
             Pump(1500);
