@@ -29,7 +29,8 @@ namespace Tests.SearchFeatures
 
         /// <summary>
         /// Four mails: a (budget meeting, a phone number, an attached text with "zeppelin"), b
-        /// (lunch, zeppelin), c (holiday photos, zeppelin) and d (invoice).
+        /// (lunch, zeppelin), c (holiday photos, zeppelin) and d (invoice); and a calendar item
+        /// (zeppelin flight).
         /// </summary>
         private static string MakeMailFolder()
         {
@@ -46,6 +47,8 @@ namespace Tests.SearchFeatures
                 "text/plain; charset=utf-8", "Here are the photos from the zeppelin trip.\r\n");
             WriteMail(l_strFolder, "d.eml", "Erin <erin@example.com>", "Invoice", "Thu, 04 Jun 2020 09:00:00 +0000",
                 "text/plain; charset=utf-8", "Please pay the invoice before the meeting.\r\n");
+            File.WriteAllText(Path.Combine(l_strFolder, "mails", "e.ics"), "BEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nSUMMARY:Zeppelin flight\r\n" +
+                "DESCRIPTION:Board the zeppelin at noon.\r\nDTSTART:20200605T100000Z\r\nDTEND:20200605T120000Z\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
             return l_strFolder;
         }
 
@@ -66,22 +69,17 @@ namespace Tests.SearchFeatures
             string l_strFolder = MakeMailFolder();
             return WindowCatcher.Run(() =>
             {
-                // The search's background workers report back through the window (WindowContext),
-                // which stays in place while WinForms installs no context of its own.
-                WindowsFormsSynchronizationContext.AutoInstall = false;
                 Form l_objForm = Program.CreateSearchForm(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"));
                 try
                 {
                     l_objForm.Show();
                     SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
-                    SynchronizationContext.SetSynchronizationContext(new WindowContext(l_objForm));
                     p_Test(l_strFolder, l_objSearch);
                 }
                 finally
                 {
                     l_objForm.Close();
-                    WindowsFormsSynchronizationContext.AutoInstall = true;
                 }
             }, 120000,
             p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is KeywordForm || p_objForm is SearchSettingsForm,
@@ -203,8 +201,8 @@ namespace Tests.SearchFeatures
         }
 
         /// <summary>
-        /// The subjects (mails) or file names (attachments) on the result tab of the given name,
-        /// sorted; none when the tab is not there.
+        /// The subjects (mails, calendar items) or file names (attachments) on the result tab of
+        /// the given name, sorted; none when the tab is not there.
         /// </summary>
         private static List<string> Hits(SearchUserControl p_objSearch, string p_strTabName = "tabPageMail")
         {
@@ -212,7 +210,7 @@ namespace Tests.SearchFeatures
             if (l_objPage == null)
                 return new List<string>();
             DataGridView l_objGrid = AllControls(l_objPage).OfType<DataGridView>().Single();
-            string l_strColumn = p_strTabName == "tabPageMail" ? "Subject" : "File Name";
+            string l_strColumn = p_strTabName == "tabPageAttachment" ? "File Name" : "Subject";
             int l_iColumn = l_objGrid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == l_strColumn).Index;
             return l_objGrid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[l_iColumn].Value)).OrderBy(s => s).ToList();
         }
@@ -457,17 +455,19 @@ namespace Tests.SearchFeatures
                         Find<Button>(p_objDialog, "btnCancel").PerformClick();
                 });
 
-                // Attachments only.
-                l_Choose(new[] { "ATTACHMENT" });
+                // Attachments and calendar items, no mails.
+                l_Choose(new[] { "ATTACHMENT", "CALENDAR" });
                 GeneralSearch(p_objSearch, "General Search", "zeppelin");
                 Assert.Empty(Hits(p_objSearch));
                 Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
+                Assert.Equal(new[] { "Zeppelin flight" }, Hits(p_objSearch, "tabPageAppointmentItem"));
 
                 // None is refused; the choice stays.
                 l_Choose(new string[0]);
                 GeneralSearch(p_objSearch, "General Search", "zeppelin");
                 Assert.Empty(Hits(p_objSearch));
                 Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
+                Assert.Equal(new[] { "Zeppelin flight" }, Hits(p_objSearch, "tabPageAppointmentItem"));
             }, AnswerNoToSaving);
             Assert.Equal(new[] {
                 "MessageBoxForm: PrinoVex Search | Saved successfully.",

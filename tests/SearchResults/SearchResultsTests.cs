@@ -57,21 +57,17 @@ namespace Tests.SearchResults
         {
             return WindowCatcher.Run(() =>
             {
-                // The search's background workers report back through the window (WindowContext).
-                WindowsFormsSynchronizationContext.AutoInstall = false;
                 Form l_objForm = Program.CreateSearchForm(Path.Combine(p_strFolder, "mails"), Path.Combine(p_strFolder, "work"));
                 try
                 {
                     l_objForm.Show();
                     SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
-                    SynchronizationContext.SetSynchronizationContext(new WindowContext(l_objForm));
                     p_Test(l_objSearch);
                 }
                 finally
                 {
                     l_objForm.Close();
-                    WindowsFormsSynchronizationContext.AutoInstall = true;
                 }
             }, 180000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is AcceptSearchResultName || p_objForm is SavedSearchResultsForm);
         }

@@ -24,6 +24,12 @@ namespace Tests.TestHelpers
             Exception l_Error = null;
             Thread l_Thread = new Thread(() =>
             {
+                // Mono's WinForms context posts to the first UI thread of the process only: background workers started
+                // here report back to this thread through WindowContext.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                Control l_Marshal = new Control();
+                l_Marshal.CreateControl();
+                SynchronizationContext.SetSynchronizationContext(new WindowContext(l_Marshal));
                 HashSet<Form> l_Seen = new HashSet<Form>();
                 System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 100 };
                 l_Timer.Tick += (s, e) =>
@@ -45,7 +51,12 @@ namespace Tests.TestHelpers
                 l_Timer.Start();
                 try { p_Action(); }
                 catch (Exception ex) { l_Error = ex; }
-                finally { l_Timer.Dispose(); }
+                finally
+                {
+                    l_Timer.Dispose();
+                    l_Marshal.Dispose();
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
+                }
             });
             l_Thread.IsBackground = true;
             l_Thread.SetApartmentState(ApartmentState.STA);
