@@ -399,7 +399,7 @@ namespace SelriVel.Tools.SearchUI
         private void SearchKeywords(SearchUserControl p_objSearchUserControl, string p_strCSVFileName, string p_strKeywordList)
         {
             string l_strText = p_strKeywordList;
-            if (!string.IsNullOrEmpty(p_strCSVFileName))
+            if (!string.IsNullOrEmpty(p_strCSVFileName) && File.Exists(p_strCSVFileName))
                 l_strText += "\n" + File.ReadAllText(p_strCSVFileName);
             List<string> l_lstKeywords = new List<string>();
             foreach (string l_strKeyword in l_strText.Split(new char[] { '\r', '\n', ',' }, StringSplitOptions.RemoveEmptyEntries))
