@@ -12,6 +12,7 @@ using SelriVel.Tools.SearchUI;
 using Tests.TestHelpers;
 using TORTEZA.SysMessagingItems;
 using Xunit;
+using static Tests.TestHelpers.SearchWindow;
 
 namespace Tests.Export
 {
@@ -29,11 +30,6 @@ namespace Tests.Export
         private readonly string m_strRoot = "Exp" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         #region Helpers
-
-        private static T Find<T>(Control p_objParent, string p_strName) where T : Control
-        {
-            return (T)p_objParent.Controls.Find(p_strName, true).Single();
-        }
 
         private static string WriteEml(string p_strFolder, string p_strSubject, DateTime p_dtDate)
         {
@@ -121,28 +117,6 @@ namespace Tests.Export
             l_objTimer.Dispose();
         }
 
-        private static IEnumerable<Control> AllControls(Control p_objParent)
-        {
-            foreach (Control l_objChild in p_objParent.Controls)
-            {
-                yield return l_objChild;
-                foreach (Control l_objGrandChild in AllControls(l_objChild))
-                    yield return l_objGrandChild;
-            }
-        }
-
-        private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
-        {
-            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iTimeoutMs);
-            while (!p_Condition())
-            {
-                if (DateTime.Now > l_dtEnd)
-                    throw new TimeoutException("Condition not met in time");
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
-
         /// <summary>
         /// Ticks the check box of a row of the search result list, as a click on it does.
         /// </summary>
@@ -169,52 +143,41 @@ namespace Tests.Export
             WriteEml(l_strMails, "Lunch zeppelin", new DateTime(2020, 6, 2, 12, 0, 0));
             List<string> l_lstExported = new List<string>();
 
-            List<string> l_lstWindows = WindowCatcher.Run(() =>
+            List<string> l_lstWindows = SearchWindow.Run(l_strMails, Path.Combine(l_strMails, "..", "work"), (p_objForm, p_objSearch) =>
             {
-                Form l_objForm = Program.CreateSearchForm(l_strMails, Path.Combine(l_strMails, "..", "work"));
-                try
+                Find<TextBox>(p_objSearch, "txtSearchString").Text = "zeppelin";
+                Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
+                TabPage l_objMailPage = null;
+                WaitFor(() => (l_objMailPage = Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]) != null
+                    && AllControls(l_objMailPage).OfType<DataGridView>().Single().Rows.Count == 2
+                    && Find<Button>(l_objMailPage, "btnExportSelected").Enabled);
+                DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
+                Button l_btnExportSelected = Find<Button>(l_objMailPage, "btnExportSelected");
+
+                // The export view (modal) is driven from a timer: sign in, export, close.
+                Timer l_objTimer = new Timer { Interval = 100 };
+                l_objTimer.Tick += (s, e) =>
                 {
-                    l_objForm.Show();
-                    SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
-                    WaitFor(() => l_objSearch.Created);
-                    Find<TextBox>(l_objSearch, "txtSearchString").Text = "zeppelin";
-                    Find<Button>(Find<Panel>(l_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
-                    TabPage l_objMailPage = null;
-                    WaitFor(() => (l_objMailPage = Find<TabControl>(l_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]) != null
-                        && AllControls(l_objMailPage).OfType<DataGridView>().Single().Rows.Count == 2
-                        && Find<Button>(l_objMailPage, "btnExportSelected").Enabled);
-                    DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
-                    Button l_btnExportSelected = Find<Button>(l_objMailPage, "btnExportSelected");
+                    ExportOptionView l_objView = Application.OpenForms.OfType<ExportOptionView>().FirstOrDefault();
+                    if (l_objView == null)
+                        return;
+                    l_objTimer.Stop();
+                    SignIn(l_objView, ADMIN, ADMIN_PWD);
+                    Export(l_objView);
+                    l_lstExported.Add(Find<Label>(l_objView, "lblStatus").Text);
+                    l_objView.Close();
+                };
 
-                    // The export view (modal) is driven from a timer: sign in, export, close.
-                    Timer l_objTimer = new Timer { Interval = 100 };
-                    l_objTimer.Tick += (s, e) =>
-                    {
-                        ExportOptionView l_objView = Application.OpenForms.OfType<ExportOptionView>().FirstOrDefault();
-                        if (l_objView == null)
-                            return;
-                        l_objTimer.Stop();
-                        SignIn(l_objView, ADMIN, ADMIN_PWD);
-                        Export(l_objView);
-                        l_lstExported.Add(Find<Label>(l_objView, "lblStatus").Text);
-                        l_objView.Close();
-                    };
+                // None checked: the view opens on no items.
+                l_objTimer.Start();
+                l_btnExportSelected.PerformClick();
 
-                    // None checked: the view opens on no items.
-                    l_objTimer.Start();
-                    l_btnExportSelected.PerformClick();
-
-                    int l_iRow = l_objGrid.Rows.Cast<DataGridViewRow>().ToList().FindIndex(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.Value) == "Lunch zeppelin"));
-                    CheckRow(l_objGrid, l_iRow);
-                    l_objTimer.Start();
-                    l_btnExportSelected.PerformClick();
-                    l_objTimer.Dispose();
-                }
-                finally
-                {
-                    l_objForm.Close();
-                }
-            }, 120000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is ExportOptionView);
+                int l_iRow = l_objGrid.Rows.Cast<DataGridViewRow>().ToList().FindIndex(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.Value) == "Lunch zeppelin"));
+                CheckRow(l_objGrid, l_iRow);
+                l_objTimer.Start();
+                l_btnExportSelected.PerformClick();
+                l_objTimer.Dispose();
+            }, 120000, p_objForm => p_objForm is ExportOptionView);
 
             Assert.Equal(new[] { "0 of 0 items exported.", "1 of 1 items exported." }, l_lstExported);
             Assert.Equal(2, l_lstWindows.Count(w => w.Contains("items exported")));

@@ -11,6 +11,7 @@ using SelriVel.Tools.SearchUI.Classes;
 using SelriVel.Tools.SearchUI.UserControls;
 using Tests.TestHelpers;
 using Xunit;
+using static Tests.TestHelpers.SearchWindow;
 
 namespace Tests.SearchFeatures
 {
@@ -52,13 +53,6 @@ namespace Tests.SearchFeatures
             return l_strFolder;
         }
 
-        private static void WriteMail(string p_strFolder, string p_strName, string p_strFrom, string p_strSubject, string p_strDate, string p_strContentType, string p_strBody)
-        {
-            File.WriteAllText(Path.Combine(p_strFolder, "mails", p_strName),
-                "From: " + p_strFrom + "\r\nTo: Bob <bob@example.com>\r\nSubject: " + p_strSubject + "\r\nDate: " + p_strDate +
-                "\r\nMIME-Version: 1.0\r\nContent-Type: " + p_strContentType + "\r\n\r\n" + p_strBody);
-        }
-
         /// <summary>
         /// Starts the program on a new mail folder and hands its search control to the test. The
         /// program's window and the dialogs a test fills stay open; a message box gets the answer
@@ -67,63 +61,9 @@ namespace Tests.SearchFeatures
         private static List<string> RunSearchWindow(Action<string, SearchUserControl> p_Test, Func<string, DialogResult> p_Answer = null)
         {
             string l_strFolder = MakeMailFolder();
-            return WindowCatcher.Run(() =>
-            {
-                Form l_objForm = Program.CreateSearchForm(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"));
-                try
-                {
-                    l_objForm.Show();
-                    SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
-                    WaitFor(() => l_objSearch.Created);
-                    p_Test(l_strFolder, l_objSearch);
-                }
-                finally
-                {
-                    l_objForm.Close();
-                }
-            }, 120000,
-            p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is KeywordForm || p_objForm is SearchSettingsForm,
-            p_objForm =>
-            {
-                object l_objText = p_objForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(p_objForm);
-                return p_Answer == null || l_objText == null ? DialogResult.None : p_Answer(l_objText.ToString());
-            });
-        }
-
-        private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
-        {
-            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iTimeoutMs);
-            while (!p_Condition())
-            {
-                if (DateTime.Now > l_dtEnd)
-                    throw new TimeoutException("Condition not met in time");
-                Pump(20);
-            }
-        }
-
-        private static void Pump(int p_iMs)
-        {
-            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iMs);
-            do
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            } while (DateTime.Now < l_dtEnd);
-        }
-
-        private static T Find<T>(Control p_objParent, string p_strName) where T : Control
-        {
-            return (T)p_objParent.Controls.Find(p_strName, true).Single();
-        }
-
-        private static IEnumerable<Control> AllControls(Control p_objParent)
-        {
-            foreach (Control l_objChild in p_objParent.Controls)
-            {
-                yield return l_objChild;
-                foreach (Control l_objGrandChild in AllControls(l_objChild))
-                    yield return l_objGrandChild;
-            }
+            return SearchWindow.Run(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"),
+                (p_objForm, p_objSearch) => p_Test(l_strFolder, p_objSearch), 120000,
+                p_objForm => p_objForm is KeywordForm || p_objForm is SearchSettingsForm, p_Answer);
         }
 
         /// <summary>

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using SelriVel.Tools.SearchUI;
 using TORTEZA.SysMessagingItems;
 using Tests.SearchEngine;
 using Tests.TestHelpers;
 using Xunit;
+using static Tests.TestHelpers.SearchWindow;
 using TreeListView = CG.Controls.Grid.TreeListView;
 
 namespace Tests.SearchResults
@@ -32,9 +32,7 @@ namespace Tests.SearchResults
 
         private static void WriteMail(string p_strFolder, string p_strName, string p_strSubject, string p_strContentType, string p_strBody)
         {
-            File.WriteAllText(Path.Combine(p_strFolder, "mails", p_strName),
-                "From: Alice <alice@example.com>\r\nTo: Bob <bob@example.com>\r\nSubject: " + p_strSubject +
-                "\r\nDate: Mon, 01 Jun 2020 10:00:00 +0000\r\nMIME-Version: 1.0\r\nContent-Type: " + p_strContentType + "\r\n\r\n" + p_strBody);
+            SearchWindow.WriteMail(p_strFolder, p_strName, "Alice <alice@example.com>", p_strSubject, "Mon, 01 Jun 2020 10:00:00 +0000", p_strContentType, p_strBody);
         }
 
         /// <summary>
@@ -55,57 +53,16 @@ namespace Tests.SearchResults
         /// </summary>
         private static List<string> RunSearchWindow(string p_strFolder, Action<SearchUserControl> p_Test)
         {
-            return WindowCatcher.Run(() =>
-            {
-                Form l_objForm = Program.CreateSearchForm(Path.Combine(p_strFolder, "mails"), Path.Combine(p_strFolder, "work"));
-                try
-                {
-                    l_objForm.Show();
-                    SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
-                    WaitFor(() => l_objSearch.Created);
-                    p_Test(l_objSearch);
-                }
-                finally
-                {
-                    l_objForm.Close();
-                }
-            }, 180000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || p_objForm is AcceptSearchResultName || p_objForm is SavedSearchResultsForm);
+            return SearchWindow.Run(Path.Combine(p_strFolder, "mails"), Path.Combine(p_strFolder, "work"), (p_objForm, p_objSearch) => p_Test(p_objSearch), 180000,
+                p_objForm => p_objForm is AcceptSearchResultName || p_objForm is SavedSearchResultsForm);
         }
 
-        private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
-        {
-            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iTimeoutMs);
-            while (!p_Condition())
-            {
-                if (DateTime.Now > l_dtEnd)
-                    throw new TimeoutException("Condition not met in time");
-                Pump(20);
-            }
-        }
-
-        private static void Pump(int p_iMs)
-        {
-            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iMs);
-            do
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            } while (DateTime.Now < l_dtEnd);
-        }
-
+        /// <summary>
+        /// The first control of the name (names such as btnSearch stand in several panels).
+        /// </summary>
         private static T Find<T>(Control p_objParent, string p_strName) where T : Control
         {
             return (T)p_objParent.Controls.Find(p_strName, true).First();
-        }
-
-        private static IEnumerable<Control> AllControls(Control p_objParent)
-        {
-            foreach (Control l_objChild in p_objParent.Controls)
-            {
-                yield return l_objChild;
-                foreach (Control l_objGrandChild in AllControls(l_objChild))
-                    yield return l_objGrandChild;
-            }
         }
 
         private static ToolStripItem Tool(SearchUserControl p_objSearch, string p_strName)

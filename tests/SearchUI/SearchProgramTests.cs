@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using SelriVel.Tools.SearchUI;
 using Tests.TestHelpers;
 using Xunit;
+using static Tests.TestHelpers.SearchWindow;
 
 namespace Tests.SearchUI
 {
@@ -39,13 +40,6 @@ namespace Tests.SearchUI
             return l_strFolder;
         }
 
-        private static void WriteMail(string p_strFolder, string p_strName, string p_strFrom, string p_strSubject, string p_strDate, string p_strContentType, string p_strBody)
-        {
-            File.WriteAllText(Path.Combine(p_strFolder, "mails", p_strName),
-                "From: " + p_strFrom + "\r\nTo: Bob <bob@example.com>\r\nSubject: " + p_strSubject + "\r\nDate: " + p_strDate +
-                "\r\nMIME-Version: 1.0\r\nContent-Type: " + p_strContentType + "\r\n\r\n" + p_strBody);
-        }
-
         /// <summary>
         /// Starts the program on a new mail folder, shows its window and hands it to the test; the
         /// program's window stays open, any other window (an alert) is closed and reported.
@@ -53,38 +47,8 @@ namespace Tests.SearchUI
         private static List<string> RunSearchWindow(Action<string, Form, Control> p_Test)
         {
             string l_strFolder = MakeMailFolder();
-            return WindowCatcher.Run(() =>
-            {
-                Form l_objForm = Program.CreateSearchForm(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"));
-                try
-                {
-                    l_objForm.Show();
-                    Control l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
-                    WaitFor(() => l_objSearch.Created);
-                    p_Test(l_strFolder, l_objForm, l_objSearch);
-                }
-                finally
-                {
-                    l_objForm.Close();
-                }
-            }, 120000, p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any());
-        }
-
-        private static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
-        {
-            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iTimeoutMs);
-            while (!p_Condition())
-            {
-                if (DateTime.Now > l_dtEnd)
-                    throw new TimeoutException("Condition not met in time");
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
-
-        private static T Find<T>(Control p_objParent, string p_strName) where T : Control
-        {
-            return (T)p_objParent.Controls.Find(p_strName, true).Single();
+            return SearchWindow.Run(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"),
+                (p_objForm, p_objSearch) => p_Test(l_strFolder, p_objForm, p_objSearch));
         }
 
         /// <summary>
@@ -97,9 +61,6 @@ namespace Tests.SearchUI
             SearchUserControl.SearchProcessStarted l_objStarted = () => l_blStarted = true;
             l_objSearch.OnSearchStarted += l_objStarted;
             Find<TextBox>(p_objSearch, "txtSearchString").Text = p_strText;
-            // The search's background workers report back through the window (see WindowContext);
-            // set again before each search, since WinForms puts its own back when controls are made.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowContext(p_objSearch));
             Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
             // The click first stops the previous search, which completes too; the new search has
             // ended once it has started and completed.
@@ -119,16 +80,6 @@ namespace Tests.SearchUI
             DataGridView l_objGrid = AllControls(l_objPage).OfType<DataGridView>().Single();
             return l_objGrid.Rows.Cast<DataGridViewRow>()
                 .Select(r => string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))).ToList();
-        }
-
-        private static IEnumerable<Control> AllControls(Control p_objParent)
-        {
-            foreach (Control l_objChild in p_objParent.Controls)
-            {
-                yield return l_objChild;
-                foreach (Control l_objGrandChild in AllControls(l_objChild))
-                    yield return l_objGrandChild;
-            }
         }
 
         #endregion

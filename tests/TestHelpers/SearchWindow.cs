@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SelriVel.Tools.SearchUI;
+
+namespace Tests.TestHelpers
+{
+    /// <summary>
+    /// Drives the search program through its own start (Program.CreateSearchForm) on a folder of
+    /// .eml files made by a test, inside WindowCatcher.Run, and finds its controls.
+    /// </summary>
+    public static class SearchWindow
+    {
+        #region Mails
+
+        /// <summary>
+        /// Writes one .eml file (to Bob) into the "mails" folder of p_strFolder.
+        /// </summary>
+        public static void WriteMail(string p_strFolder, string p_strName, string p_strFrom, string p_strSubject, string p_strDate, string p_strContentType, string p_strBody)
+        {
+            File.WriteAllText(Path.Combine(p_strFolder, "mails", p_strName),
+                "From: " + p_strFrom + "\r\nTo: Bob <bob@example.com>\r\nSubject: " + p_strSubject + "\r\nDate: " + p_strDate +
+                "\r\nMIME-Version: 1.0\r\nContent-Type: " + p_strContentType + "\r\n\r\n" + p_strBody);
+        }
+
+        #endregion
+
+        #region Start
+
+        /// <summary>
+        /// Starts the program on the mail folder, shows its window and hands it and its search
+        /// control to the test. The program's window and the forms for which p_Keep answers true
+        /// stay open; a message box gets the answer that p_Answer gives for its text (closed if
+        /// none); every window closed or answered is reported.
+        /// </summary>
+        public static List<string> Run(string p_strMailFolder, string p_strWorkFolder, Action<Form, SearchUserControl> p_Test, int p_iTimeoutMs = 120000,
+            Func<Form, bool> p_Keep = null, Func<string, DialogResult> p_Answer = null)
+        {
+            return WindowCatcher.Run(() =>
+            {
+                Form l_objForm = Program.CreateSearchForm(p_strMailFolder, p_strWorkFolder);
+                try
+                {
+                    l_objForm.Show();
+                    SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
+                    WaitFor(() => l_objSearch.Created);
+                    p_Test(l_objForm, l_objSearch);
+                }
+                finally
+                {
+                    l_objForm.Close();
+                }
+            }, p_iTimeoutMs,
+            p_objForm => p_objForm.Controls.OfType<SearchUserControl>().Any() || (p_Keep != null && p_Keep(p_objForm)),
+            p_Answer == null ? (Func<Form, DialogResult>)null : p_objForm =>
+            {
+                // Mono's message box keeps its text in a private field.
+                object l_objText = p_objForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(p_objForm);
+                return l_objText == null ? DialogResult.None : p_Answer(l_objText.ToString());
+            });
+        }
+
+        #endregion
+
+        #region Waiting and finding
+
+        /// <summary>
+        /// Pumps the window's messages until the condition holds; throws after the timeout.
+        /// </summary>
+        public static void WaitFor(Func<bool> p_Condition, int p_iTimeoutMs = 30000)
+        {
+            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iTimeoutMs);
+            while (!p_Condition())
+            {
+                if (DateTime.Now > l_dtEnd)
+                    throw new TimeoutException("Condition not met in time");
+                Pump(20);
+            }
+        }
+
+        /// <summary>
+        /// Pumps the window's messages for the given time.
+        /// </summary>
+        public static void Pump(int p_iMs)
+        {
+            DateTime l_dtEnd = DateTime.Now.AddMilliseconds(p_iMs);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            } while (DateTime.Now < l_dtEnd);
+        }
+
+        /// <summary>
+        /// The one control of the name below p_objParent.
+        /// </summary>
+        public static T Find<T>(Control p_objParent, string p_strName) where T : Control
+        {
+            return (T)p_objParent.Controls.Find(p_strName, true).Single();
+        }
+
+        public static IEnumerable<Control> AllControls(Control p_objParent)
+        {
+            foreach (Control l_objChild in p_objParent.Controls)
+            {
+                yield return l_objChild;
+                foreach (Control l_objGrandChild in AllControls(l_objChild))
+                    yield return l_objGrandChild;
+            }
+        }
+
+        #endregion
+    }
+}
