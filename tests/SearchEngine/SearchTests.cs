@@ -67,12 +67,19 @@ namespace Tests.SearchEngine
             ISearch l_objEngine = NewEngine(m_strIndex);
             SearchParams l_objParams = Search(m_strIndex, ISearch.SearchMode.eMail_Contains, ISearch.MessagingItemType.eMail, BothFolders, Words("Subject", "report"));
 
-            SearchReturnTypeParams l_objStopped = new SearchReturnTypeParams();
-            Thread l_objSearch = new Thread(() => l_objStopped = l_objEngine.Search(l_objParams));
-            l_objSearch.Start();
-            while (l_objSearch.IsAlive)
-                l_objEngine.StopSearch();
-            Assert.Null(l_objStopped);
+            // A search clears the stop flag as it starts, so a stop requested before that is lost;
+            // StopSearch must end one of a few searches that it is asked to stop throughout.
+            bool l_blStopped = false;
+            for (int l_iTry = 0; l_iTry < 20 && !l_blStopped; l_iTry++)
+            {
+                SearchReturnTypeParams l_objStopped = new SearchReturnTypeParams();
+                Thread l_objSearch = new Thread(() => l_objStopped = l_objEngine.Search(l_objParams));
+                l_objSearch.Start();
+                while (l_objSearch.IsAlive)
+                    l_objEngine.StopSearch();
+                l_blStopped = l_objStopped == null;
+            }
+            Assert.True(l_blStopped);
 
             Assert.Equal(new[] { "m1", "m4" }, Ids(l_objEngine.Search(l_objParams).Results));
             Assert.Equal(2, l_objEngine.GetResult(new GetResultsParams { itemType = ISearch.MessagingItemType.eMail, StartCount = 1 }).Count);

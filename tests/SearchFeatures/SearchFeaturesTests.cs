@@ -98,8 +98,7 @@ namespace Tests.SearchFeatures
             p_Click();
             WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
             p_objSearch.OnSearchStarted -= l_objStarted;
-            // The result workers add their rows after the search has ended.
-            Pump(1500);
+            WaitForResultRows(p_objSearch);
         }
 
         /// <summary>
@@ -435,7 +434,7 @@ namespace Tests.SearchFeatures
                 // The typed keyword first (one mail), then the one of the CSV file (two mails and
                 // an attachment); the last one loaded stays on show.
                 WaitFor(() => l_lstLoaded.Count == 2);
-                Pump(1500);
+                WaitForResultRows(p_objSearch);
                 Assert.Equal(new[] { "1", "3" }, l_lstLoaded);
                 Assert.Equal(new[] { "Holiday photos", "Lunch" }, Hits(p_objSearch));
                 Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));

@@ -83,7 +83,7 @@ namespace Tests.SearchResults
             Find<Button>(p_objSearch, "btnSearch").PerformClick();
             WaitFor(() => l_blStarted && p_objSearch.SearchState == enumSearchState.Completed);
             p_objSearch.OnSearchStarted -= l_objStarted;
-            Pump(1000);
+            WaitForResultRows(p_objSearch);
         }
 
         /// <summary>
@@ -114,17 +114,20 @@ namespace Tests.SearchResults
         }
 
         /// <summary>
-        /// Selects the row as a user's click does, and returns the preview pane.
+        /// Selects the row as a user's click does, waits until the preview pane's control of the
+        /// given name shows the given text (if any), and returns the pane.
         /// </summary>
-        private static Panel Preview(SearchUserControl p_objSearch, string p_strTabName, int p_iRow)
+        private static Panel Preview(SearchUserControl p_objSearch, string p_strTabName, int p_iRow, string p_strControl = null, string p_strShown = null)
         {
             TabControl l_objTabs = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
             l_objTabs.SelectedTab = l_objTabs.TabPages[p_strTabName];
             DataGridView l_objGrid = Grid(p_objSearch, p_strTabName);
             l_objGrid.ClearSelection();
             l_objGrid.Rows[p_iRow].Selected = true;
-            Pump(1500);
-            return Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2;
+            Panel l_objPane = Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2;
+            if (p_strControl != null)
+                WaitFor(() => AllControls(l_objPane).Any(c => c.Name == p_strControl && c.Text.Contains(p_strShown)));
+            return l_objPane;
         }
 
         /// <summary>
@@ -210,22 +213,22 @@ namespace Tests.SearchResults
             List<string> l_lstAlerts = RunSearchWindow(l_strFolder, p_objSearch =>
             {
                 Search(p_objSearch, "zeppelin");
-                Panel l_objPane = Preview(p_objSearch, "tabPageMail", 0);
+                Panel l_objPane = Preview(p_objSearch, "tabPageMail", 0, "txtHeader", "Attachments: notes.txt; Old photos.eml; report.pdf");
                 Assert.Contains("Attachments: notes.txt; Old photos.eml; report.pdf", Find<TextBox>(l_objPane, "txtHeader").Text);
                 Assert.Equal("See the zeppelin files attached.", Find<RichTextBox>(l_objPane, "rtbBody").Text.Trim());
 
                 List<string> l_lstNames = Column(Grid(p_objSearch, "tabPageAttachment"), "FileName");
-                l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.IndexOf("notes.txt"));
+                l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.IndexOf("notes.txt"), "rtbBody", "Notes about the zeppelin hangar.");
                 Assert.Equal("Notes about the zeppelin hangar.", Find<RichTextBox>(l_objPane, "rtbBody").Text.Trim());
-                l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.FindIndex(n => n.StartsWith("Old photos")));
+                l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.FindIndex(n => n.StartsWith("Old photos")), "rtbBody", "The zeppelin photos from last year.");
                 Assert.Equal("The zeppelin photos from last year.", Find<RichTextBox>(l_objPane, "rtbBody").Text.Trim());
                 // The PDF goes to the attachment preview, which shows its first page (SysPDFPreview).
                 l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.IndexOf("report.pdf"));
+                WaitFor(() => AllControls(l_objPane).Any(c => c.Name == "pnlViewer" && AllControls(c).OfType<Label>().Any(l => l.Text == "PDF: report1.pdf")));
                 Assert.True(Find<Panel>(l_objPane, "pnlViewer").Visible);
-                WaitFor(() => AllControls(Find<Panel>(l_objPane, "pnlViewer")).OfType<Label>().Any(l => l.Text == "PDF: report1.pdf"));
                 Assert.True(File.Exists(Path.Combine(l_strFolder, "work", "preview", "report1.pdf")));
 
-                l_objPane = Preview(p_objSearch, "tabPageAppointmentItem", 0);
+                l_objPane = Preview(p_objSearch, "tabPageAppointmentItem", 0, "txtHeader", "Location: Hangar 3");
                 Assert.Contains("Location: Hangar 3", Find<TextBox>(l_objPane, "txtHeader").Text);
                 Assert.Contains("Start: " + new DateTime(2020, 6, 5, 9, 0, 0), Find<TextBox>(l_objPane, "txtHeader").Text);
                 Assert.Equal("Watch the zeppelin, then lunch.\nBring a camera.", Find<RichTextBox>(l_objPane, "rtbBody").Text.Trim());

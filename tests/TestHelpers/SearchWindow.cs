@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -80,6 +81,23 @@ namespace Tests.TestHelpers
                     throw new TimeoutException("Condition not met in time");
                 Pump(20);
             }
+        }
+
+        /// <summary>
+        /// Waits until the result lists hold the rows of the search that has ended (its result
+        /// workers add them after it ends): the lists' found counts add up to the search's found
+        /// count, and each list shows its hits, a page at most.
+        /// </summary>
+        public static void WaitForResultRows(SearchUserControl p_objSearch)
+        {
+            Label l_lblFound = Find<Label>(p_objSearch, "lblFoundItems");
+            TabControl l_objTabs = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
+            WaitFor(() =>
+            {
+                List<ListViewForResults> l_lstLists = l_objTabs.TabPages.Cast<TabPage>().Select(p => AllControls(p).OfType<ListViewForResults>().Single()).ToList();
+                return l_lstLists.Sum(l => l.m_DataTableWithPaging.TotalItemsFoundCount) == (l_lblFound.Text.Length == 0 ? 0 : long.Parse(l_lblFound.Text, NumberStyles.AllowThousands))
+                    && l_lstLists.All(l => AllControls(l).OfType<DataGridView>().Single().Rows.Count == Math.Min(l.m_DataTableWithPaging.TotalItemsFoundCount, MessageClass.m_ItemsPerPageCount));
+            });
         }
 
         /// <summary>
