@@ -224,7 +224,6 @@ namespace PrinoVex.ISearch
             APPOINTMENTITEM = 4,
             // names used by the search program (004)
             CALENDAR = 5,
-            EMAIL = 6,
             Email = 7,
             NOTES = 8,
             SKYPE = 9,

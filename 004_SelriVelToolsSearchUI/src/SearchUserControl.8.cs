@@ -122,7 +122,7 @@ namespace SelriVel.Tools.SearchUI
         }
 
         /// <summary>
-        /// The kind of search being built. The numbers are fixed at 0 to 3, so any stored or cast
+        /// The kind of search being built. The numbers are fixed at 0 to 4, so any stored or cast
         /// int maps to the same member even if the list is reordered; add new kinds with new
         /// numbers rather than renumbering.
         /// </summary>

@@ -152,7 +152,7 @@ namespace TORTEZA.ADExchangeManager
                 }
                 if (string.Equals(l_strFields[0].Trim(), p_strName.Trim(), StringComparison.OrdinalIgnoreCase) || string.Equals(l_strFields[2].Trim(), p_strName.Substring(p_strName.LastIndexOf('\\') + 1).Trim(), StringComparison.OrdinalIgnoreCase))
                 {
-                    return new DirectoryAccount { m_strSmtp = l_strFields[0].Trim(), m_strPassword = l_strFields[1], m_strSamAccountName = l_strFields[2].Trim(), m_blCanImpersonate = l_strFields[3].Trim().Equals("yes", StringComparison.OrdinalIgnoreCase) };
+                    return new DirectoryAccount { m_strSmtp = l_strFields[0].Trim(), m_strPassword = l_strFields[1], m_blCanImpersonate = l_strFields[3].Trim().Equals("yes", StringComparison.OrdinalIgnoreCase) };
                 }
             }
             return null;
@@ -179,7 +179,6 @@ namespace TORTEZA.ADExchangeManager
     {
         public string m_strSmtp;
         public string m_strPassword;
-        public string m_strSamAccountName;
         public bool m_blCanImpersonate;
     }
 }

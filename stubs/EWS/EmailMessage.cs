@@ -13,11 +13,9 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public MimeContent(string characterSet, byte[] content)
         {
-            CharacterSet = characterSet;
             Content = content;
         }
 
-        public string CharacterSet { get; private set; }
         public byte[] Content { get; private set; }
     }
 

@@ -41,11 +41,9 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public ImpersonatedUserId(ConnectingIdType idType, string id)
         {
-            IdType = idType;
             Id = id;
         }
 
-        public ConnectingIdType IdType { get; private set; }
         public string Id { get; private set; }
     }
 
@@ -53,10 +51,8 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public ExchangeService(ExchangeVersion requestedServerVersion)
         {
-            RequestedServerVersion = requestedServerVersion;
         }
 
-        public ExchangeVersion RequestedServerVersion { get; private set; }
         public bool TraceEnabled { get; set; }
         public bool EnableScpLookup { get; set; }
         public Uri Url { get; set; }

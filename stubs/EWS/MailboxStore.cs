@@ -25,28 +25,6 @@ namespace Microsoft.Exchange.WebServices.Data
         public List<Folder> Folders { get; internal set; } = new List<Folder>();
         public List<Item> Items { get; } = new List<Item>();
 
-        /// <summary>
-        /// The folder reached from the root through the display names given, or null.
-        /// </summary>
-        public Folder FindFolder(params string[] displayNames)
-        {
-            Folder folder = Folders.First(f => f.WellKnownName == WellKnownFolderName.MsgFolderRoot);
-            foreach (string name in displayNames)
-            {
-                folder = Folders.FirstOrDefault(f => folder.Id.Equals(f.ParentFolderId) && string.Equals(f.DisplayName, name, StringComparison.OrdinalIgnoreCase));
-                if (folder == null)
-                {
-                    return null;
-                }
-            }
-            return folder;
-        }
-
-        public IEnumerable<Item> ItemsIn(Folder folder)
-        {
-            return Items.Where(i => folder.Id.Equals(i.ParentFolderId));
-        }
-
         internal FolderId WellKnownFolderId(WellKnownFolderName name)
         {
             return Folders.First(f => f.WellKnownName == name).Id;

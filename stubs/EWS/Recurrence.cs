@@ -41,11 +41,6 @@ namespace Microsoft.Exchange.WebServices.Data
             set { m_iNumberOfOccurrences = value; m_dtEndDate = null; }
         }
 
-        public bool HasEnd
-        {
-            get { return m_dtEndDate.HasValue || m_iNumberOfOccurrences.HasValue; }
-        }
-
         public void NeverEnds()
         {
             m_dtEndDate = null;

@@ -11,6 +11,7 @@ using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using TORTEZA.Writer.IMailboxWriter;
 using TORTEZA.Writer.SysWriterCommon;
+using Tests.TestHelpers;
 using Xunit;
 using EwsFolder = Microsoft.Exchange.WebServices.Data.Folder;
 using SysFolder = TORTEZA.SysMessagingItems.Folder;
@@ -416,7 +417,8 @@ namespace Tests
             Dictionary<string, Appointment> l_objSaved = ItemsIn("Calendar").Cast<Appointment>().ToDictionary(a => a.Subject);
             Recurrence.DailyPattern l_objGym = Assert.IsType<Recurrence.DailyPattern>(l_objSaved["Gym"].Recurrence);
             Assert.Equal(2, l_objGym.Interval);
-            Assert.False(l_objGym.HasEnd);
+            Assert.Null(l_objGym.EndDate);
+            Assert.Null(l_objGym.NumberOfOccurrences);
             Recurrence.RelativeMonthlyPattern l_objReview = Assert.IsType<Recurrence.RelativeMonthlyPattern>(l_objSaved["Review"].Recurrence);
             Assert.Equal(DayOfTheWeek.Tuesday, l_objReview.DayOfTheWeek);
             Assert.Equal(DayOfTheWeekIndex.Second, l_objReview.DayOfTheWeekIndex);

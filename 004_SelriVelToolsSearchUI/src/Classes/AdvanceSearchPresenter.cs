@@ -146,18 +146,17 @@ namespace SelriVel.Tools.SearchUI.Classes
         #region .ctor
 
         /// <summary>
-        /// Paths are built from the folder of this assembly, as for the predefined templates, so
-        /// they are found whichever program hosts the control. Both loaders catch their own errors
-        /// and return empty collections, so a missing or unreadable file gives rows with empty
-        /// combo boxes, not an exception.
+        /// Paths are built from the startup folder. Both loaders catch their own errors and return
+        /// empty collections, so a missing or unreadable file gives rows with empty combo boxes,
+        /// not an exception.
         /// </summary>
         public AdvanceSearchPresenter(SelriVel.Tools.SearchUI.UserControls.AdvanceSearch p_AdvanceSearch)
         {
             try
             {
                 this.m_AdvanceSearchUserControl = p_AdvanceSearch;
-                this.m_AdvanceSearchXMlPath = Path.Combine(Path.GetDirectoryName(typeof(AdvanceSearchPresenter).Assembly.Location), "XML", m_XMLFileName);
-                this.m_SearchField_XMLPath = Path.Combine(Path.GetDirectoryName(typeof(AdvanceSearchPresenter).Assembly.Location), "XML", m_SearchField_XMLFileName);
+                this.m_AdvanceSearchXMlPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "XML", m_XMLFileName);
+                this.m_SearchField_XMLPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "XML", m_SearchField_XMLFileName);
                 this.m_SearchFields = GetSearchFieldsFromXmlFile(m_SearchField_XMLPath);
                 this.m_RegExpTemplates = GetRegExpTemplatesFromXMlFile(this.m_AdvanceSearchXMlPath);
             }
