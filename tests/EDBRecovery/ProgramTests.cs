@@ -1,40 +1,52 @@
+using Microsoft.CSharp;
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Tests.TestHelpers;
 using Xunit;
 
 namespace Tests.EDBRecovery
 {
     /// <summary>
-    /// Runs EDB_Recovery's Program.Main in an AppDomain of its own, whose config file holds the given Language setting,
-    /// and gives the windows and alerts it showed; or starts the program as a process.
+    /// Runs EDB_Recovery's Program.Main in a process of its own: a small host, built here under the exe name the test
+    /// gives, with the test's config as its exe config (under Mono the program reads that one), writes back the windows
+    /// and alerts the program showed (WindowCatcher). The program's single-instance check counts the processes of that
+    /// exe name only, so a name of the test's own keeps other programs on the machine out of it.
     /// </summary>
-    public class ProgramRunner : MarshalByRefObject
+    public static class ProgramRunner
     {
-        public static string ExePath => typeof(EDB_Recovery.Splash).Assembly.Location;
+        // By path, beside the tests: a host named EDB_Recovery.exe would be found first for the assembly's name.
+        public static string ExePath => Path.Combine(Path.GetDirectoryName(typeof(ProgramRunner).Assembly.Location), "EDB_Recovery.exe");
 
-        public List<string> RunMain(string[] p_Args)
+        private const string HOST = @"static class Host
         {
-            // Under Mono, Application.ExecutablePath stays the test runner's here: the program only reads that exe's config.
-            return WindowCatcher.Run(() => AppDomain.CurrentDomain.ExecuteAssembly(ExePath, p_Args));
-        }
+            static void Main(string[] p_Args)
+            {
+                System.IO.File.WriteAllLines(typeof(Host).Assembly.Location + "".windows"", Tests.TestHelpers.WindowCatcher.Run(
+                    () => System.AppDomain.CurrentDomain.ExecuteAssembly(Tests.EDBRecovery.ProgramRunner.ExePath, p_Args)));
+            }
+        }";
 
-        public static List<string> Start(string p_strLanguage, params string[] p_Args)
+        public static List<string> Run(string p_strExe, string p_strConfig, params string[] p_Args)
         {
-            string l_strConfig = Path.GetTempFileName();
-            File.WriteAllText(l_strConfig, "<configuration><appSettings><add key=\"Language\" value=\"" + p_strLanguage + "\" /></appSettings></configuration>");
-            AppDomain l_Domain = AppDomain.CreateDomain("EDB_Recovery", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = l_strConfig });
-            try
+            // The host's assembly keeps its own name, whatever the exe file is named (e.g. EDB_Recovery.exe).
+            string l_strHost = Path.Combine(Path.GetDirectoryName(p_strExe), "Host.exe");
+            CompilerResults l_Result = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(
+                new[] { "System.dll", "System.Windows.Forms.dll", typeof(ProgramRunner).Assembly.Location }, l_strHost) { GenerateExecutable = true }, HOST);
+            if (l_Result.Errors.HasErrors)
+                throw new InvalidOperationException(string.Join("; ", l_Result.Output.Cast<string>()));
+            File.Move(l_strHost, p_strExe);
+            File.WriteAllText(p_strExe + ".config", p_strConfig);
+            Process l_Process = StartProcess(p_strExe, p_Args);
+            if (!l_Process.WaitForExit(90000))
             {
-                return ((ProgramRunner)l_Domain.CreateInstanceAndUnwrap(typeof(ProgramRunner).Assembly.FullName, typeof(ProgramRunner).FullName)).RunMain(p_Args);
+                l_Process.Kill();
+                throw new TimeoutException(p_strExe + " " + string.Join(" ", p_Args));
             }
-            finally
-            {
-                AppDomain.Unload(l_Domain);
-                File.Delete(l_strConfig);
-            }
+            return new List<string>(File.ReadAllLines(p_strExe + ".windows"));
         }
 
         public static Process StartProcess(string p_strExe, params string[] p_Args)
@@ -45,14 +57,30 @@ namespace Tests.EDBRecovery
         }
     }
 
-    public class EDBRecoveryProgramTests
+    public class EDBRecoveryProgramTests : IDisposable
     {
         private const string TITLE = "PrinoVex Exchange EDB Viewer Pro";
+        private const string LICENCE_ERROR = "MessageBoxForm: " + TITLE + " | Error occurs while license validation.";
+
+        // The test's hosts and their configs.
+        private readonly string m_strFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "edb_" + Guid.NewGuid().ToString("N"))).FullName;
+
+        public void Dispose()
+        {
+            Directory.Delete(m_strFolder, true);
+        }
+
+        /// <summary>Runs Program.Main under a name of this test only, with a config of its own: the Language, no Product Id.</summary>
+        private List<string> Start(string p_strLanguage, params string[] p_Args)
+        {
+            return ProgramRunner.Run(Path.Combine(m_strFolder, Path.GetFileName(m_strFolder) + ".exe"),
+                "<configuration><appSettings><add key=\"Language\" value=\"" + p_strLanguage + "\" /></appSettings></configuration>", p_Args);
+        }
 
         [Fact]
         public void DemoStart_ShowsSplashThenTheViewerInDemoMode()
         {
-            List<string> l_Windows = ProgramRunner.Start("english", "DEMO", "100");
+            List<string> l_Windows = Start("english", "DEMO", "100");
 
             Assert.Equal(2, l_Windows.Count);
             Assert.Equal("Splash: ", l_Windows[0]);
@@ -63,54 +91,43 @@ namespace Tests.EDBRecovery
         [Fact]
         public void UnknownLicenceMode_ShowsTheLicenceErrorAndExits()
         {
-            Assert.Equal(new[] { "MessageBoxForm: " + TITLE + " | Error occurs while license validation." }, ProgramRunner.Start("english", "TRIAL", "100"));
+            Assert.Equal(new[] { LICENCE_ERROR }, Start("english", "TRIAL", "100"));
         }
 
         [Fact]
         public void LanguageSetting_PicksTheAlertLanguage()
         {
-            Assert.Equal(new[] { "MessageBoxForm: " + TITLE + " | Une erreur se produit lors de la validation de la licence." }, ProgramRunner.Start("french", "TRIAL", "100"));
+            Assert.Equal(new[] { "MessageBoxForm: " + TITLE + " | Une erreur se produit lors de la validation de la licence." }, Start("french", "TRIAL", "100"));
         }
 
         [Fact]
         public void SecondInstance_ShowsTheAlreadyRunningAlert()
         {
-            // The second instance asks for an unknown demo code: past the instance check it would end at once,
-            // so it still runs only while it shows the "already running" alert.
-            Process l_First = ProgramRunner.StartProcess(ProgramRunner.ExePath, "DEMO", "100");
-            Process l_Second = ProgramRunner.StartProcess(ProgramRunner.ExePath, "DEMO", "999");
+            // The real start stays in its licence alert; a second start of the program, with the shipped config, finds it.
+            Process l_First = ProgramRunner.StartProcess(ProgramRunner.ExePath, "FULL", "100");
             try
             {
-                Assert.False(l_Second.WaitForExit(5000));
+                Assert.Equal(new[] { "MessageBoxForm: " + TITLE + " | Another instance of the application is already running." },
+                    ProgramRunner.Run(Path.Combine(m_strFolder, "EDB_Recovery.exe"), File.ReadAllText(ProgramRunner.ExePath + ".config"), "FULL", "100"));
                 Assert.False(l_First.HasExited);
             }
             finally
             {
-                foreach (Process l_Process in new[] { l_First, l_Second })
-                    if (!l_Process.HasExited)
-                        l_Process.Kill();
+                if (!l_First.HasExited)
+                    l_First.Kill();
             }
         }
 
         [Fact]
-        public void StartUnderMono_KeepsTheConfigSettings()
+        public void ShippedConfig_FullStartEndsInTheLicenceErrorAndKeepsTheSettings()
         {
-            // A copy of the program with its shipped config; one argument reads the settings (protecting them) and ends.
-            string l_strFolder = Path.Combine(Path.GetTempPath(), "edb_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(l_strFolder);
-            string l_strExe = Path.Combine(l_strFolder, "EDB_Recovery.exe");
-            File.Copy(ProgramRunner.ExePath, l_strExe);
-            File.Copy(Path.Combine(Path.GetDirectoryName(ProgramRunner.ExePath), "../../../005_EDBRecovery/App.config"), l_strExe + ".config");
-            try
-            {
-                Process l_Process = ProgramRunner.StartProcess(l_strExe, "DEMO");
-                Assert.True(l_Process.WaitForExit(30000));
-                Assert.Contains("<add key=\"Language\" value=\"english\" />", File.ReadAllText(l_strExe + ".config"));
-            }
-            finally
-            {
-                Directory.Delete(l_strFolder, true);
-            }
+            // The shipped config names the product: the start asks the licence-token check, which refuses, and no viewer opens.
+            string l_strExe = Path.Combine(m_strFolder, Path.GetFileName(m_strFolder) + ".exe");
+            Assert.Equal(new[] { LICENCE_ERROR }, ProgramRunner.Run(l_strExe, File.ReadAllText(ProgramRunner.ExePath + ".config"), "FULL", "100"));
+            // Reading the settings under Mono (where they are not protected) leaves the config whole.
+            string l_strConfig = File.ReadAllText(l_strExe + ".config");
+            Assert.Contains("<add key=\"Language\" value=\"english\" />", l_strConfig);
+            Assert.Contains("<add key=\"Product Id\" value=", l_strConfig);
         }
     }
 }
