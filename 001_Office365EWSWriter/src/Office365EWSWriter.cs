@@ -34,7 +34,6 @@ namespace Office365EWSWriter
         private string SerializeobjPath;
         private Queue m_objQueue = new Queue();
         private bool m_IsPaused = false;
-        private bool m_isItemSerialised;
         private int m_noOfSerItem;
         private int m_noOfExpoertedSerItem;
         private List<string[]> m_SkippedMailList = new List<string[]>();
@@ -118,9 +117,9 @@ namespace Office365EWSWriter
 
             try
             {
-                if (!Directory.Exists((Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)) + "\\" + "SerializedObjects" + "\\"))
+                if (!Directory.Exists(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SerializedObjects")))
                 {
-                    System.IO.Directory.CreateDirectory((Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)) + "\\" + "SerializedObjects" + "\\");
+                    System.IO.Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SerializedObjects"));
                 }
 
             }
@@ -128,7 +127,7 @@ namespace Office365EWSWriter
             {
 
             }
-            SerializeobjPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)) + "\\" + "SerializedObjects" + "\\" + Guid.NewGuid().ToString() + ".dat";
+            SerializeobjPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SerializedObjects", Guid.NewGuid().ToString() + ".dat");
             this.m_writerGUID = Guid.NewGuid();//Guid of the Writer 
             m_strTempPath = p_strTempPath;
             this.m_objOffice365Engine = new Office365Engine();
@@ -196,8 +195,9 @@ namespace Office365EWSWriter
             bool isSucceeded = false;
             try
             {
-                if (m_isItemSerialised)
+                if (m_objOffice365Engine.m_isItemSerialised)
                 {
+                    m_objOffice365Engine.eve_ExportDeserialisedObj -= ExportSerializdsItem;
                     m_objOffice365Engine.eve_ExportDeserialisedObj += new Office365Engine.ExportDeserialisedObj(ExportSerializdsItem);
                     m_noOfSerItem = m_objOffice365Engine.m_noOfSerItem;
                     isSucceeded = m_objOffice365Engine.DeSerializeObjects(SerializeobjPath);
@@ -438,6 +438,7 @@ namespace Office365EWSWriter
                         }
                         else
                         {
+                            KeepFailedItem(p_objFolder, p_objParams.objGenericMsgItem);
                             RaiseOnExportFailure(itemInfo);
                         }
                     }
@@ -517,6 +518,7 @@ namespace Office365EWSWriter
                             RaiseExportCompleted();
                         }
                     }
+                    KeepFailedItem(objThreadParams.f_Folder, objGenricMsgItem);
                     RaiseOnExportFailure(itemInfo);
 
                 }
@@ -531,6 +533,34 @@ namespace Office365EWSWriter
                 m_objResetEvent.Set();
                 objThreadParams.IsProcessing = false;
                 GC.Collect();
+            }
+        }
+        /// <summary>
+        /// Keeps an item that could not be written because the connection is down, with the bytes
+        /// of its EML or ICS file, in the SerializeobjPath file, so that Resume writes it.
+        /// </summary>
+        private void KeepFailedItem(TORTEZA.SysMessagingItems.Folder p_objFolder, GenericMessageItem p_objItem)
+        {
+            try
+            {
+                if (InternetConnection())
+                {
+                    return;
+                }
+                SerializeParams l_objSerializeParams = new SerializeParams { GenericMessageItem = p_objItem, SysFolderObj = p_objFolder };
+                string l_strFilePath = p_objItem is Mail ? ((Mail)p_objItem).m_strEMLFilePath : p_objItem is AppointmentItem ? ((AppointmentItem)p_objItem).ICSPath : null;
+                if (File.Exists(l_strFilePath))
+                {
+                    l_objSerializeParams.TempEmlBytes = File.ReadAllBytes(l_strFilePath);
+                }
+                lock (m_objOffice365Engine)
+                {
+                    m_objOffice365Engine.SeriliazeFailedObject(SerializeobjPath, l_objSerializeParams);
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("Office365EWSWriter", "KeepFailedItem", ex);
             }
         }
         private bool InternetConnection()

@@ -27,7 +27,7 @@ namespace Office365EWSWriter
         private List<Item> m_ObjArrOfItems;
         public FolderId m_CurrentFolderID;
         public bool m_IsPaused;
-        private bool m_isItemSerialised;
+        internal bool m_isItemSerialised;
         internal bool m_isItemDeSerialised;
         internal int m_noOfSerItem;
         internal bool isExportStopped;
@@ -3740,6 +3740,8 @@ namespace Office365EWSWriter
                 {
                     System.IO.File.Delete(SerializeobjPath);
                 }
+                m_noOfSerItem = 0;
+                m_isItemSerialised = false;
                 #endregion
             }
             return f_bol_Close;
@@ -3826,6 +3828,7 @@ namespace Office365EWSWriter
             {
                 if (typeName == typeof(SerializeParams).FullName
                     || (typeName != null && typeName.StartsWith("System.Collections.Generic.List`1[[System.String,", StringComparison.Ordinal))
+                    || (typeName != null && (typeName.StartsWith("TORTEZA.SysMessagingItems.", StringComparison.Ordinal) || typeName.StartsWith("System.Collections.Generic.List`1[[TORTEZA.SysMessagingItems.", StringComparison.Ordinal)))
                     || (assemblyName != null && assemblyName.StartsWith("Microsoft.Exchange.WebServices,", StringComparison.Ordinal)))
                 {
                     return null;

@@ -6,6 +6,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// A calendar item: times, attendees, reminder, recurrence and attachments.
     /// </summary>
+    [Serializable]
     public class AppointmentItem : GenericMessageItem
     {
         #region Fields

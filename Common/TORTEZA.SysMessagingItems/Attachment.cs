@@ -6,6 +6,7 @@ namespace TORTEZA.SysMessagingItems
     /// An attachment of a messaging item: a file (AsArray holds its bytes) or, when IsEmbeded
     /// is set, an embedded message (EmbeddedMessage holds a Mail).
     /// </summary>
+    [Serializable]
     public class Attachment
     {
         public AttachmentID Attachment_ID { get; set; }

@@ -6,6 +6,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// A contact with its names, addresses, phone numbers, e-mail addresses and attachments.
     /// </summary>
+    [Serializable]
     public class ContactItem : GenericMessageItem
     {
         #region Properties

@@ -3,6 +3,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// One member of a distribution list.
     /// </summary>
+    [System.Serializable]
     public class DistListEntry
     {
         public string Name { get; set; }

@@ -5,6 +5,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// A distribution list: its name and members.
     /// </summary>
+    [System.Serializable]
     public class DistListItem : GenericMessageItem
     {
         #region Properties

@@ -6,6 +6,7 @@ namespace TORTEZA.SysMessagingItems
     /// Base of the messaging items (Mail and the other item kinds) that the readers hand to the
     /// search engine and the writers.
     /// </summary>
+    [Serializable]
     public class GenericMessageItem
     {
     }

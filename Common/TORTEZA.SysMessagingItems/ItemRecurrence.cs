@@ -6,6 +6,7 @@ namespace TORTEZA.SysMessagingItems
     /// Recurrence of a calendar item or task: the pattern kind, its dates, and the settings of
     /// the daily, weekly, monthly or yearly pattern that the kind selects.
     /// </summary>
+    [Serializable]
     public class ItemRecurrence
     {
         public RecType m_RecurrencePattern;

@@ -3,6 +3,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// A journal entry.
     /// </summary>
+    [System.Serializable]
     public class JournalItem : GenericMessageItem
     {
     }

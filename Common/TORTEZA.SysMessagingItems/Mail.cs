@@ -6,6 +6,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// A mail item with its headers, bodies and attachments.
     /// </summary>
+    [Serializable]
     public class Mail : GenericMessageItem
     {
         #region Fields

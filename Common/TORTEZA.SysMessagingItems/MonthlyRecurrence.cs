@@ -3,6 +3,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// Every Interval months: on DayOfMonth (RecSubType.Day), or on the Week-th Week_Day.
     /// </summary>
+    [System.Serializable]
     public class MonthlyRecurrence : RecurrenceRange
     {
         public RecSubType RecSubType { get; set; }

@@ -3,6 +3,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// A sticky note.
     /// </summary>
+    [System.Serializable]
     public class NoteItem : GenericMessageItem
     {
     }

@@ -6,6 +6,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// A task: dates, status, progress, reminder, recurrence and attachments.
     /// </summary>
+    [Serializable]
     public class TaskItem : GenericMessageItem
     {
         #region Properties

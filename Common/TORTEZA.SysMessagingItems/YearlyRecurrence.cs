@@ -3,6 +3,7 @@ namespace TORTEZA.SysMessagingItems
     /// <summary>
     /// Every year in MonthOfYearEnum: on DayOfMonth (RecSubType.Day), or on the WeekEnum-th WeekDaysEnum.
     /// </summary>
+    [System.Serializable]
     public class YearlyRecurrence : RecurrenceRange
     {
         public Months MonthOfYearEnum { get; set; }
