@@ -3808,6 +3808,7 @@ namespace Office365EWSWriter
             {
                 #region stop the process
                 isExportStopped = true;
+                f_bol_Close = true;
                 #endregion
             }
             catch (Exception es)
