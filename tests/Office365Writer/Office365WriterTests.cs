@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Exchange.WebServices.Data;
 using Microsoft.Identity.Client;
 using MimeKit;
@@ -11,6 +13,7 @@ using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using TORTEZA.Writer.IMailboxWriter;
 using TORTEZA.Writer.SysWriterCommon;
+using Tests.TestHelpers;
 using Xunit;
 using EwsFolder = Microsoft.Exchange.WebServices.Data.Folder;
 using SysFolder = TORTEZA.SysMessagingItems.Folder;
@@ -77,6 +80,17 @@ namespace Tests
         private List<Item> ItemsIn(string p_strSub, string p_strMailbox = ADMIN)
         {
             return MailboxStore.Open(p_strMailbox).ItemsIn(MailboxStore.Open(p_strMailbox).FindFolder(m_strRoot, p_strSub)).ToList();
+        }
+
+        /// <summary>
+        /// Points the writer's InternetCheckHost setting (tests/App.config) at the given host, in the
+        /// settings Mono's ConfigurationManager has loaded (its RefreshSection reloads nothing).
+        /// </summary>
+        private static void SetCheckHost(string p_strHost)
+        {
+            object l_objSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Configuration l_objConfig = (Configuration)l_objSystem.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(l_objSystem);
+            l_objConfig.AppSettings.Settings["InternetCheckHost"].Value = p_strHost;
         }
 
         private static FolderID SourceFolderID()
@@ -310,16 +324,42 @@ namespace Tests
         }
 
         [Fact]
-        public void Resume_RaisesOnExportCompleted()
+        public void Resume_WritesTheItemsKeptWhileOffline_AndNothingOnceStopped()
         {
             IMailboxWriter l_objWriter = OpenWriter();
+            SysFolder l_objInbox = Added(l_objWriter, "Inbox", FolderType.NOTE);
             int l_iCompleted = 0;
             l_objWriter.OnExportCompleted += () => l_iCompleted++;
-
-            Assert.True(l_objWriter.Resume());
-            l_objWriter.Release();
-
+            Assert.True(l_objWriter.Resume()); // nothing kept: the export is complete
             Assert.Equal(1, l_iCompleted);
+            MimeMessage l_objMessage = new MimeMessage { Subject = "Kept offline", Body = new TextPart("plain") { Text = "from the kept EML" } };
+            string l_strEml = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eml");
+            l_objMessage.WriteTo(l_strEml);
+            string l_strKept = Path.Combine(Path.GetDirectoryName(typeof(Office365EWSFactory).Assembly.Location), "SerializedObjects");
+            string[] l_arrEarlier = Directory.GetFiles(l_strKept);
+            try
+            {
+                SetCheckHost("mailsearch.invalid"); // a reserved name that never resolves
+                Assert.False(Write(l_objWriter, l_objInbox, new Mail { m_strEMLFilePath = l_strEml, Subject = "Kept offline", m_objMail_ID = new MailID(SourceFolderID(), "m6") }));
+                File.Delete(l_strEml); // the host drops its copy: the writer keeps the bytes
+                Assert.Single(m_Failure);
+                Assert.Single(Directory.GetFiles(l_strKept).Except(l_arrEarlier)); // kept beside the program
+
+                SetCheckHost("localhost");
+                Assert.True(l_objWriter.Resume());
+                SearchWindow.WaitFor(() => ItemsIn("Inbox").Count == 1);
+                Assert.Contains("from the kept EML", Assert.IsType<EmailMessage>(ItemsIn("Inbox")[0]).Body.Text);
+
+                SetCheckHost("mailsearch.invalid");
+                Assert.False(Write(l_objWriter, l_objInbox, new Mail { Subject = "Stopped", Body = "text", m_objMail_ID = new MailID(SourceFolderID(), "m7") }));
+                Assert.True(l_objWriter.StopMailboxWriter());
+            }
+            finally
+            {
+                SetCheckHost("localhost");
+            }
+            Assert.True(l_objWriter.Resume());
+            Assert.Equal(new[] { "Kept offline" }, ItemsIn("Inbox").Select(i => i.Subject));
         }
 
         #endregion
