@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using SysFramework.Tools;
 using SYSLocalLibrary;
 
 namespace SelriVel.Tools.SearchUI
@@ -21,6 +22,11 @@ namespace SelriVel.Tools.SearchUI
             // The folder of .eml files comes from the command line; the index, the saved results
             // and the preview files are kept beside the program.
             string l_strMailFolder = args.Length > 0 ? Path.GetFullPath(args[0]) : Directory.GetCurrentDirectory();
+            if (!Directory.Exists(l_strMailFolder))
+            {
+                SysUtil.ShowAlert(MessageClass.PRODUCT_NAME, "The mail folder " + l_strMailFolder + " does not exist.", Choice.OK, IconType.Error);
+                return;
+            }
             Application.Run(CreateSearchForm(l_strMailFolder, Path.Combine(SearchHost.ProgramFolder, "SearchData")));
         }
 

@@ -82,7 +82,35 @@ namespace Tests.SearchUI
                 .Select(r => string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))).ToList();
         }
 
+        /// <summary>
+        /// Runs the program's Main in an AppDomain of its own (Main sets the visual styles of its
+        /// domain) and gives the windows and alerts it showed.
+        /// </summary>
+        public class MainRunner : MarshalByRefObject
+        {
+            public List<string> RunMain(string[] p_arrArgs)
+            {
+                return WindowCatcher.Run(() => AppDomain.CurrentDomain.ExecuteAssembly(typeof(Program).Assembly.Location, p_arrArgs));
+            }
+        }
+
         #endregion
+
+        [Fact]
+        public void Start_OnAFolderThatIsNotThere_SaysSoAndEnds()
+        {
+            string l_strFolder = Path.Combine(Path.GetTempPath(), "SearchUITests", Guid.NewGuid().ToString("N"));
+            AppDomain l_objDomain = AppDomain.CreateDomain("SearchUI", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                MainRunner l_objRunner = (MainRunner)l_objDomain.CreateInstanceAndUnwrap(typeof(MainRunner).Assembly.FullName, typeof(MainRunner).FullName);
+                Assert.Equal(new[] { "MessageBoxForm: PrinoVex Search | The mail folder " + l_strFolder + " does not exist." }, l_objRunner.RunMain(new[] { l_strFolder }));
+            }
+            finally
+            {
+                AppDomain.Unload(l_objDomain);
+            }
+        }
 
         [Fact]
         public void Start_IndexesTheFolderAndShowsTheSearchWindow()
