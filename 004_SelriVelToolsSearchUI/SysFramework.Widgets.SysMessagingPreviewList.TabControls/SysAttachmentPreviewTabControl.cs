@@ -44,8 +44,9 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
             m_rtbBody.Visible = true;
 
             StringBuilder l_sbHeader = new StringBuilder();
-            l_sbHeader.AppendLine("Attachment: " + l_objAttachment.FileName);
-            l_sbHeader.AppendLine("Size: " + (l_objAttachment.AsArray == null ? 0 : l_objAttachment.AsArray.Length) + " bytes");
+            // An attached mail is named by its subject; it is shown as the .eml file it is.
+            l_sbHeader.AppendLine("Attachment: " + l_objAttachment.FileName + (l_objAttachment.IsEmbeded ? ".eml" : string.Empty));
+            l_sbHeader.AppendLine("Size: " + l_objAttachment.FileSize + " bytes");
             Mail l_objMail = l_objAttachment.EmbeddedMessage as Mail;
             if (l_objAttachment.IsEmbeded && l_objMail != null)
             {

@@ -53,7 +53,7 @@ namespace SysFramework.Widgets.SysMessagingPreviewList.TabControls
             l_sbHeader.AppendLine("Subject: " + p_objMail.Subject);
             l_sbHeader.AppendLine("Date: " + (p_objMail.SentOn != DateTime.MinValue ? p_objMail.SentOn : p_objMail.ReceivedDateTime));
             if (p_objMail.Attachments != null && p_objMail.Attachments.Count > 0)
-                l_sbHeader.AppendLine("Attachments: " + string.Join("; ", p_objMail.Attachments.ConvertAll(a => a.FileName).ToArray()));
+                l_sbHeader.AppendLine("Attachments: " + string.Join("; ", p_objMail.Attachments.ConvertAll(a => a.IsEmbeded ? a.FileName + ".eml" : a.FileName).ToArray()));
             bool l_blHtml = string.IsNullOrEmpty(p_objMail.Body) && !string.IsNullOrEmpty(p_objMail.HTMLBody);
             ShowText(l_sbHeader.ToString(), l_blHtml ? p_objMail.HTMLBody : p_objMail.Body, l_blHtml);
         }

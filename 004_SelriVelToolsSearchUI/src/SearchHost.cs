@@ -25,6 +25,9 @@ namespace SelriVel.Tools.SearchUI
     {
         private const string CLASS_NAME = "SearchHost";
         private const string ENGINE_FILE_NAME = "PrinoVex.ISearch.EMLSearch.dll";
+        // The name ending of a field's untokenised copy, as the engine's "AllNotAnalyzed".
+        private const string NOT_ANALYZED = "NotAnalyzed";
+        private static readonly string[] MAIL_FIELDS = { "Subject", "Body", "SenderName", "SenderEmailAddress", "To", "CC" };
 
         private readonly string m_strMailFolder;
         private readonly string m_strIndexFolder;
@@ -180,7 +183,18 @@ namespace SelriVel.Tools.SearchUI
                     l_objAttachment.IsEmbeded = true;
                     l_objAttachment.EmbeddedMessage = l_objEmbedded;
                     l_objAttachment.Attachment_ID.m_objItemType = IPMClassType.IPM_NOTE;
-                    l_objAttachment.FileName = (l_objEmbedded.Subject ?? "Untitled") + ".eml";
+                    // The name of an embedded mail is its subject: the result list and the engine
+                    // add the extension.
+                    l_objAttachment.FileName = l_objEmbedded.Subject ?? "Untitled";
+                    l_objAttachment.Extension = ".eml";
+                    // Its size is that of the mail as sent, with CRLF line ends.
+                    FormatOptions l_objFormat = FormatOptions.Default.Clone();
+                    l_objFormat.NewLineFormat = NewLineFormat.Dos;
+                    using (MemoryStream l_objStream = new MemoryStream())
+                    {
+                        l_objMessagePart.Message.WriteTo(l_objFormat, l_objStream);
+                        l_objAttachment.FileSize = l_objEmbedded.Size = l_objStream.Length;
+                    }
                 }
                 else if (l_objPart != null)
                 {
@@ -191,8 +205,8 @@ namespace SelriVel.Tools.SearchUI
                     }
                     l_objAttachment.FileName = l_objPart.FileName;
                     l_objAttachment.FileSize = l_objAttachment.AsArray.Length;
+                    l_objAttachment.Extension = Path.GetExtension(l_objAttachment.FileName ?? string.Empty);
                 }
-                l_objAttachment.Extension = Path.GetExtension(l_objAttachment.FileName ?? string.Empty);
                 m_dictItems[l_objAttachment.Attachment_ID.GetUniqueID()] = l_objAttachment;
                 l_objMail.Attachments.Add(l_objAttachment);
             }
@@ -220,7 +234,16 @@ namespace SelriVel.Tools.SearchUI
             l_objParams.DateFields.Add("SentOn", p_objMail.SentOn);
             l_objParams.DateFields.Add("ReceivedDateTime", p_objMail.ReceivedDateTime);
             l_objParams.ConcatAllSearchableFieldsIntoNewField = true;
-            l_objParams.SearchableFieldNames = new List<string>(new string[] { "Subject", "Body", "SenderName", "SenderEmailAddress", "To", "CC" });
+            l_objParams.SearchableFieldNames = new List<string>(MAIL_FIELDS);
+            // Each field also gets an untokenised copy of its whole value, as the advanced search's
+            // Starts With / Ends With patterns are written (AdvanceSearchPresenter): lower case,
+            // letters and digits only.
+            l_objParams.FieldAndItsIndexType = new Dictionary<string, ISearch.IndexType>();
+            foreach (string l_strField in MAIL_FIELDS)
+            {
+                l_objParams.Fields.Add(l_strField + NOT_ANALYZED, Regex.Replace(Convert.ToString(l_objParams.Fields[l_strField]), @"[^\p{L}\p{Nd}]", string.Empty).ToLower());
+                l_objParams.FieldAndItsIndexType.Add(l_strField + NOT_ANALYZED, ISearch.IndexType.NoAnalyzed);
+            }
             List<ISearch.AttachField> l_lstAttachFields = new List<ISearch.AttachField>();
             foreach (Attachment l_objAttachment in p_objMail.Attachments)
             {
@@ -295,6 +318,7 @@ namespace SelriVel.Tools.SearchUI
             p_objSearchUserControl.OnGetFolderID += new SearchUserControl.GetFolderIDs(GetFolderIDs);
             p_objSearchUserControl.GetFieldsToSearchInEvent += new SearchUserControl.GetFieldsToSearchInDelegate(GetFieldsToSearchIn);
             p_objSearchUserControl.GetProperFieldNameEvent += new SearchUserControl.GetProperFieldNameDelegate(GetProperFieldName);
+            p_objSearchUserControl.GetOriginalFieldNameEvent += new SearchUserControl.GetOriginalFieldNameDelegate(GetOriginalFieldName);
             p_objSearchUserControl.KeywordCSVNameAndKeywordList += delegate(string p_strCSVFileName, string p_strKeywordList) { SearchKeywords(p_objSearchUserControl, p_strCSVFileName, p_strKeywordList); };
             // "Export Selected" opens the export view on the checked items; the event is static, so
             // the handler goes with the control.
@@ -329,11 +353,24 @@ namespace SelriVel.Tools.SearchUI
 
         /// <summary>
         /// The index field of an advanced search row: the fields are indexed under the names of
-        /// the field list (IndexAttribute.xml).
+        /// the field list (IndexAttribute.xml); Starts With and Ends With match the untokenised
+        /// copy, whose one term is the field's whole value.
         /// </summary>
         private object GetProperFieldName(object p_objFieldName, object p_objSelectedTemplate)
         {
-            return p_objFieldName;
+            string l_strTemplate = Convert.ToString(p_objSelectedTemplate);
+            return l_strTemplate == "StartsWith" || l_strTemplate == "EndsWith" ? p_objFieldName + NOT_ANALYZED : p_objFieldName;
+        }
+
+        /// <summary>
+        /// The fields in which the preview highlights the hits of a searched field: the fields that
+        /// the "All" fields join, the field an untokenised copy was made of, or the field itself.
+        /// </summary>
+        private string GetOriginalFieldName(string p_strFieldName)
+        {
+            if (p_strFieldName == ISearch.FIELD_ALL || p_strFieldName == ISearch.FIELD_ALL_NOT_ANALYSED)
+                return string.Join(",", MAIL_FIELDS);
+            return p_strFieldName != null && p_strFieldName.EndsWith(NOT_ANALYZED) ? p_strFieldName.Substring(0, p_strFieldName.Length - NOT_ANALYZED.Length) : p_strFieldName;
         }
 
         /// <summary>

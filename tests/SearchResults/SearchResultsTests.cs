@@ -197,11 +197,11 @@ namespace Tests.SearchResults
         public void Previews_ShowTheMailWithItsAttachments_EachAttachment_AndTheCalendarItem()
         {
             string l_strFolder = NewMailFolder();
+            string l_strAttachedMail = "From: Carol <carol@example.com>\r\nSubject: Old photos\r\nContent-Type: text/plain\r\n\r\nThe zeppelin photos from last year.";
             WriteMail(l_strFolder, "a.eml", "Trip files", "multipart/mixed; boundary=\"XX\"",
                 "--XX\r\nContent-Type: text/plain\r\n\r\nSee the zeppelin files attached.\r\n" +
                 "--XX\r\nContent-Type: text/plain; name=\"notes.txt\"\r\nContent-Disposition: attachment; filename=\"notes.txt\"\r\n\r\nNotes about the zeppelin hangar.\r\n" +
-                "--XX\r\nContent-Type: message/rfc822\r\nContent-Disposition: attachment\r\n\r\nFrom: Carol <carol@example.com>\r\nSubject: Old photos\r\n" +
-                "Content-Type: text/plain\r\n\r\nThe zeppelin photos from last year.\r\n" +
+                "--XX\r\nContent-Type: message/rfc822\r\nContent-Disposition: attachment\r\n\r\n" + l_strAttachedMail + "\r\n" +
                 "--XX\r\nContent-Type: application/pdf; name=\"report.pdf\"\r\nContent-Disposition: attachment; filename=\"report.pdf\"\r\nContent-Transfer-Encoding: base64\r\n\r\n" +
                 Convert.ToBase64String(EngineHelper.Pdf("The zeppelin flight report"), Base64FormattingOptions.InsertLineBreaks) + "\r\n--XX--\r\n");
             File.WriteAllText(Path.Combine(l_strFolder, "mails", "launch.ics"), "BEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nSUMMARY:Zeppelin launch\r\nLOCATION:Hangar 3\r\n" +
@@ -214,11 +214,14 @@ namespace Tests.SearchResults
                 Assert.Contains("Attachments: notes.txt; Old photos.eml; report.pdf", Find<TextBox>(l_objPane, "txtHeader").Text);
                 Assert.Equal("See the zeppelin files attached.", Find<RichTextBox>(l_objPane, "rtbBody").Text.Trim());
 
+                // The attached mail is listed as "<subject>.eml", and shown with its size.
                 List<string> l_lstNames = Column(Grid(p_objSearch, "tabPageAttachment"), "FileName");
+                Assert.Equal(new[] { "Old photos.eml", "notes.txt", "report.pdf" }, l_lstNames.OrderBy(n => n, StringComparer.Ordinal));
                 l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.IndexOf("notes.txt"));
                 Assert.Equal("Notes about the zeppelin hangar.", Find<RichTextBox>(l_objPane, "rtbBody").Text.Trim());
-                l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.FindIndex(n => n.StartsWith("Old photos")));
+                l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.IndexOf("Old photos.eml"));
                 Assert.Equal("The zeppelin photos from last year.", Find<RichTextBox>(l_objPane, "rtbBody").Text.Trim());
+                Assert.Contains("Size: " + l_strAttachedMail.Length + " bytes", Find<TextBox>(l_objPane, "txtHeader").Text);
                 // The PDF goes to the attachment preview, which shows its first page (SysPDFPreview).
                 l_objPane = Preview(p_objSearch, "tabPageAttachment", l_lstNames.IndexOf("report.pdf"));
                 Assert.True(Find<Panel>(l_objPane, "pnlViewer").Visible);
