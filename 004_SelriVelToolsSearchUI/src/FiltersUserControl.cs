@@ -241,9 +241,10 @@ namespace SelriVel.Tools.SearchUI
                     string l_strConjunction = Convert.ToString(((ComboBox)l_objRow.Controls["cmbConjunction"]).SelectedIndex);
                     if (l_objQueryBuilder.isDateFilter(l_objCriteria))
                     {
+                        // The range runs from the start of the first day to the end of the last.
                         l_objQueryBuilder.AddDateFilterToFiltersList(l_objCriteria.Name,
                             ((DateTimePicker)l_objRow.Controls["dtpFrom"]).Value.Date.ToString(MessageClass.DateTimeFormat),
-                            ((DateTimePicker)l_objRow.Controls["dtpTo"]).Value.Date.ToString(MessageClass.DateTimeFormat),
+                            ((DateTimePicker)l_objRow.Controls["dtpTo"]).Value.Date.AddDays(1).AddSeconds(-1).ToString(MessageClass.DateTimeFormat + " HH:mm:ss"),
                             l_strConjunction, l_objCriteria.ItemType);
                     }
                     else
@@ -389,7 +390,7 @@ namespace SelriVel.Tools.SearchUI
                         DateTime l_dtValue;
                         if (DateTime.TryParseExact(l_objFilter.Operand2, MessageClass.DateTimeFormat, null, System.Globalization.DateTimeStyles.None, out l_dtValue))
                             ((DateTimePicker)l_objRow.Controls["dtpFrom"]).Value = l_dtValue;
-                        if (DateTime.TryParseExact(l_objFilter.Operand3, MessageClass.DateTimeFormat, null, System.Globalization.DateTimeStyles.None, out l_dtValue))
+                        if (DateTime.TryParseExact(l_objFilter.Operand3, MessageClass.DateTimeFormat + " HH:mm:ss", null, System.Globalization.DateTimeStyles.None, out l_dtValue))
                             ((DateTimePicker)l_objRow.Controls["dtpTo"]).Value = l_dtValue;
                     }
                     else

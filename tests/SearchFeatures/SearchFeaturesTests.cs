@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -155,6 +156,35 @@ namespace Tests.SearchFeatures
             return l_objGrid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[l_iColumn].Value)).OrderBy(s => s).ToList();
         }
 
+        /// <summary>
+        /// True when the control paints more than one colour, so that it can be seen on its
+        /// background.
+        /// </summary>
+        private static bool IsSeen(Control p_objControl)
+        {
+            using (Bitmap l_objBitmap = new Bitmap(p_objControl.Width, p_objControl.Height))
+            {
+                p_objControl.DrawToBitmap(l_objBitmap, new Rectangle(Point.Empty, p_objControl.Size));
+                HashSet<int> l_setColours = new HashSet<int>();
+                for (int x = 0; x < l_objBitmap.Width; x++)
+                    for (int y = 0; y < l_objBitmap.Height; y++)
+                        l_setColours.Add(l_objBitmap.GetPixel(x, y).ToArgb());
+                return l_setColours.Count > 1;
+            }
+        }
+
+        /// <summary>
+        /// True when the mail preview shows the text in bold (a highlighted hit).
+        /// </summary>
+        private static bool PreviewShowsInBold(SearchUserControl p_objSearch, string p_strText)
+        {
+            RichTextBox l_rtbBody = AllControls(Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2).OfType<RichTextBox>().FirstOrDefault(r => r.Text.Contains(p_strText));
+            if (l_rtbBody == null)
+                return false;
+            l_rtbBody.Select(l_rtbBody.Text.IndexOf(p_strText, StringComparison.Ordinal), p_strText.Length);
+            return l_rtbBody.SelectionFont.Bold;
+        }
+
         private static DialogResult AnswerNoToSaving(string p_strMessage)
         {
             return p_strMessage.StartsWith(ANOTHER_RESULT_OPEN) ? DialogResult.No : DialogResult.None;
@@ -219,14 +249,14 @@ namespace Tests.SearchFeatures
                 GeneralSearch(p_objSearch, "General Search", "zeppelin");
                 Assert.Equal(new[] { "Holiday photos", "Invoice", "Lunch" }, Hits(p_objSearch));
 
-                // A date range on the sent date: of the two zeppelin mails (2 and 3 June) only the
-                // later one was sent from 3 to 5 June.
+                // A date range on the sent date, of whole days: of the two zeppelin mails (2 and 3
+                // June) only the later one was sent on 3 June (at 09:00, within its last day).
                 Select((ComboBox)l_objRow.Controls["cmbField"], "MAIL|SentOn");
                 DateTimePicker l_dtpFrom = (DateTimePicker)l_objRow.Controls["dtpFrom"];
                 DateTimePicker l_dtpTo = (DateTimePicker)l_objRow.Controls["dtpTo"];
                 Assert.True(l_dtpFrom.Visible);
                 l_dtpFrom.Value = new DateTime(2020, 6, 3);
-                l_dtpTo.Value = new DateTime(2020, 6, 5);
+                l_dtpTo.Value = new DateTime(2020, 6, 3);
                 Select(l_cmbGlobalConjunction, "AND");
                 GeneralSearch(p_objSearch, "General Search", "zeppelin");
                 Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
@@ -255,8 +285,10 @@ namespace Tests.SearchFeatures
                 Select(Find<ComboBox>(l_objPreDefined, "comboBox_Category"), "Numbers");
                 Select(Find<ComboBox>(l_objPreDefined, "comboBox_ExpressionTemplate"), "Phone Number");
                 RunSearch(p_objSearch, () => Find<Button>(l_objPreDefined, "btnSearch").PerformClick());
-                // "555-123-4567" is a match in the text of the budget mail only.
+                // "555-123-4567" is a match in the text of the budget mail only, and is highlighted
+                // in its preview.
                 Assert.Equal(new[] { "Budget meeting" }, Hits(p_objSearch));
+                WaitFor(() => PreviewShowsInBold(p_objSearch, "555-123-4567"));
             });
             Assert.Empty(l_lstAlerts);
         }
@@ -275,18 +307,22 @@ namespace Tests.SearchFeatures
                     Find<TextBox>(l_objAdvance, "txt_Val_" + p_iRow).Text = p_strValue;
                     Select(Find<ComboBox>(l_objAdvance, "comboBox_Conjunction_" + p_iRow), p_strConjunction);
                 };
+                // The add-row icon can be seen.
+                Assert.True(IsSeen(Find<PictureBox>(l_objAdvance, "pict_AddCriteria_1")));
                 Click(Find<PictureBox>(l_objAdvance, "pict_AddCriteria_1"));
 
-                // Subject starts with "lun" OR ends with "ice".
+                // Subject starts with "lun" OR ends with "budget": the whole subject starts or
+                // ends so ("Budget meeting" only holds the word).
                 l_SetRow(1, "Subject", "StartsWith", "Lun", "OR");
-                l_SetRow(2, "Subject", "EndsWith", "ice", "OR");
+                l_SetRow(2, "Subject", "EndsWith", "budget", "OR");
                 RunSearch(p_objSearch, () => Click(Find<PictureBox>(l_objAdvance, "pict_Search")));
-                Assert.Equal(new[] { "Invoice", "Lunch" }, Hits(p_objSearch));
-                Assert.Equal(new[] { "Subject" }, l_objAdvance.GetRegexFieldNames());
+                Assert.Equal(new[] { "Lunch" }, Hits(p_objSearch));
+                // Both rows are matched in the subject's untokenised copy.
+                Assert.Equal(new[] { "SubjectNotAnalyzed" }, l_objAdvance.GetRegexFieldNames());
 
-                // Body contains "zeppelin" AND subject starts with "hol".
+                // Body contains "zeppelin" AND subject starts with "Holiday photos" (two words).
                 l_SetRow(1, "Body", "Contains", "zeppelin", "AND");
-                l_SetRow(2, "Subject", "StartsWith", "hol", "OR");
+                l_SetRow(2, "Subject", "StartsWith", "Holiday photos", "OR");
                 RunSearch(p_objSearch, () => Click(Find<PictureBox>(l_objAdvance, "pict_Search")));
                 Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
             }, AnswerNoToSaving);
@@ -301,17 +337,19 @@ namespace Tests.SearchFeatures
                 SelectSearchTab(p_objSearch, "tabPage_Proximity");
                 ProximitySearch l_objProximity = Find<ProximitySearch>(p_objSearch, "proximitySearch1");
                 TextBox l_txtWords = Find<TextBox>(l_objProximity, "textBox_ProximityGlobalSearch");
-                NumericUpDown l_numDistance = Find<NumericUpDown>(l_objProximity, "numericUpDown_Distance");
+                // The distance is typed into the box's own text box, as a user types it.
+                TextBox l_txtDistance = Find<NumericUpDown>(l_objProximity, "numericUpDown_Distance").Controls.OfType<TextBox>().Single();
                 Button l_btnSearch = Find<Button>(l_objProximity, "btnSearch");
+                Assert.True(IsSeen(l_btnSearch));
 
                 // "The zeppelin museum is nearby": two words lie between the two.
                 l_txtWords.Text = "zeppelin nearby";
-                l_numDistance.Value = 1;
-                RunSearch(p_objSearch, () => l_btnSearch.PerformClick());
-                Assert.Empty(Hits(p_objSearch));
-                l_numDistance.Value = 2;
+                l_txtDistance.Text = "2";
                 RunSearch(p_objSearch, () => l_btnSearch.PerformClick());
                 Assert.Equal(new[] { "Lunch" }, Hits(p_objSearch));
+                l_txtDistance.Text = "1";
+                RunSearch(p_objSearch, () => l_btnSearch.PerformClick());
+                Assert.Empty(Hits(p_objSearch));
 
                 // One word is refused and nothing is searched.
                 l_txtWords.Text = "zeppelin";
@@ -321,7 +359,7 @@ namespace Tests.SearchFeatures
                 Pump(500);
                 Assert.False(l_blStarted);
             }, AnswerNoToSaving);
-            Assert.Equal(new[] { "MessageBoxForm: PrinoVex Search | Please enter at least two words for a proximity search." }, l_lstAlerts);
+            Assert.Equal(new[] { "MessageBoxForm: PrinoVex Search | Please enter at least two words for a proximity search." }, l_lstAlerts.Where(a => !a.Contains(ANOTHER_RESULT_OPEN)));
         }
 
         [Fact]

@@ -58,7 +58,11 @@ namespace SelriVel.Tools.SearchUI.Classes
 
                         // The distance is read and checked even when the word check has failed,
                         // but a negative value sets the result to false without showing an alert.
-                        decimal dDistanceValue = m_ProximitySearch.numericUpDown_Distance.Value;
+                        // Mono's NumericUpDown can leave a typed distance out of its Value (every
+                        // other edit), so the typed text is read; Value when it is no number.
+                        decimal dDistanceValue;
+                        if (!decimal.TryParse(m_ProximitySearch.numericUpDown_Distance.Text, out dDistanceValue))
+                            dDistanceValue = m_ProximitySearch.numericUpDown_Distance.Value;
                         if (dDistanceValue >= 0)
                         {
                             m_strDistanceValue = dDistanceValue;
