@@ -21,8 +21,9 @@ namespace ExportModule
 {
     /// <summary>
     /// The export options view: it loads the export settings XML, shows the target settings (Office
-    /// 365 or Exchange), the date filter, the naming convention and the paper preference built from
-    /// it, validates the target mailbox and writes the selected items into it, each in its folder.
+    /// 365 or Exchange, with the date filter under their "General Settings"), the naming convention
+    /// and the paper preference built from it, validates the target mailbox and writes the selected
+    /// items into it, each in its folder.
     /// </summary>
     public class ExportOptionView : Form
     {
@@ -42,7 +43,6 @@ namespace ExportModule
 
         private ArrayList m_arrSelectedItems;
         private Dictionary<string, object> m_dicControlList;
-        internal DateFilterControl m_objDateFilterControl;
         internal NamingConvention m_objNamingConvention;
         internal PaperPreference m_objPaperPreference;
         internal LiveExchangeExportControl m_objLiveExchangeExportControl;
@@ -52,7 +52,6 @@ namespace ExportModule
         internal ComboBox cmbExportAs;
         private TabControl tabExportOptions;
         private TabPage tabPageTarget;
-        private TabPage tabPageDateFilter;
         private TabPage tabPageNamingConvention;
         private TabPage tabPagePaperPreference;
         private Panel pnlBottom;
@@ -87,6 +86,19 @@ namespace ExportModule
                 return l_objControl;
             }
         }
+
+        /// <summary>
+        /// The date filter of the target page ("General Settings"), once it has been shown.
+        /// </summary>
+        internal DateFilterControl DateFilter
+        {
+            get
+            {
+                object l_objControl = null;
+                m_dicControlList.TryGetValue("DateRangeControl", out l_objControl);
+                return (DateFilterControl)l_objControl;
+            }
+        }
         #endregion
 
         #region Methods
@@ -111,9 +123,6 @@ namespace ExportModule
                 XMLDoc.m_xmlDoc = new XmlDocument();
                 XMLDoc.m_xmlDoc.Load(Path.Combine(Path.GetDirectoryName(typeof(ExportOptionView).Assembly.Location), "XML", "ExportSettings.xml"));
 
-                m_objDateFilterControl = new DateFilterControl(GetSettingsNode("DateFilterControl"));
-                m_objDateFilterControl.Dock = DockStyle.Fill;
-                tabPageDateFilter.Controls.Add(m_objDateFilterControl);
                 m_objNamingConvention = new NamingConvention(GetSettingsNode("NamingConvention"));
                 m_objNamingConvention.Dock = DockStyle.Fill;
                 tabPageNamingConvention.Controls.Add(m_objNamingConvention);
@@ -183,7 +192,7 @@ namespace ExportModule
                         continue;
                     }
                     DateTime l_dtMail = l_objMail.ReceivedDateTime != DateTime.MinValue ? l_objMail.ReceivedDateTime : l_objMail.SentOn;
-                    if (GeneralSettings.m_bApplyDateFilter && (l_dtMail < m_objDateFilterControl.dateTimePickerFromDate.Value || l_dtMail > m_objDateFilterControl.dateTimePickerToDate.Value))
+                    if (GeneralSettings.m_bApplyDateFilter && (l_dtMail < DateFilter.dateTimePickerFromDate.Value || l_dtMail > DateFilter.dateTimePickerToDate.Value))
                     {
                         continue;
                     }
@@ -237,6 +246,9 @@ namespace ExportModule
                 GeneralSettings.m_dtMailboxInfo.Rows[0]["Mailbox"] = string.Empty;
                 GeneralSettings.m_dtMailboxInfo.Rows[0]["User SMTP Address"] = string.Empty;
                 GeneralSettings.m_objO365UserCredentials = null;
+                // The new page builds its own date filter.
+                GeneralSettings.m_bApplyDateFilter = false;
+                Constant.m_IsInvalidSettings = false;
                 if (m_objLiveExchangeExportControl != null)
                 {
                     tabPageTarget.Controls.Remove(m_objLiveExchangeExportControl);
@@ -263,7 +275,7 @@ namespace ExportModule
             {
                 if (Constant.m_IsInvalidSettings)
                 {
-                    SysUtil.ShowAlert(Text, m_objDateFilterControl.syslblInvalidDate.Text, Choice.Ok, IconType.Error);
+                    SysUtil.ShowAlert(Text, DateFilter.syslblInvalidDate.Text, Choice.Ok, IconType.Error);
                     return;
                 }
                 ExchangeUserCredentials l_objCredentials = ExpAs == ExportAs.EXCHANGE ? ((LiveExchange)TargetControl).m_objExchangeUserCredentials : ((O365ImpersonationControl)TargetControl).m_objExchangeUserCredentials;
@@ -310,7 +322,6 @@ namespace ExportModule
             this.cmbExportAs = new ComboBox();
             this.tabExportOptions = new TabControl();
             this.tabPageTarget = new TabPage();
-            this.tabPageDateFilter = new TabPage();
             this.tabPageNamingConvention = new TabPage();
             this.tabPagePaperPreference = new TabPage();
             this.pnlBottom = new Panel();
@@ -349,15 +360,12 @@ namespace ExportModule
             // tabExportOptions
             // 
             this.tabExportOptions.Controls.Add(this.tabPageTarget);
-            this.tabExportOptions.Controls.Add(this.tabPageDateFilter);
             this.tabExportOptions.Controls.Add(this.tabPageNamingConvention);
             this.tabExportOptions.Controls.Add(this.tabPagePaperPreference);
             this.tabExportOptions.Dock = DockStyle.Fill;
             this.tabExportOptions.Name = "tabExportOptions";
             this.tabPageTarget.Name = "tabPageTarget";
             this.tabPageTarget.Text = "Target Settings";
-            this.tabPageDateFilter.Name = "tabPageDateFilter";
-            this.tabPageDateFilter.Text = "Date Filter";
             this.tabPageNamingConvention.Name = "tabPageNamingConvention";
             this.tabPageNamingConvention.Text = "Naming Convention";
             this.tabPagePaperPreference.Name = "tabPagePaperPreference";

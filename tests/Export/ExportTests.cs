@@ -185,8 +185,9 @@ namespace Tests.Export
         }
 
         /// <summary>
-        /// A valid date range limits what is exported; From after To, or a date in the future,
-        /// shows "Invalid Date" and blocks the export.
+        /// The date filter is under the target's "General Settings": a valid date range limits
+        /// what is exported; From after To, or a date in the future, shows "Invalid Date" and
+        /// blocks the export.
         /// </summary>
         [Fact]
         public void DateFilter_LimitsTheExportAndBlocksAnInvalidRange()
@@ -202,7 +203,7 @@ namespace Tests.Export
             List<string> l_lstAlerts = RunView(l_arrMails, p_objView =>
             {
                 SignIn(p_objView, ADMIN, ADMIN_PWD);
-                Find<TabControl>(p_objView, "tabExportOptions").SelectedTab = Find<TabPage>(p_objView, "tabPageDateFilter");
+                Find<Button>(p_objView, "sysBtnGeneralSettings").PerformClick();
                 Find<CheckBox>(p_objView, "sysCheckBoxDateFilter").Checked = true;
                 DateTimePicker l_objFrom = Find<DateTimePicker>(p_objView, "dateTimePickerFromDate");
                 DateTimePicker l_objTo = Find<DateTimePicker>(p_objView, "dateTimePickerToDate");
@@ -261,7 +262,7 @@ namespace Tests.Export
                 Find<NumericUpDown>(p_objView, "PageFontSize").Value = 5;
                 PickColour(Find<ComboBox>(p_objView, "cmbx_pdf_fontcolor"), Color.Red);
                 // Another page and another target in between keep the choices.
-                Find<TabControl>(p_objView, "tabExportOptions").SelectedIndex = 3;
+                Find<TabControl>(p_objView, "tabExportOptions").SelectedIndex = 2;
                 Find<ComboBox>(p_objView, "cmbExportAs").SelectedIndex = 1;
                 Find<TabControl>(p_objView, "tabExportOptions").SelectedIndex = 0;
                 l_lstHeld.Add(l_Describe(p_objView));

@@ -1,14 +1,14 @@
-using System.Windows.Forms;
 using System.Xml;
 
 namespace ExportModule.UserControls
 {
     /// <summary>
-    /// A page of the live Exchange / Office 365 general settings; the export reads nothing from it.
+    /// The date filter of the live Exchange / Office 365 general settings: the DateFilterControl
+    /// under the name LiveExchangeExportControl gives it; the export reads its dates.
     /// </summary>
-    public class DateRangeControl : UserControl
+    public class DateRangeControl : DateFilterControl
     {
-        public DateRangeControl(XmlNode p_xmlNode)
+        public DateRangeControl(XmlNode p_xmlNode) : base(p_xmlNode)
         {
         }
     }
