@@ -192,7 +192,8 @@ namespace ExportModule
                         continue;
                     }
                     DateTime l_dtMail = l_objMail.ReceivedDateTime != DateTime.MinValue ? l_objMail.ReceivedDateTime : l_objMail.SentOn;
-                    if (GeneralSettings.m_bApplyDateFilter && (l_dtMail < DateFilter.dateTimePickerFromDate.Value || l_dtMail > DateFilter.dateTimePickerToDate.Value))
+                    // The To date's last day counts whole, whatever time of day its picker holds.
+                    if (GeneralSettings.m_bApplyDateFilter && (l_dtMail < DateFilter.dateTimePickerFromDate.Value || l_dtMail.Date > DateFilter.dateTimePickerToDate.Value.Date))
                     {
                         continue;
                     }

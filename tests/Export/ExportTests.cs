@@ -196,14 +196,17 @@ namespace Tests.Export
             {
                 NewMail("Inbox", "January", new DateTime(2020, 1, 10)),
                 NewMail("Inbox", "February", new DateTime(2020, 2, 10)),
-                NewMail("Inbox", "March", new DateTime(2020, 3, 10)),
+                NewMail("Inbox", "March", new DateTime(2020, 3, 31, 23, 59, 0)),
+                NewMail("Inbox", "April", new DateTime(2020, 4, 1)),
             };
             List<string> l_lstInvalid = new List<string>();
+            bool l_blShown = false;
 
             List<string> l_lstAlerts = RunView(l_arrMails, p_objView =>
             {
                 SignIn(p_objView, ADMIN, ADMIN_PWD);
                 Find<Button>(p_objView, "sysBtnGeneralSettings").PerformClick();
+                l_blShown = Find<CheckBox>(p_objView, "sysCheckBoxDateFilter").Visible;
                 Find<CheckBox>(p_objView, "sysCheckBoxDateFilter").Checked = true;
                 DateTimePicker l_objFrom = Find<DateTimePicker>(p_objView, "dateTimePickerFromDate");
                 DateTimePicker l_objTo = Find<DateTimePicker>(p_objView, "dateTimePickerToDate");
@@ -219,16 +222,18 @@ namespace Tests.Export
                 l_lstInvalid.Add(l_lblInvalid.Visible + " " + l_lblInvalid.Text);
                 Export(p_objView);
 
-                l_objTo.Value = new DateTime(2020, 4, 1);
+                // The last day counts whole, whatever time of day the To picker holds.
+                l_objTo.Value = new DateTime(2020, 3, 31, 12, 0, 0);
                 l_lstInvalid.Add(l_lblInvalid.Visible.ToString());
                 Export(p_objView);
             });
 
+            Assert.True(l_blShown);
             Assert.Equal(new[] { "True Invalid Date", "True Invalid Date", "False" }, l_lstInvalid);
             Assert.Equal(3, l_lstAlerts.Count);
             Assert.EndsWith("| Invalid Date", l_lstAlerts[0]);
             Assert.EndsWith("| Invalid Date", l_lstAlerts[1]);
-            Assert.EndsWith("| 2 of 3 items exported.", l_lstAlerts[2]);
+            Assert.EndsWith("| 2 of 4 items exported.", l_lstAlerts[2]);
             Assert.Equal(new[] { "February", "March" }, Subjects(ADMIN, "Inbox"));
         }
 
