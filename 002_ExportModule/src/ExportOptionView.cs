@@ -160,11 +160,13 @@ namespace ExportModule
 
         /// <summary>
         /// Writes the selected mails through the Office 365 writer, each into its folder, leaving
-        /// out those outside the date filter. Returns how many were written.
+        /// out those outside the date filter. Returns how many were written; p_iMails is how many of
+        /// the selected items are mails (attachment rows checked with them are not exported).
         /// </summary>
-        private int ExportItems()
+        private int ExportItems(out int p_iMails)
         {
             int l_iExported = 0;
+            p_iMails = 0;
             CreateMailboxWriterParams l_objParams = new CreateMailboxWriterParams();
             l_objParams.tempPath = Path.Combine(Path.GetTempPath(), "ExportModule", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_objParams.tempPath);
@@ -191,6 +193,7 @@ namespace ExportModule
                     {
                         continue;
                     }
+                    p_iMails++;
                     DateTime l_dtMail = l_objMail.ReceivedDateTime != DateTime.MinValue ? l_objMail.ReceivedDateTime : l_objMail.SentOn;
                     // The To date's last day counts whole, whatever time of day its picker holds.
                     if (GeneralSettings.m_bApplyDateFilter && (l_dtMail < DateFilter.dateTimePickerFromDate.Value || l_dtMail.Date > DateFilter.dateTimePickerToDate.Value.Date))
@@ -297,9 +300,10 @@ namespace ExportModule
                 }
 
                 Cursor = Cursors.WaitCursor;
-                int l_iExported = ExportItems();
+                int l_iMails;
+                int l_iExported = ExportItems(out l_iMails);
                 Cursor = Cursors.Default;
-                lblStatus.Text = l_iExported < 0 ? "Could not sign in to the mailbox." : l_iExported + " of " + m_arrSelectedItems.Count + " items exported.";
+                lblStatus.Text = l_iExported < 0 ? "Could not sign in to the mailbox." : l_iExported + " of " + l_iMails + " items exported.";
                 SysUtil.ShowAlert(Text, lblStatus.Text, Choice.Ok, l_iExported < 0 ? IconType.Error : IconType.Information);
             }
             catch (Exception ex)

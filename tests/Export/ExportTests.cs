@@ -133,7 +133,8 @@ namespace Tests.Export
 
         /// <summary>
         /// From the search program's start: "Export Selected" opens the export view on the checked
-        /// mails, which then go into the mailbox, in the folder of the mail folder.
+        /// mails, which then go into the mailbox, in the folder of the mail folder. "Select All"
+        /// also checks the attachment hits, which the export leaves out and does not count.
         /// </summary>
         [Fact]
         public void ExportSelected_OpensTheExportViewOnTheCheckedMails()
@@ -141,16 +142,24 @@ namespace Tests.Export
             string l_strMails = Path.Combine(Path.GetTempPath(), "ExportTests", m_strRoot, m_strRoot);
             WriteEml(l_strMails, "Budget zeppelin", new DateTime(2020, 6, 1, 10, 0, 0));
             WriteEml(l_strMails, "Lunch zeppelin", new DateTime(2020, 6, 2, 12, 0, 0));
+            File.WriteAllText(Path.Combine(l_strMails, "plan.eml"), "From: Alice <alice@example.com>\r\nSubject: Plan\r\nDate: Wed, 03 Jun 2020 09:00:00 +0000" +
+                "\r\nMIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"B\"\r\n\r\n--B\r\nContent-Type: text/plain\r\n\r\nSee the plan.\r\n" +
+                "--B\r\nContent-Type: text/plain; name=\"plan.txt\"\r\nContent-Disposition: attachment; filename=\"plan.txt\"\r\n\r\nThe zeppelin plan.\r\n--B--\r\n");
             List<string> l_lstExported = new List<string>();
 
             List<string> l_lstWindows = SearchWindow.Run(l_strMails, Path.Combine(l_strMails, "..", "work"), (p_objForm, p_objSearch) =>
             {
                 Find<TextBox>(p_objSearch, "txtSearchString").Text = "zeppelin";
                 Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
-                TabPage l_objMailPage = null;
-                WaitFor(() => (l_objMailPage = Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]) != null
+                TabControl l_objResults = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
+                TabPage l_objMailPage = null, l_objAttachmentPage = null;
+                WaitFor(() => (l_objMailPage = l_objResults.TabPages["tabPageMail"]) != null
                     && AllControls(l_objMailPage).OfType<DataGridView>().Single().Rows.Count == 2
-                    && Find<Button>(l_objMailPage, "btnExportSelected").Enabled);
+                    && Find<Button>(l_objMailPage, "btnExportSelected").Enabled
+                    && (l_objAttachmentPage = l_objResults.TabPages["tabPageAttachment"]) != null
+                    && AllControls(l_objAttachmentPage).OfType<DataGridView>().Single().Rows.Count == 1);
+                // The attachment hits may show their tab last: back to the mails, as a user would.
+                l_objResults.SelectedTab = l_objMailPage;
                 DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
                 Button l_btnExportSelected = Find<Button>(l_objMailPage, "btnExportSelected");
 
@@ -176,12 +185,16 @@ namespace Tests.Export
                 CheckRow(l_objGrid, l_iRow);
                 l_objTimer.Start();
                 l_btnExportSelected.PerformClick();
+
+                Find<CheckBox>(p_objSearch, "checkAllItem").Checked = true;
+                l_objTimer.Start();
+                l_btnExportSelected.PerformClick();
                 l_objTimer.Dispose();
             }, 120000, p_objForm => p_objForm is ExportOptionView);
 
-            Assert.Equal(new[] { "0 of 0 items exported.", "1 of 1 items exported." }, l_lstExported);
-            Assert.Equal(2, l_lstWindows.Count(w => w.Contains("items exported")));
-            Assert.Equal(new[] { "Lunch zeppelin" }, Subjects(ADMIN));
+            Assert.Equal(new[] { "0 of 0 items exported.", "1 of 1 items exported.", "2 of 2 items exported." }, l_lstExported);
+            Assert.Equal(3, l_lstWindows.Count(w => w.Contains("items exported")));
+            Assert.Equal(new[] { "Budget zeppelin", "Lunch zeppelin", "Lunch zeppelin" }, Subjects(ADMIN));
         }
 
         /// <summary>
