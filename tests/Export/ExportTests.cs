@@ -341,7 +341,8 @@ namespace Tests.Export
 
         /// <summary>
         /// Exchange target: the mailbox user is looked up in the directory, which fills its SMTP
-        /// address; there is no on-premises Exchange writer, so nothing is written.
+        /// address (none after a failed lookup, also after a found one); there is no on-premises
+        /// Exchange writer, so nothing is written.
         /// </summary>
         [Fact]
         public void ExchangeTarget_LooksUpTheMailboxAndShowsItsSmtpAddress()
@@ -360,10 +361,19 @@ namespace Tests.Export
                 SignIn(p_objView, "admin", ADMIN_PWD);
                 Export(p_objView);
                 l_lstSmtp.Add(Find<TextBox>(p_objView, "txtSMTPAddress").Text);
+
+                SignIn(p_objView, "admin", "wrong password");
+                Export(p_objView);
+                l_lstSmtp.Add(Find<TextBox>(p_objView, "txtSMTPAddress").Text);
+
+                SignIn(p_objView, "admin", ADMIN_PWD);
+                Find<TextBox>(p_objView, "txtMailbox").Text = "nobody";
+                Export(p_objView);
+                l_lstSmtp.Add(Find<TextBox>(p_objView, "txtSMTPAddress").Text);
             });
 
-            Assert.Equal(new[] { "", USER1 }, l_lstSmtp);
-            Assert.Equal(2, l_lstAlerts.Count);
+            Assert.Equal(new[] { "", USER1, "", "" }, l_lstSmtp);
+            Assert.Equal(4, l_lstAlerts.Count);
             Assert.EndsWith("| The mailbox could not be validated. Check the user name, the password and the mailbox.", l_lstAlerts[0]);
             Assert.EndsWith("| Mailbox found: " + USER1 + ". Export to an on-premises Exchange server is not available.", l_lstAlerts[1]);
             Assert.Empty(Subjects(USER1, "Inbox"));

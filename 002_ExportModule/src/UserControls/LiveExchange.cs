@@ -59,10 +59,11 @@ namespace ExportModule.UserControls
                 m_objExchangeUserCredentials.UserAdmin.Password = txtPassword.Text;
                 m_objExchangeUserCredentials.SamAccountName = txtMailbox.Text.Trim();
                 m_objExchangeUserCredentials.SearchInSubDomain = chkSearchInSubDomain.Checked;
-                if (GeneralSettings.m_dtMailboxInfo != null && GeneralSettings.m_dtMailboxInfo.Rows.Count > 0
-                    && !Equals(GeneralSettings.m_dtMailboxInfo.Rows[0]["Mailbox"], m_objExchangeUserCredentials.SamAccountName))
+                // Another user or another sign-in: the address found before no longer holds, so a
+                // lookup that fails shows none.
+                m_objExchangeUserCredentials.UserSMTPAdd = string.Empty;
+                if (GeneralSettings.m_dtMailboxInfo != null && GeneralSettings.m_dtMailboxInfo.Rows.Count > 0)
                 {
-                    // Another user: the address found for the previous one no longer holds.
                     GeneralSettings.m_dtMailboxInfo.Rows[0]["Mailbox"] = m_objExchangeUserCredentials.SamAccountName;
                     GeneralSettings.m_dtMailboxInfo.Rows[0]["User SMTP Address"] = string.Empty;
                 }
