@@ -344,7 +344,7 @@ namespace ExportModule
             this.pnlTop.Controls.Add(this.cmbExportAs);
             this.pnlTop.Dock = DockStyle.Top;
             this.pnlTop.Name = "pnlTop";
-            this.pnlTop.Size = new Size(800, 40);
+            this.pnlTop.Size = new Size(1020, 40);
             // 
             // lblExportAs
             // 
@@ -383,7 +383,7 @@ namespace ExportModule
             this.pnlBottom.Controls.Add(this.btnCancel);
             this.pnlBottom.Dock = DockStyle.Bottom;
             this.pnlBottom.Name = "pnlBottom";
-            this.pnlBottom.Size = new Size(800, 45);
+            this.pnlBottom.Size = new Size(1020, 45);
             // 
             // lblStatus
             // 
@@ -395,7 +395,7 @@ namespace ExportModule
             // btnExport
             // 
             this.btnExport.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.btnExport.Location = new Point(610, 10);
+            this.btnExport.Location = new Point(830, 10);
             this.btnExport.Name = "btnExport";
             this.btnExport.Size = new Size(85, 25);
             this.btnExport.Text = "Export";
@@ -404,7 +404,7 @@ namespace ExportModule
             // btnCancel
             // 
             this.btnCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(703, 10);
+            this.btnCancel.Location = new Point(923, 10);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(85, 25);
             this.btnCancel.Text = "Cancel";
@@ -412,7 +412,7 @@ namespace ExportModule
             // 
             // ExportOptionView
             // 
-            this.ClientSize = new Size(800, 560);
+            this.ClientSize = new Size(1020, 560);
             this.Controls.Add(this.tabExportOptions);
             this.Controls.Add(this.pnlTop);
             this.Controls.Add(this.pnlBottom);
