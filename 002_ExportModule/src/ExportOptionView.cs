@@ -21,8 +21,9 @@ namespace ExportModule
 {
     /// <summary>
     /// The export options view: it loads the export settings XML, shows the target settings (Office
-    /// 365 or Exchange), the date filter, the naming convention and the paper preference built from
-    /// it, validates the target mailbox and writes the selected items into it, each in its folder.
+    /// 365 or Exchange, with the date filter under their "General Settings"), the naming convention
+    /// and the paper preference built from it, validates the target mailbox and writes the selected
+    /// items into it, each in its folder.
     /// </summary>
     public class ExportOptionView : Form
     {
@@ -42,7 +43,6 @@ namespace ExportModule
 
         private ArrayList m_arrSelectedItems;
         private Dictionary<string, object> m_dicControlList;
-        internal DateFilterControl m_objDateFilterControl;
         internal NamingConvention m_objNamingConvention;
         internal PaperPreference m_objPaperPreference;
         internal LiveExchangeExportControl m_objLiveExchangeExportControl;
@@ -52,7 +52,6 @@ namespace ExportModule
         internal ComboBox cmbExportAs;
         private TabControl tabExportOptions;
         private TabPage tabPageTarget;
-        private TabPage tabPageDateFilter;
         private TabPage tabPageNamingConvention;
         private TabPage tabPagePaperPreference;
         private Panel pnlBottom;
@@ -87,6 +86,19 @@ namespace ExportModule
                 return l_objControl;
             }
         }
+
+        /// <summary>
+        /// The date filter of the target page ("General Settings"), once it has been shown.
+        /// </summary>
+        internal DateFilterControl DateFilter
+        {
+            get
+            {
+                object l_objControl = null;
+                m_dicControlList.TryGetValue("DateRangeControl", out l_objControl);
+                return (DateFilterControl)l_objControl;
+            }
+        }
         #endregion
 
         #region Methods
@@ -111,9 +123,6 @@ namespace ExportModule
                 XMLDoc.m_xmlDoc = new XmlDocument();
                 XMLDoc.m_xmlDoc.Load(Path.Combine(Path.GetDirectoryName(typeof(ExportOptionView).Assembly.Location), "XML", "ExportSettings.xml"));
 
-                m_objDateFilterControl = new DateFilterControl(GetSettingsNode("DateFilterControl"));
-                m_objDateFilterControl.Dock = DockStyle.Fill;
-                tabPageDateFilter.Controls.Add(m_objDateFilterControl);
                 m_objNamingConvention = new NamingConvention(GetSettingsNode("NamingConvention"));
                 m_objNamingConvention.Dock = DockStyle.Fill;
                 tabPageNamingConvention.Controls.Add(m_objNamingConvention);
@@ -151,11 +160,13 @@ namespace ExportModule
 
         /// <summary>
         /// Writes the selected mails through the Office 365 writer, each into its folder, leaving
-        /// out those outside the date filter. Returns how many were written.
+        /// out those outside the date filter. Returns how many were written; p_iMails is how many of
+        /// the selected items are mails (attachment rows checked with them are not exported).
         /// </summary>
-        private int ExportItems()
+        private int ExportItems(out int p_iMails)
         {
             int l_iExported = 0;
+            p_iMails = 0;
             CreateMailboxWriterParams l_objParams = new CreateMailboxWriterParams();
             l_objParams.tempPath = Path.Combine(Path.GetTempPath(), "ExportModule", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_objParams.tempPath);
@@ -182,8 +193,10 @@ namespace ExportModule
                     {
                         continue;
                     }
+                    p_iMails++;
                     DateTime l_dtMail = l_objMail.ReceivedDateTime != DateTime.MinValue ? l_objMail.ReceivedDateTime : l_objMail.SentOn;
-                    if (GeneralSettings.m_bApplyDateFilter && (l_dtMail < m_objDateFilterControl.dateTimePickerFromDate.Value || l_dtMail > m_objDateFilterControl.dateTimePickerToDate.Value))
+                    // The To date's last day counts whole, whatever time of day its picker holds.
+                    if (GeneralSettings.m_bApplyDateFilter && (l_dtMail < DateFilter.dateTimePickerFromDate.Value || l_dtMail.Date > DateFilter.dateTimePickerToDate.Value.Date))
                     {
                         continue;
                     }
@@ -237,6 +250,9 @@ namespace ExportModule
                 GeneralSettings.m_dtMailboxInfo.Rows[0]["Mailbox"] = string.Empty;
                 GeneralSettings.m_dtMailboxInfo.Rows[0]["User SMTP Address"] = string.Empty;
                 GeneralSettings.m_objO365UserCredentials = null;
+                // The new page builds its own date filter.
+                GeneralSettings.m_bApplyDateFilter = false;
+                Constant.m_IsInvalidSettings = false;
                 if (m_objLiveExchangeExportControl != null)
                 {
                     tabPageTarget.Controls.Remove(m_objLiveExchangeExportControl);
@@ -263,7 +279,7 @@ namespace ExportModule
             {
                 if (Constant.m_IsInvalidSettings)
                 {
-                    SysUtil.ShowAlert(Text, m_objDateFilterControl.syslblInvalidDate.Text, Choice.Ok, IconType.Error);
+                    SysUtil.ShowAlert(Text, DateFilter.syslblInvalidDate.Text, Choice.Ok, IconType.Error);
                     return;
                 }
                 ExchangeUserCredentials l_objCredentials = ExpAs == ExportAs.EXCHANGE ? ((LiveExchange)TargetControl).m_objExchangeUserCredentials : ((O365ImpersonationControl)TargetControl).m_objExchangeUserCredentials;
@@ -284,9 +300,10 @@ namespace ExportModule
                 }
 
                 Cursor = Cursors.WaitCursor;
-                int l_iExported = ExportItems();
+                int l_iMails;
+                int l_iExported = ExportItems(out l_iMails);
                 Cursor = Cursors.Default;
-                lblStatus.Text = l_iExported < 0 ? "Could not sign in to the mailbox." : l_iExported + " of " + m_arrSelectedItems.Count + " items exported.";
+                lblStatus.Text = l_iExported < 0 ? "Could not sign in to the mailbox." : l_iExported + " of " + l_iMails + " items exported.";
                 SysUtil.ShowAlert(Text, lblStatus.Text, Choice.Ok, l_iExported < 0 ? IconType.Error : IconType.Information);
             }
             catch (Exception ex)
@@ -310,7 +327,6 @@ namespace ExportModule
             this.cmbExportAs = new ComboBox();
             this.tabExportOptions = new TabControl();
             this.tabPageTarget = new TabPage();
-            this.tabPageDateFilter = new TabPage();
             this.tabPageNamingConvention = new TabPage();
             this.tabPagePaperPreference = new TabPage();
             this.pnlBottom = new Panel();
@@ -328,7 +344,7 @@ namespace ExportModule
             this.pnlTop.Controls.Add(this.cmbExportAs);
             this.pnlTop.Dock = DockStyle.Top;
             this.pnlTop.Name = "pnlTop";
-            this.pnlTop.Size = new Size(800, 40);
+            this.pnlTop.Size = new Size(1020, 40);
             // 
             // lblExportAs
             // 
@@ -349,15 +365,12 @@ namespace ExportModule
             // tabExportOptions
             // 
             this.tabExportOptions.Controls.Add(this.tabPageTarget);
-            this.tabExportOptions.Controls.Add(this.tabPageDateFilter);
             this.tabExportOptions.Controls.Add(this.tabPageNamingConvention);
             this.tabExportOptions.Controls.Add(this.tabPagePaperPreference);
             this.tabExportOptions.Dock = DockStyle.Fill;
             this.tabExportOptions.Name = "tabExportOptions";
             this.tabPageTarget.Name = "tabPageTarget";
             this.tabPageTarget.Text = "Target Settings";
-            this.tabPageDateFilter.Name = "tabPageDateFilter";
-            this.tabPageDateFilter.Text = "Date Filter";
             this.tabPageNamingConvention.Name = "tabPageNamingConvention";
             this.tabPageNamingConvention.Text = "Naming Convention";
             this.tabPagePaperPreference.Name = "tabPagePaperPreference";
@@ -370,7 +383,7 @@ namespace ExportModule
             this.pnlBottom.Controls.Add(this.btnCancel);
             this.pnlBottom.Dock = DockStyle.Bottom;
             this.pnlBottom.Name = "pnlBottom";
-            this.pnlBottom.Size = new Size(800, 45);
+            this.pnlBottom.Size = new Size(1020, 45);
             // 
             // lblStatus
             // 
@@ -382,7 +395,7 @@ namespace ExportModule
             // btnExport
             // 
             this.btnExport.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.btnExport.Location = new Point(610, 10);
+            this.btnExport.Location = new Point(830, 10);
             this.btnExport.Name = "btnExport";
             this.btnExport.Size = new Size(85, 25);
             this.btnExport.Text = "Export";
@@ -391,7 +404,7 @@ namespace ExportModule
             // btnCancel
             // 
             this.btnCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(703, 10);
+            this.btnCancel.Location = new Point(923, 10);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(85, 25);
             this.btnCancel.Text = "Cancel";
@@ -399,7 +412,7 @@ namespace ExportModule
             // 
             // ExportOptionView
             // 
-            this.ClientSize = new Size(800, 560);
+            this.ClientSize = new Size(1020, 560);
             this.Controls.Add(this.tabExportOptions);
             this.Controls.Add(this.pnlTop);
             this.Controls.Add(this.pnlBottom);

@@ -133,7 +133,8 @@ namespace Tests.Export
 
         /// <summary>
         /// From the search program's start: "Export Selected" opens the export view on the checked
-        /// mails, which then go into the mailbox, in the folder of the mail folder.
+        /// mails, which then go into the mailbox, in the folder of the mail folder. "Select All"
+        /// also checks the attachment hits, which the export leaves out and does not count.
         /// </summary>
         [Fact]
         public void ExportSelected_OpensTheExportViewOnTheCheckedMails()
@@ -141,16 +142,24 @@ namespace Tests.Export
             string l_strMails = Path.Combine(Path.GetTempPath(), "ExportTests", m_strRoot, m_strRoot);
             WriteEml(l_strMails, "Budget zeppelin", new DateTime(2020, 6, 1, 10, 0, 0));
             WriteEml(l_strMails, "Lunch zeppelin", new DateTime(2020, 6, 2, 12, 0, 0));
+            File.WriteAllText(Path.Combine(l_strMails, "plan.eml"), "From: Alice <alice@example.com>\r\nSubject: Plan\r\nDate: Wed, 03 Jun 2020 09:00:00 +0000" +
+                "\r\nMIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"B\"\r\n\r\n--B\r\nContent-Type: text/plain\r\n\r\nSee the plan.\r\n" +
+                "--B\r\nContent-Type: text/plain; name=\"plan.txt\"\r\nContent-Disposition: attachment; filename=\"plan.txt\"\r\n\r\nThe zeppelin plan.\r\n--B--\r\n");
             List<string> l_lstExported = new List<string>();
 
             List<string> l_lstWindows = SearchWindow.Run(l_strMails, Path.Combine(l_strMails, "..", "work"), (p_objForm, p_objSearch) =>
             {
                 Find<TextBox>(p_objSearch, "txtSearchString").Text = "zeppelin";
                 Find<Button>(Find<Panel>(p_objSearch, "pnlGlobalFilter"), "btnSearch").PerformClick();
-                TabPage l_objMailPage = null;
-                WaitFor(() => (l_objMailPage = Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]) != null
+                TabControl l_objResults = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
+                TabPage l_objMailPage = null, l_objAttachmentPage = null;
+                WaitFor(() => (l_objMailPage = l_objResults.TabPages["tabPageMail"]) != null
                     && AllControls(l_objMailPage).OfType<DataGridView>().Single().Rows.Count == 2
-                    && Find<Button>(l_objMailPage, "btnExportSelected").Enabled);
+                    && Find<Button>(l_objMailPage, "btnExportSelected").Enabled
+                    && (l_objAttachmentPage = l_objResults.TabPages["tabPageAttachment"]) != null
+                    && AllControls(l_objAttachmentPage).OfType<DataGridView>().Single().Rows.Count == 1);
+                // The attachment hits may show their tab last: back to the mails, as a user would.
+                l_objResults.SelectedTab = l_objMailPage;
                 DataGridView l_objGrid = AllControls(l_objMailPage).OfType<DataGridView>().Single();
                 Button l_btnExportSelected = Find<Button>(l_objMailPage, "btnExportSelected");
 
@@ -176,17 +185,22 @@ namespace Tests.Export
                 CheckRow(l_objGrid, l_iRow);
                 l_objTimer.Start();
                 l_btnExportSelected.PerformClick();
+
+                Find<CheckBox>(p_objSearch, "checkAllItem").Checked = true;
+                l_objTimer.Start();
+                l_btnExportSelected.PerformClick();
                 l_objTimer.Dispose();
             }, 120000, p_objForm => p_objForm is ExportOptionView);
 
-            Assert.Equal(new[] { "0 of 0 items exported.", "1 of 1 items exported." }, l_lstExported);
-            Assert.Equal(2, l_lstWindows.Count(w => w.Contains("items exported")));
-            Assert.Equal(new[] { "Lunch zeppelin" }, Subjects(ADMIN));
+            Assert.Equal(new[] { "0 of 0 items exported.", "1 of 1 items exported.", "2 of 2 items exported." }, l_lstExported);
+            Assert.Equal(3, l_lstWindows.Count(w => w.Contains("items exported")));
+            Assert.Equal(new[] { "Budget zeppelin", "Lunch zeppelin", "Lunch zeppelin" }, Subjects(ADMIN));
         }
 
         /// <summary>
-        /// A valid date range limits what is exported; From after To, or a date in the future,
-        /// shows "Invalid Date" and blocks the export.
+        /// The date filter is under the target's "General Settings": a valid date range limits
+        /// what is exported; From after To, or a date in the future, shows "Invalid Date" and
+        /// blocks the export.
         /// </summary>
         [Fact]
         public void DateFilter_LimitsTheExportAndBlocksAnInvalidRange()
@@ -195,14 +209,17 @@ namespace Tests.Export
             {
                 NewMail("Inbox", "January", new DateTime(2020, 1, 10)),
                 NewMail("Inbox", "February", new DateTime(2020, 2, 10)),
-                NewMail("Inbox", "March", new DateTime(2020, 3, 10)),
+                NewMail("Inbox", "March", new DateTime(2020, 3, 31, 23, 59, 0)),
+                NewMail("Inbox", "April", new DateTime(2020, 4, 1)),
             };
             List<string> l_lstInvalid = new List<string>();
+            bool l_blShown = false;
 
             List<string> l_lstAlerts = RunView(l_arrMails, p_objView =>
             {
                 SignIn(p_objView, ADMIN, ADMIN_PWD);
-                Find<TabControl>(p_objView, "tabExportOptions").SelectedTab = Find<TabPage>(p_objView, "tabPageDateFilter");
+                Find<Button>(p_objView, "sysBtnGeneralSettings").PerformClick();
+                l_blShown = Find<CheckBox>(p_objView, "sysCheckBoxDateFilter").Visible;
                 Find<CheckBox>(p_objView, "sysCheckBoxDateFilter").Checked = true;
                 DateTimePicker l_objFrom = Find<DateTimePicker>(p_objView, "dateTimePickerFromDate");
                 DateTimePicker l_objTo = Find<DateTimePicker>(p_objView, "dateTimePickerToDate");
@@ -218,16 +235,18 @@ namespace Tests.Export
                 l_lstInvalid.Add(l_lblInvalid.Visible + " " + l_lblInvalid.Text);
                 Export(p_objView);
 
-                l_objTo.Value = new DateTime(2020, 4, 1);
+                // The last day counts whole, whatever time of day the To picker holds.
+                l_objTo.Value = new DateTime(2020, 3, 31, 12, 0, 0);
                 l_lstInvalid.Add(l_lblInvalid.Visible.ToString());
                 Export(p_objView);
             });
 
+            Assert.True(l_blShown);
             Assert.Equal(new[] { "True Invalid Date", "True Invalid Date", "False" }, l_lstInvalid);
             Assert.Equal(3, l_lstAlerts.Count);
             Assert.EndsWith("| Invalid Date", l_lstAlerts[0]);
             Assert.EndsWith("| Invalid Date", l_lstAlerts[1]);
-            Assert.EndsWith("| 2 of 3 items exported.", l_lstAlerts[2]);
+            Assert.EndsWith("| 2 of 4 items exported.", l_lstAlerts[2]);
             Assert.Equal(new[] { "February", "March" }, Subjects(ADMIN, "Inbox"));
         }
 
@@ -261,7 +280,7 @@ namespace Tests.Export
                 Find<NumericUpDown>(p_objView, "PageFontSize").Value = 5;
                 PickColour(Find<ComboBox>(p_objView, "cmbx_pdf_fontcolor"), Color.Red);
                 // Another page and another target in between keep the choices.
-                Find<TabControl>(p_objView, "tabExportOptions").SelectedIndex = 3;
+                Find<TabControl>(p_objView, "tabExportOptions").SelectedIndex = 2;
                 Find<ComboBox>(p_objView, "cmbExportAs").SelectedIndex = 1;
                 Find<TabControl>(p_objView, "tabExportOptions").SelectedIndex = 0;
                 l_lstHeld.Add(l_Describe(p_objView));
@@ -322,7 +341,8 @@ namespace Tests.Export
 
         /// <summary>
         /// Exchange target: the mailbox user is looked up in the directory, which fills its SMTP
-        /// address; there is no on-premises Exchange writer, so nothing is written.
+        /// address (none after a failed lookup, also after a found one); there is no on-premises
+        /// Exchange writer, so nothing is written.
         /// </summary>
         [Fact]
         public void ExchangeTarget_LooksUpTheMailboxAndShowsItsSmtpAddress()
@@ -341,10 +361,19 @@ namespace Tests.Export
                 SignIn(p_objView, "admin", ADMIN_PWD);
                 Export(p_objView);
                 l_lstSmtp.Add(Find<TextBox>(p_objView, "txtSMTPAddress").Text);
+
+                SignIn(p_objView, "admin", "wrong password");
+                Export(p_objView);
+                l_lstSmtp.Add(Find<TextBox>(p_objView, "txtSMTPAddress").Text);
+
+                SignIn(p_objView, "admin", ADMIN_PWD);
+                Find<TextBox>(p_objView, "txtMailbox").Text = "nobody";
+                Export(p_objView);
+                l_lstSmtp.Add(Find<TextBox>(p_objView, "txtSMTPAddress").Text);
             });
 
-            Assert.Equal(new[] { "", USER1 }, l_lstSmtp);
-            Assert.Equal(2, l_lstAlerts.Count);
+            Assert.Equal(new[] { "", USER1, "", "" }, l_lstSmtp);
+            Assert.Equal(4, l_lstAlerts.Count);
             Assert.EndsWith("| The mailbox could not be validated. Check the user name, the password and the mailbox.", l_lstAlerts[0]);
             Assert.EndsWith("| Mailbox found: " + USER1 + ". Export to an on-premises Exchange server is not available.", l_lstAlerts[1]);
             Assert.Empty(Subjects(USER1, "Inbox"));
