@@ -105,15 +105,6 @@ namespace Tests.SearchResults
         }
 
         /// <summary>
-        /// Turns the mouse wheel over the list by one notch down (or up).
-        /// </summary>
-        private static void Wheel(Control p_objGrid, bool p_blDown)
-        {
-            typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(p_objGrid, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 10, p_blDown ? -120 : 120) });
-        }
-
-        /// <summary>
         /// Selects the row as a user's click does, and returns the preview pane.
         /// </summary>
         private static Panel Preview(SearchUserControl p_objSearch, string p_strTabName, int p_iRow)
@@ -342,20 +333,22 @@ namespace Tests.SearchResults
         [Fact]
         public void RemoveDuplicates_DropsTheMailsWithTheSameHash()
         {
-            string l_strFolder = MakeNumberedMails(3);
+            // More hits than the engine's first batch (100): the duplicates are sought among all.
+            string l_strFolder = MakeNumberedMails(105);
             File.Copy(Path.Combine(l_strFolder, "mails", "m001.eml"), Path.Combine(l_strFolder, "mails", "m001 copy.eml"));
             List<string> l_lstAlerts = RunSearchWindow(l_strFolder, p_objSearch =>
             {
                 Search(p_objSearch, "zeppelin");
                 TreeListView l_objGrid = Grid(p_objSearch, "tabPageMail");
-                WaitFor(() => l_objGrid.Rows.Count == 4);
+                WaitFor(() => l_objGrid.Rows.Count == 50);
                 Button l_btnRemove = Find<Button>(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"], "btnRemoveDuplicates");
                 WaitFor(() => l_btnRemove.Enabled);
 
                 l_btnRemove.PerformClick();
-                WaitFor(() => l_objGrid.Rows.Count == 3);
-                Assert.Equal(new[] { "Message 000", "Message 001", "Message 002" }, Column(l_objGrid, "Subject").OrderBy(s => s));
-                WaitFor(() => Find<Label>(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"], "lblFoundCount").Text == "3 [Duplicates removed: 1]");
+                WaitFor(() => Find<Label>(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"], "lblFoundCount").Text == "105 [Duplicates removed: 1]");
+                // The list pages through each of the 105 mails, none twice in a view.
+                Assert.Equal(Enumerable.Range(0, 105).Select(i => "Message " + i.ToString("000")),
+                    PageToTheEnd(p_objSearch, l_objGrid, "Subject", 105, () => Wheel(l_objGrid, true)).OrderBy(s => s));
             });
             Assert.Empty(l_lstAlerts);
         }

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SelriVel.Tools.SearchUI;
+using Xunit;
 
 namespace Tests.TestHelpers
 {
@@ -110,6 +111,46 @@ namespace Tests.TestHelpers
                 yield return l_objChild;
                 foreach (Control l_objGrandChild in AllControls(l_objChild))
                     yield return l_objGrandChild;
+            }
+        }
+
+        #endregion
+
+        #region Scrolling
+
+        /// <summary>
+        /// Turns the mouse wheel over the list by one notch down (or up).
+        /// </summary>
+        public static void Wheel(Control p_objGrid, bool p_blDown)
+        {
+            typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(p_objGrid, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 10, p_blDown ? -120 : 120) });
+        }
+
+        /// <summary>
+        /// Scrolls the result list (p_Scroll) until its end label shows the last of the hits, and
+        /// returns the values of the column in the rows seen on the way; no view shows one twice.
+        /// </summary>
+        public static HashSet<string> PageToTheEnd(SearchUserControl p_objSearch, DataGridView p_objGrid, string p_strColumn, int p_iHits, Action p_Scroll)
+        {
+            Label l_lblEnd = (Label)p_objSearch.Controls.Find("lblEndIndex", true).Single();
+            HashSet<string> l_setSeen = new HashSet<string>();
+            DateTime l_dtEnd = DateTime.Now.AddMinutes(1);
+            while (true)
+            {
+                List<string> l_lstRows = p_objGrid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[p_strColumn].Value)).ToList();
+                Assert.Equal(l_lstRows.Count, l_lstRows.Distinct().Count());
+                l_setSeen.UnionWith(l_lstRows);
+                if (l_lblEnd.Text == Convert.ToString(p_iHits - 1))
+                    return l_setSeen;
+                if (DateTime.Now > l_dtEnd)
+                    throw new TimeoutException("The list did not page to its end");
+                // A scroll while rows page in is dropped: the list is scrolled again when the end
+                // label has not moved in a while.
+                string l_strEnd = l_lblEnd.Text;
+                p_Scroll();
+                for (int i = 0; i < 10 && l_lblEnd.Text == l_strEnd; i++)
+                    Pump(20);
             }
         }
 

@@ -651,6 +651,14 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
                 {
                     return;
                 }
+                // The duplicates are sought among all the search's hits: those the engine has not
+                // handed over yet are fetched first.
+                if (m_ResultArray.Count < TotalItemsFoundCount)
+                {
+                    List<PrinoVex.ISearch.ISearch.Result> lstRest = FetchResultsFromSearchEngine(MessageClass.GetMessagingTypeOfISearch(this.GetType()), m_ResultArray.Count + 1);
+                    if (lstRest != null)
+                        m_ResultArray.AddRange(lstRest);
+                }
                 ClearDataTable();
                 for (int index = 0; index < m_ResultArray.Count; index++)
                 {
@@ -721,6 +729,12 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
                         ht = null;
                     }
                 }
+                // Paging reads the hits by their place in m_ResultArray, so the unique hits go first
+                // and the others after them, past the count of hits found.
+                List<PrinoVex.ISearch.ISearch.Result> lstOthers = m_ResultArray.FindAll(r => !m_deduplicateResultArray.Contains(r));
+                m_ResultArray.Clear();
+                m_ResultArray.AddRange((PrinoVex.ISearch.ISearch.Result[])m_deduplicateResultArray.ToArray(typeof(PrinoVex.ISearch.ISearch.Result)));
+                m_ResultArray.AddRange(lstOthers);
                 TotalItemsFoundCount = m_deduplicateResultArray.Count;
                 // Each non-empty ticked list clears CheckedRows before copying in, so when several
                 // lists hold IDs only the last non-empty one (attachments, then calendar, then
