@@ -389,6 +389,16 @@ namespace SelriVel.Tools.SearchUI
             SearchReturnTypeParams l_objResult;
             Search(l_objParams, out l_objResult);
             p_iTotalHits = l_objResult.TotalHits;
+            // The result file holds all the keyword's hits, not only the engine's first batch:
+            // loading it resets the engine's search, so the rest could not be fetched later.
+            if (l_objResult.Results != null && l_objResult.Results.Count < p_iTotalHits)
+            {
+                GetResultsParams l_objRest = new GetResultsParams();
+                l_objRest.itemType = p_itemType;
+                l_objRest.StartCount = l_objResult.Results.Count + 1;
+                l_objRest.ConsiderPaging = false;
+                l_objResult.Results.AddRange(GetResults(l_objRest));
+            }
             return l_objResult.Results;
         }
 

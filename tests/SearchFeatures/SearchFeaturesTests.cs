@@ -31,9 +31,9 @@ namespace Tests.SearchFeatures
         /// <summary>
         /// Four mails: a (budget meeting, a phone number, an attached text with "zeppelin"), b
         /// (lunch, zeppelin), c (holiday photos, zeppelin) and d (invoice); and a calendar item
-        /// (zeppelin flight).
+        /// (zeppelin flight); and as many zeppelin reports ("Report 000"..) as asked for.
         /// </summary>
-        private static string MakeMailFolder()
+        private static string MakeMailFolder(int p_iReports)
         {
             string l_strFolder = Path.Combine(Path.GetTempPath(), "SearchFeaturesTests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(l_strFolder, "mails"));
@@ -50,6 +50,9 @@ namespace Tests.SearchFeatures
                 "text/plain; charset=utf-8", "Please pay the invoice before the meeting.\r\n");
             File.WriteAllText(Path.Combine(l_strFolder, "mails", "e.ics"), "BEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nSUMMARY:Zeppelin flight\r\n" +
                 "DESCRIPTION:Board the zeppelin at noon.\r\nDTSTART:20200605T100000Z\r\nDTEND:20200605T120000Z\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            for (int i = 0; i < p_iReports; i++)
+                WriteMail(l_strFolder, "r" + i.ToString("000") + ".eml", "Frank <frank@example.com>", "Report " + i.ToString("000"), "Fri, 05 Jun 2020 09:00:00 +0000",
+                    "text/plain; charset=utf-8", "The zeppelin report " + i + ".\r\n");
             return l_strFolder;
         }
 
@@ -58,9 +61,9 @@ namespace Tests.SearchFeatures
         /// program's window and the dialogs a test fills stay open; a message box gets the answer
         /// that p_Answer gives for its text (closed if none) and is reported.
         /// </summary>
-        private static List<string> RunSearchWindow(Action<string, SearchUserControl> p_Test, Func<string, DialogResult> p_Answer = null)
+        private static List<string> RunSearchWindow(Action<string, SearchUserControl> p_Test, Func<string, DialogResult> p_Answer = null, int p_iReports = 0)
         {
-            string l_strFolder = MakeMailFolder();
+            string l_strFolder = MakeMailFolder(p_iReports);
             return SearchWindow.Run(Path.Combine(l_strFolder, "mails"), Path.Combine(l_strFolder, "work"),
                 (p_objForm, p_objSearch) => p_Test(l_strFolder, p_objSearch), 120000,
                 p_objForm => p_objForm is KeywordForm || p_objForm is SearchSettingsForm, p_Answer);
@@ -432,14 +435,19 @@ namespace Tests.SearchFeatures
                     Find<Button>(p_objDialog, "btnOk").PerformClick();
                 });
 
-                // The typed keyword first (one mail), then the one of the CSV file (two mails and
-                // an attachment); the last one loaded stays on show.
+                // The typed keyword first (one mail), then the one of the CSV file (103 mails, more
+                // than the engine's first batch of 100, and an attachment); the last one loaded
+                // stays on show with all its hits, and Select All checks them all.
                 WaitFor(() => l_lstLoaded.Count == 2);
-                Pump(1500);
-                Assert.Equal(new[] { "1", "3" }, l_lstLoaded);
-                Assert.Equal(new[] { "Holiday photos", "Lunch" }, Hits(p_objSearch));
-                Assert.Equal(new[] { "notes.txt" }, Hits(p_objSearch, "tabPageAttachment"));
-            });
+                Assert.Equal(new[] { "1", "104" }, l_lstLoaded);
+                DataGridView l_objGrid = AllControls(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]).OfType<DataGridView>().Single();
+                WaitFor(() => l_objGrid.Rows.Count == 50);
+                Assert.Equal(new[] { "Holiday photos", "Lunch" }.Concat(Enumerable.Range(0, 101).Select(i => "Report " + i.ToString("000"))),
+                    PageToTheEnd(p_objSearch, l_objGrid, "Subject", 103, () => Wheel(l_objGrid, true)).OrderBy(s => s));
+                Find<CheckBox>(p_objSearch, "checkAllItem").Checked = true;
+                Assert.Equal(103, p_objSearch.GetSelectedItems().OfType<TORTEZA.SysMessagingItems.MailID>().Select(m => m.GetUniqueID()).Distinct().Count());
+                WaitFor(() => Hits(p_objSearch, "tabPageAttachment").SequenceEqual(new[] { "notes.txt" }));
+            }, null, 101);
             Assert.Empty(l_lstAlerts);
         }
     }
