@@ -1,6 +1,7 @@
 // Stand-in for CG.Controls.Grid.TreeListView (a commercial WinForms tree/list grid), written over DataGridView:
 // rows, columns and cells kept as the search UI's objects and mirrored into the grid, check box / image / text
-// columns, row details bands painted by the owner, hit tests, selection events. Only the members the search UI calls.
+// columns, row details bands painted by the owner, hit tests, selection events, the vertical scroll bar. Only the
+// members the search UI calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,7 @@ namespace CG.Controls.Grid
             SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             BackgroundColor = SystemColors.Window;
             DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopLeft;
+            VerticalScrollBar = new GridScrollBar(base.VerticalScrollBar);
             CellMouseDown += TreeListView_CellMouseDown;
             SelectionChanged += TreeListView_SelectionChanged;
             RowPostPaint += TreeListView_RowPostPaint;
@@ -54,6 +56,7 @@ namespace CG.Controls.Grid
         public bool AllowSort { get; set; }
         public bool TreeMode { get; set; }
         public Office2007TreeListRenderer Renderer { get; set; }
+        protected new GridScrollBar VerticalScrollBar { get; private set; }
 
         public bool ShowRowHeaders
         {
@@ -109,17 +112,13 @@ namespace CG.Controls.Grid
                 l_Data.Element = m_Header;
                 return l_Data;
             }
-            int l_First = FirstDisplayedScrollingRowIndex;
-            for (int l_Index = Math.Max(l_First, 0); l_First >= 0 && l_Index < base.Rows.Count; l_Index++)
+            // The grid's own hit test over its first column finds the row as drawn; under Mono,
+            // FirstDisplayedScrollingRowIndex stays at the row shown before the list was scrolled.
+            int l_Index = base.HitTest(RowHeadersVisible ? RowHeadersWidth + 1 : 1, y).RowIndex;
+            if (l_Index >= 0)
             {
-                int l_Bottom = l_Top + base.Rows[l_Index].Height;
-                if (y < l_Bottom)
-                {
-                    l_Data.RowIndex = l_Index;
-                    l_Data.Element = RowAt(l_Index);
-                    break;
-                }
-                l_Top = l_Bottom;
+                l_Data.RowIndex = l_Index;
+                l_Data.Element = RowAt(l_Index);
             }
             return l_Data;
         }
@@ -207,10 +206,18 @@ namespace CG.Controls.Grid
                 m_Syncing = true;
                 try
                 {
+                    int l_Value = base.VerticalScrollBar.Value;
                     lock (m_RowList)
                     {
                         m_RowList.RemoveAt(p_Index);
                         base.Rows.RemoveAt(p_Index);
+                    }
+                    // Mono scrolls to the next row when the row of the current cell goes; the list keeps its place
+                    // instead (OnResize lays the rows out at the scroll bar's value).
+                    if (base.VerticalScrollBar.Value != l_Value)
+                    {
+                        base.VerticalScrollBar.Value = Math.Min(l_Value, VerticalScrollBar.Maximum);
+                        OnResize(EventArgs.Empty);
                     }
                 }
                 finally { m_Syncing = false; }
@@ -377,6 +384,40 @@ namespace CG.Controls.Grid
         {
             public HeaderElement(TreeListView p_TreeListView) { TreeListView = p_TreeListView; }
             public override bool IsSelected { get { return false; } set { } }
+        }
+    }
+
+    /// <summary>
+    /// The grid's vertical scroll bar as the grid reports it: a Scroll event carries the value before the scroll and the
+    /// vertical orientation (Mono's carry -1 and horizontal), and Maximum is the largest value the thumb reaches (Mono's
+    /// Maximum counts the last page in).
+    /// </summary>
+    public class GridScrollBar
+    {
+        private readonly ScrollBar m_Bar;
+        private int m_Value, m_ValueBefore;
+
+        public event ScrollEventHandler Scroll;
+
+        internal GridScrollBar(ScrollBar p_Bar)
+        {
+            m_Bar = p_Bar;
+            m_Bar.ValueChanged += delegate { m_ValueBefore = m_Value; m_Value = m_Bar.Value; };
+            // Mono moves the value before it reports a thumb drag, and after it reports the other scrolls.
+            m_Bar.Scroll += delegate(object sender, ScrollEventArgs e)
+            {
+                int l_OldValue = e.Type == ScrollEventType.ThumbTrack ? m_ValueBefore : m_Bar.Value;
+                Scroll?.Invoke(this, new ScrollEventArgs(e.Type, l_OldValue, e.NewValue, ScrollOrientation.VerticalScroll));
+            };
+        }
+
+        public int Minimum { get { return m_Bar.Minimum; } }
+        public int Maximum { get { return Math.Max(m_Bar.Minimum, m_Bar.Maximum - m_Bar.LargeChange + 1); } }
+
+        public int Value
+        {
+            get { return m_Bar.Value; }
+            set { m_Bar.Value = value; }
         }
     }
 

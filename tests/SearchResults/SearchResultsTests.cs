@@ -180,6 +180,23 @@ namespace Tests.SearchResults
                 Assert.Equal("0", Text(p_objSearch, "lblStartIndex"));
                 Wheel(Grid(p_objSearch, "tabPageMail"), true);
                 WaitFor(() => Text(p_objSearch, "lblEndIndex") != "49");
+
+                // The scroll bar's arrow pages as well, up to the last hit, here in a taller window
+                // (a page of the list is more than a third of its rows) on rows without snippets; the
+                // list stays down where the rows page in: one more click shows its last row. Then a
+                // click on a row where it is drawn previews that row.
+                p_objSearch.FindForm().Height += 300;
+                Tool(p_objSearch, "toolStripButtonAutoPreview").PerformClick();
+                DataGridView l_objRows = Grid(p_objSearch, "tabPageMail");
+                Assert.Contains("Message 119", PageToTheEnd(p_objSearch, l_objRows, "Subject", 120, () => ClickScrollDown(l_objRows)));
+                ClickScrollDown(l_objRows);
+                List<DataGridViewRow> l_lstOnShow = l_objRows.Rows.Cast<DataGridViewRow>().Where(r => l_objRows.GetRowDisplayRectangle(r.Index, false).Height > 0).ToList();
+                Assert.Equal(l_objRows.Rows.Count - 1, l_lstOnShow.Last().Index);
+                DataGridViewRow l_objRow = l_lstOnShow[1];
+                System.Drawing.Rectangle l_objBounds = l_objRows.GetRowDisplayRectangle(l_objRow.Index, false);
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(l_objRows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, l_objBounds.Right - 20, l_objBounds.Bottom - 5, 0) });
+                WaitFor(() => Find<TextBox>(Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2, "txtHeader").Text.Contains("Subject: " + l_objRow.Cells["Subject"].Value));
             });
             Assert.Equal(new[] { "MessageBoxForm: PrinoVex Search | Another search result is open. Do you want to save it first?" }, l_lstAlerts);
         }

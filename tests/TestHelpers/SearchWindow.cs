@@ -128,6 +128,17 @@ namespace Tests.TestHelpers
         }
 
         /// <summary>
+        /// Clicks the down arrow of the list's scroll bar.
+        /// </summary>
+        public static void ClickScrollDown(DataGridView p_objGrid)
+        {
+            ScrollBar l_objBar = (ScrollBar)typeof(DataGridView).GetProperty("VerticalScrollBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p_objGrid);
+            MouseEventArgs l_objClick = new MouseEventArgs(MouseButtons.Left, 1, l_objBar.Width / 2, l_objBar.Height - 5, 0);
+            foreach (string l_strMethod in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(l_strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l_objBar, new object[] { l_objClick });
+        }
+
+        /// <summary>
         /// Scrolls the result list (p_Scroll) until its end label shows the last of the hits, and
         /// returns the values of the column in the rows seen on the way; no view shows one twice.
         /// </summary>
