@@ -328,13 +328,17 @@ namespace SelriVel.Tools.SearchUI
                             // update is marshalled to the UI thread with Invoke.
                             l_tokensForAutoPreview = m_GetTokensForAutoPreview(l_emailItem as Mail);
                             // No details are added once the data source has been told to stop.
-                            // Invoke is also skipped if the control has no handle, since Invoke
-                            // needs one.
+                            // A list on a tab not shown yet has no handle to Invoke through; its
+                            // rows are not on show, so the details are added here.
                             if ((p_treeListRow.TreeListView as TreeListViewWithPaging).ObjDataTableWithPaging.Stop == false)
                             {
                                 if (this.IsHandleCreated)
                                 {
                                     this.Invoke(new delegate_AddRowDetails(AddRowDetails), p_treeListRow, l_tokensForAutoPreview);
+                                }
+                                else
+                                {
+                                    AddRowDetails(p_treeListRow, l_tokensForAutoPreview);
                                 }
                             }
                         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using SelriVel.Tools.SearchUI;
 using TORTEZA.SysMessagingItems;
@@ -116,6 +117,25 @@ namespace Tests.SearchResults
             l_objGrid.Rows[p_iRow].Selected = true;
             Pump(1500);
             return Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2;
+        }
+
+        /// <summary>
+        /// Holds the mails back from their result list until the calendar tab is on show, as on a
+        /// start where the calendar results come first: the search control gets each mail of a
+        /// result row from the program's OnResultRequest.
+        /// </summary>
+        private static void HoldMailsUntilTheCalendarTab(SearchUserControl p_objSearch)
+        {
+            ManualResetEvent l_objShown = new ManualResetEvent(false);
+            Find<TabControl>(p_objSearch, "CustomTabSearchResult").ControlAdded += (s, e) => { if (e.Control.Name == "tabPageAppointmentItem") l_objShown.Set(); };
+            FieldInfo l_objEvent = typeof(SearchUserControl).GetField("OnResultRequest", BindingFlags.NonPublic | BindingFlags.Instance);
+            SearchUserControl.requestResultObjectEventHandler l_objProgram = (SearchUserControl.requestResultObjectEventHandler)l_objEvent.GetValue(p_objSearch);
+            l_objEvent.SetValue(p_objSearch, (SearchUserControl.requestResultObjectEventHandler)((object p_objID, out object p_objItem) =>
+            {
+                if (p_objID is MailID)
+                    l_objShown.WaitOne(30000);
+                l_objProgram(p_objID, out p_objItem);
+            }));
         }
 
         /// <summary>
@@ -244,9 +264,18 @@ namespace Tests.SearchResults
         [Fact]
         public void AutoPreview_OnAndOff_AddsAndRemovesTheSnippetUnderEachMailRow()
         {
-            List<string> l_lstAlerts = RunSearchWindow(MakeNumberedMails(3), p_objSearch =>
+            string l_strFolder = MakeNumberedMails(3);
+            File.WriteAllText(Path.Combine(l_strFolder, "mails", "flight.ics"), "BEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nSUMMARY:Zeppelin flight\r\n" +
+                "DTSTART:20200605T090000\r\nDTEND:20200605T100000\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            List<string> l_lstAlerts = RunSearchWindow(l_strFolder, p_objSearch =>
             {
+                // The calendar tab comes first and is on show, so the mail tab is made hidden: its
+                // rows get their snippets all the same.
+                HoldMailsUntilTheCalendarTab(p_objSearch);
                 Search(p_objSearch, "zeppelin");
+                TabControl l_objTabs = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
+                WaitFor(() => l_objTabs.TabPages["tabPageMail"] != null);
+                Assert.Equal("tabPageAppointmentItem", l_objTabs.SelectedTab.Name);
                 TreeListView l_objGrid = Grid(p_objSearch, "tabPageMail");
                 WaitFor(() => l_objGrid.Rows.Count == 3 && l_objGrid.Rows.All(r => r.RowDetails != null));
                 // On at the start: each row carries its snippet with the hit marked, below the row.
