@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using SelriVel.Tools.SearchUI;
 using TORTEZA.SysMessagingItems;
@@ -105,15 +106,6 @@ namespace Tests.SearchResults
         }
 
         /// <summary>
-        /// Turns the mouse wheel over the list by one notch down (or up).
-        /// </summary>
-        private static void Wheel(Control p_objGrid, bool p_blDown)
-        {
-            typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(p_objGrid, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 10, p_blDown ? -120 : 120) });
-        }
-
-        /// <summary>
         /// Selects the row as a user's click does, waits until the preview pane's control of the
         /// given name shows the given text (if any), and returns the pane.
         /// </summary>
@@ -128,6 +120,25 @@ namespace Tests.SearchResults
             if (p_strControl != null)
                 WaitFor(() => AllControls(l_objPane).Any(c => c.Name == p_strControl && c.Text.Contains(p_strShown)));
             return l_objPane;
+        }
+
+        /// <summary>
+        /// Holds the mails back from their result list until the calendar tab is on show, as on a
+        /// start where the calendar results come first: the search control gets each mail of a
+        /// result row from the program's OnResultRequest.
+        /// </summary>
+        private static void HoldMailsUntilTheCalendarTab(SearchUserControl p_objSearch)
+        {
+            ManualResetEvent l_objShown = new ManualResetEvent(false);
+            Find<TabControl>(p_objSearch, "CustomTabSearchResult").ControlAdded += (s, e) => { if (e.Control.Name == "tabPageAppointmentItem") l_objShown.Set(); };
+            FieldInfo l_objEvent = typeof(SearchUserControl).GetField("OnResultRequest", BindingFlags.NonPublic | BindingFlags.Instance);
+            SearchUserControl.requestResultObjectEventHandler l_objProgram = (SearchUserControl.requestResultObjectEventHandler)l_objEvent.GetValue(p_objSearch);
+            l_objEvent.SetValue(p_objSearch, (SearchUserControl.requestResultObjectEventHandler)((object p_objID, out object p_objItem) =>
+            {
+                if (p_objID is MailID)
+                    l_objShown.WaitOne(30000);
+                l_objProgram(p_objID, out p_objItem);
+            }));
         }
 
         /// <summary>
@@ -192,6 +203,23 @@ namespace Tests.SearchResults
                 Assert.Equal("0", Text(p_objSearch, "lblStartIndex"));
                 Wheel(Grid(p_objSearch, "tabPageMail"), true);
                 WaitFor(() => Text(p_objSearch, "lblEndIndex") != "49");
+
+                // The scroll bar's arrow pages as well, up to the last hit, here in a taller window
+                // (a page of the list is more than a third of its rows) on rows without snippets; the
+                // list stays down where the rows page in: one more click shows its last row. Then a
+                // click on a row where it is drawn previews that row.
+                p_objSearch.FindForm().Height += 300;
+                Tool(p_objSearch, "toolStripButtonAutoPreview").PerformClick();
+                DataGridView l_objRows = Grid(p_objSearch, "tabPageMail");
+                Assert.Contains("Message 119", PageToTheEnd(p_objSearch, l_objRows, "Subject", 120, () => ClickScrollDown(l_objRows)));
+                ClickScrollDown(l_objRows);
+                List<DataGridViewRow> l_lstOnShow = l_objRows.Rows.Cast<DataGridViewRow>().Where(r => l_objRows.GetRowDisplayRectangle(r.Index, false).Height > 0).ToList();
+                Assert.Equal(l_objRows.Rows.Count - 1, l_lstOnShow.Last().Index);
+                DataGridViewRow l_objRow = l_lstOnShow[1];
+                System.Drawing.Rectangle l_objBounds = l_objRows.GetRowDisplayRectangle(l_objRow.Index, false);
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(l_objRows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, l_objBounds.Right - 20, l_objBounds.Bottom - 5, 0) });
+                WaitFor(() => Find<TextBox>(Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2, "txtHeader").Text.Contains("Subject: " + l_objRow.Cells["Subject"].Value));
             });
             Assert.Equal(new[] { "MessageBoxForm: PrinoVex Search | Another search result is open. Do you want to save it first?" }, l_lstAlerts);
         }
@@ -242,9 +270,18 @@ namespace Tests.SearchResults
         [Fact]
         public void AutoPreview_OnAndOff_AddsAndRemovesTheSnippetUnderEachMailRow()
         {
-            List<string> l_lstAlerts = RunSearchWindow(MakeNumberedMails(3), p_objSearch =>
+            string l_strFolder = MakeNumberedMails(3);
+            File.WriteAllText(Path.Combine(l_strFolder, "mails", "flight.ics"), "BEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nSUMMARY:Zeppelin flight\r\n" +
+                "DTSTART:20200605T090000\r\nDTEND:20200605T100000\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            List<string> l_lstAlerts = RunSearchWindow(l_strFolder, p_objSearch =>
             {
+                // The calendar tab comes first and is on show, so the mail tab is made hidden: its
+                // rows get their snippets all the same.
+                HoldMailsUntilTheCalendarTab(p_objSearch);
                 Search(p_objSearch, "zeppelin");
+                TabControl l_objTabs = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
+                WaitFor(() => l_objTabs.TabPages["tabPageMail"] != null);
+                Assert.Equal("tabPageAppointmentItem", l_objTabs.SelectedTab.Name);
                 TreeListView l_objGrid = Grid(p_objSearch, "tabPageMail");
                 WaitFor(() => l_objGrid.Rows.Count == 3 && l_objGrid.Rows.All(r => r.RowDetails != null));
                 // On at the start: each row carries its snippet with the hit marked, below the row.
@@ -348,20 +385,22 @@ namespace Tests.SearchResults
         [Fact]
         public void RemoveDuplicates_DropsTheMailsWithTheSameHash()
         {
-            string l_strFolder = MakeNumberedMails(3);
+            // More hits than the engine's first batch (100): the duplicates are sought among all.
+            string l_strFolder = MakeNumberedMails(105);
             File.Copy(Path.Combine(l_strFolder, "mails", "m001.eml"), Path.Combine(l_strFolder, "mails", "m001 copy.eml"));
             List<string> l_lstAlerts = RunSearchWindow(l_strFolder, p_objSearch =>
             {
                 Search(p_objSearch, "zeppelin");
                 TreeListView l_objGrid = Grid(p_objSearch, "tabPageMail");
-                WaitFor(() => l_objGrid.Rows.Count == 4);
+                WaitFor(() => l_objGrid.Rows.Count == 50);
                 Button l_btnRemove = Find<Button>(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"], "btnRemoveDuplicates");
                 WaitFor(() => l_btnRemove.Enabled);
 
                 l_btnRemove.PerformClick();
-                WaitFor(() => l_objGrid.Rows.Count == 3);
-                Assert.Equal(new[] { "Message 000", "Message 001", "Message 002" }, Column(l_objGrid, "Subject").OrderBy(s => s));
-                WaitFor(() => Find<Label>(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"], "lblFoundCount").Text == "3 [Duplicates removed: 1]");
+                WaitFor(() => Find<Label>(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"], "lblFoundCount").Text == "105 [Duplicates removed: 1]");
+                // The list pages through each of the 105 mails, none twice in a view.
+                Assert.Equal(Enumerable.Range(0, 105).Select(i => "Message " + i.ToString("000")),
+                    PageToTheEnd(p_objSearch, l_objGrid, "Subject", 105, () => Wheel(l_objGrid, true)).OrderBy(s => s));
             });
             Assert.Empty(l_lstAlerts);
         }
