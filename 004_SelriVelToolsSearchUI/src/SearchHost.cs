@@ -213,27 +213,37 @@ namespace SelriVel.Tools.SearchUI
             return l_objMail;
         }
 
-        private IndexParams GetIndexParams(Mail p_objMail, WorkerCounter p_objWorkerCount)
+        /// <summary>
+        /// The index parameters every item of the folder shares: its file, ID and item type, the
+        /// folder, and the fields joined into one searchable field.
+        /// </summary>
+        private IndexParams NewIndexParams(string p_strFilePath, object p_objId, ISearch.ItemType p_itemType, WorkerCounter p_objWorkerCount)
         {
             IndexParams l_objParams = new IndexParams();
-            l_objParams.FilePath = p_objMail.m_strEMLFilePath;
+            l_objParams.FilePath = p_strFilePath;
             l_objParams.FolderID = m_objFolderID.GetUniqueFolderID();
-            l_objParams.Id = p_objMail.m_objMail_ID;
+            l_objParams.Id = p_objId;
             l_objParams.objWorkerCount = p_objWorkerCount;
             l_objParams.AttachFolderPath = PreviewFolder;
             l_objParams.Fields = new Hashtable();
+            l_objParams.Fields.Add("ItemType", p_itemType.ToString());
+            l_objParams.Fields.Add(MessageClass.FOLDER_ID, m_objFolderID.GetUniqueFolderID());
+            l_objParams.DateFields = new Hashtable();
+            l_objParams.ConcatAllSearchableFieldsIntoNewField = true;
+            return l_objParams;
+        }
+
+        private IndexParams GetIndexParams(Mail p_objMail, WorkerCounter p_objWorkerCount)
+        {
+            IndexParams l_objParams = NewIndexParams(p_objMail.m_strEMLFilePath, p_objMail.m_objMail_ID, ISearch.ItemType.eml, p_objWorkerCount);
             l_objParams.Fields.Add("Subject", p_objMail.Subject);
             l_objParams.Fields.Add("Body", p_objMail.Body ?? p_objMail.HTMLBody);
             l_objParams.Fields.Add("SenderName", p_objMail.SenderName);
             l_objParams.Fields.Add("SenderEmailAddress", p_objMail.SenderEmailAddress);
             l_objParams.Fields.Add("To", p_objMail.To);
             l_objParams.Fields.Add("CC", p_objMail.CC);
-            l_objParams.Fields.Add("ItemType", ISearch.ItemType.eml.ToString());
-            l_objParams.Fields.Add(MessageClass.FOLDER_ID, m_objFolderID.GetUniqueFolderID());
-            l_objParams.DateFields = new Hashtable();
             l_objParams.DateFields.Add("SentOn", p_objMail.SentOn);
             l_objParams.DateFields.Add("ReceivedDateTime", p_objMail.ReceivedDateTime);
-            l_objParams.ConcatAllSearchableFieldsIntoNewField = true;
             l_objParams.SearchableFieldNames = new List<string>(MAIL_FIELDS);
             // Each field also gets an untokenised copy of its whole value, as the advanced search's
             // Starts With / Ends With patterns are written (AdvanceSearchPresenter): lower case,
@@ -259,22 +269,12 @@ namespace SelriVel.Tools.SearchUI
 
         private IndexParams GetIndexParams(AppointmentItem p_objAppointment, WorkerCounter p_objWorkerCount)
         {
-            IndexParams l_objParams = new IndexParams();
-            l_objParams.FilePath = p_objAppointment.ICSPath;
-            l_objParams.FolderID = m_objFolderID.GetUniqueFolderID();
-            l_objParams.Id = p_objAppointment.Appointment_ID;
-            l_objParams.objWorkerCount = p_objWorkerCount;
-            l_objParams.AttachFolderPath = PreviewFolder;
-            l_objParams.Fields = new Hashtable();
+            IndexParams l_objParams = NewIndexParams(p_objAppointment.ICSPath, p_objAppointment.Appointment_ID, ISearch.ItemType.calendar, p_objWorkerCount);
             l_objParams.Fields.Add("Subject", p_objAppointment.Subject);
             l_objParams.Fields.Add("Location", p_objAppointment.Location);
             l_objParams.Fields.Add("Body", p_objAppointment.Body);
-            l_objParams.Fields.Add("ItemType", ISearch.ItemType.calendar.ToString());
-            l_objParams.Fields.Add(MessageClass.FOLDER_ID, m_objFolderID.GetUniqueFolderID());
-            l_objParams.DateFields = new Hashtable();
             l_objParams.DateFields.Add("Start", p_objAppointment.Start);
             l_objParams.DateFields.Add("End", p_objAppointment.End);
-            l_objParams.ConcatAllSearchableFieldsIntoNewField = true;
             l_objParams.SearchableFieldNames = new List<string>(new string[] { "Subject", "Location", "Body" });
             l_objParams.AttachmentObj = new ISearch.AttachField[0];
             return l_objParams;
