@@ -547,15 +547,28 @@ namespace Office365EWSWriter
                 {
                     return;
                 }
-                SerializeParams l_objSerializeParams = new SerializeParams { GenericMessageItem = p_objItem, SysFolderObj = p_objFolder };
-                string l_strFilePath = p_objItem is Mail ? ((Mail)p_objItem).m_strEMLFilePath : p_objItem is AppointmentItem ? ((AppointmentItem)p_objItem).ICSPath : null;
-                if (File.Exists(l_strFilePath))
+                SerializeParams objSerializeParams = new SerializeParams { GenericMessageItem = p_objItem, SysFolderObj = p_objFolder };
+                string filePath = null;
+                switch (p_objItem.GetType().ToString().ToUpperInvariant())
                 {
-                    l_objSerializeParams.TempEmlBytes = File.ReadAllBytes(l_strFilePath);
+                    case "TORTEZA.SYSMESSAGINGITEMS.MAIL":
+                        {
+                            filePath = ((Mail)p_objItem).m_strEMLFilePath;
+                            break;
+                        }
+                    case "TORTEZA.SYSMESSAGINGITEMS.APPOINTMENTITEM":
+                        {
+                            filePath = ((AppointmentItem)p_objItem).ICSPath;
+                            break;
+                        }
+                }
+                if (File.Exists(filePath))
+                {
+                    objSerializeParams.TempEmlBytes = File.ReadAllBytes(filePath);
                 }
                 lock (m_objOffice365Engine)
                 {
-                    m_objOffice365Engine.SeriliazeFailedObject(SerializeobjPath, l_objSerializeParams);
+                    m_objOffice365Engine.SeriliazeFailedObject(SerializeobjPath, objSerializeParams);
                 }
             }
             catch (Exception ex)

@@ -110,8 +110,6 @@ namespace ExportModule
         {
             try
             {
-                Constant.m_IsInvalidSettings = false;
-                GeneralSettings.m_bApplyDateFilter = false;
                 GeneralSettings.m_bIsMailboxNameInvalid = false;
                 GeneralSettings.m_UseImpersonationO365 = false;
                 GeneralSettings.m_objO365UserCredentials = null;

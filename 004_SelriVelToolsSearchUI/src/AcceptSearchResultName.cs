@@ -29,7 +29,7 @@ namespace SelriVel.Tools.SearchUI
 
             Label l_lblName = new Label() { Text = "Name", Location = new Point(10, 14), AutoSize = true };
             m_txtName = new TextBox() { Name = "txtName", Location = new Point(80, 10), Size = new Size(260, 20) };
-            Label l_lblNote = new Label() { Text = ResourceFetcher.GetString("ADVANCE_SEARCHUSERCONTROL_LABEL_NOTE"), Location = new Point(10, 44), AutoSize = true };
+            Label l_lblNote = new Label() { Text = "Note", Location = new Point(10, 44), AutoSize = true };
             m_txtNote = new TextBox() { Name = "txtNote", Location = new Point(80, 40), Size = new Size(260, 60), Multiline = true };
             Button l_btnOk = new Button() { Name = "btnOk", Text = "OK", Location = new Point(184, 110), Size = new Size(75, 23) };
             Button l_btnCancel = new Button() { Name = "btnCancel", Text = "Cancel", Location = new Point(265, 110), Size = new Size(75, 23) };

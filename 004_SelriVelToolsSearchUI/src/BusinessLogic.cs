@@ -3931,7 +3931,7 @@ namespace SelriVel.Tools.SearchUI
                             }
                             else
                             {
-                                MatchedValue = p_CompleteString.Substring(match.Index, highlightpTokens.value.ToString().Length);
+                                MatchedValue = p_CompleteString.Substring(match.Index, match.Length);
                             }
                             if (!CaseSensitiveTokens.Contains(MatchedValue))
                             {

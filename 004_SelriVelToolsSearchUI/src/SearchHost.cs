@@ -6,10 +6,9 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Windows.Forms;
 using MimeKit;
 using PrinoVex.ISearch;
-using SYSLocalLibrary;
+using SelriVel.UI.MailPreview;
 using TORTEZA.SysMessagingItems;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
@@ -319,6 +318,7 @@ namespace SelriVel.Tools.SearchUI
             p_objSearchUserControl.GetFieldsToSearchInEvent += new SearchUserControl.GetFieldsToSearchInDelegate(GetFieldsToSearchIn);
             p_objSearchUserControl.GetProperFieldNameEvent += new SearchUserControl.GetProperFieldNameDelegate(GetProperFieldName);
             p_objSearchUserControl.GetOriginalFieldNameEvent += new SearchUserControl.GetOriginalFieldNameDelegate(GetOriginalFieldName);
+            p_objSearchUserControl.GetRegexTemplateObjectEvent += new SearchUserControl.GetRegexTemplateObjectDelegate(GetRegexTemplateObject);
             p_objSearchUserControl.KeywordCSVNameAndKeywordList += delegate(string p_strCSVFileName, string p_strKeywordList) { SearchKeywords(p_objSearchUserControl, p_strCSVFileName, p_strKeywordList); };
             // "Export Selected" opens the export view on the checked items; the event is static, so
             // the handler goes with the control.
@@ -371,6 +371,15 @@ namespace SelriVel.Tools.SearchUI
             if (p_strFieldName == ISearch.FIELD_ALL || p_strFieldName == ISearch.FIELD_ALL_NOT_ANALYSED)
                 return string.Join(",", MAIL_FIELDS);
             return p_strFieldName != null && p_strFieldName.EndsWith(NOT_ANALYZED) ? p_strFieldName.Substring(0, p_strFieldName.Length - NOT_ANALYZED.Length) : p_strFieldName;
+        }
+
+        /// <summary>
+        /// The preview's template for an advanced search row's value: none, so that its words are
+        /// highlighted as those of the general search.
+        /// </summary>
+        private RegularExpressionTemplate GetRegexTemplateObject(string p_strFieldName)
+        {
+            return RegularExpressionTemplate.NONE;
         }
 
         /// <summary>

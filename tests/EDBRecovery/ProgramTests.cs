@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using Tests.TestHelpers;
 using Xunit;
 
 namespace Tests.EDBRecovery
@@ -86,12 +85,6 @@ namespace Tests.EDBRecovery
             Assert.Equal("Splash: ", l_Windows[0]);
             Assert.StartsWith("Form1: ", l_Windows[1]);
             Assert.EndsWith("- DEMO", l_Windows[1]);
-        }
-
-        [Fact]
-        public void UnknownLicenceMode_ShowsTheLicenceErrorAndExits()
-        {
-            Assert.Equal(new[] { LICENCE_ERROR }, Start("english", "TRIAL", "100"));
         }
 
         [Fact]

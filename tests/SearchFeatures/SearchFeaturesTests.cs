@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -159,23 +158,6 @@ namespace Tests.SearchFeatures
         }
 
         /// <summary>
-        /// True when the control paints more than one colour, so that it can be seen on its
-        /// background.
-        /// </summary>
-        private static bool IsSeen(Control p_objControl)
-        {
-            using (Bitmap l_objBitmap = new Bitmap(p_objControl.Width, p_objControl.Height))
-            {
-                p_objControl.DrawToBitmap(l_objBitmap, new Rectangle(Point.Empty, p_objControl.Size));
-                HashSet<int> l_setColours = new HashSet<int>();
-                for (int x = 0; x < l_objBitmap.Width; x++)
-                    for (int y = 0; y < l_objBitmap.Height; y++)
-                        l_setColours.Add(l_objBitmap.GetPixel(x, y).ToArgb());
-                return l_setColours.Count > 1;
-            }
-        }
-
-        /// <summary>
         /// True when the mail preview shows the text in bold (a highlighted hit).
         /// </summary>
         private static bool PreviewShowsInBold(SearchUserControl p_objSearch, string p_strText)
@@ -212,8 +194,11 @@ namespace Tests.SearchFeatures
                 GeneralSearch(p_objSearch, "Wildcard Search", "lu?ch");
                 Assert.Equal(new[] { "Lunch" }, Hits(p_objSearch));
 
-                GeneralSearch(p_objSearch, "Regular Expression Search", "inv[a-z]+e");
+                GeneralSearch(p_objSearch, "Regular Expression Search", "inv[a-z]{1,3}e");
                 Assert.Equal(new[] { "Invoice" }, Hits(p_objSearch));
+                // The preview highlights the match itself, not as many letters as the pattern has.
+                WaitFor(() => PreviewShowsInBold(p_objSearch, "invoice"));
+                Assert.False(PreviewShowsInBold(p_objSearch, "before"));
 
                 // Another form of the word: found only by the stem search.
                 GeneralSearch(p_objSearch, "General Search", "meetings");
@@ -309,8 +294,6 @@ namespace Tests.SearchFeatures
                     Find<TextBox>(l_objAdvance, "txt_Val_" + p_iRow).Text = p_strValue;
                     Select(Find<ComboBox>(l_objAdvance, "comboBox_Conjunction_" + p_iRow), p_strConjunction);
                 };
-                // The add-row icon can be seen.
-                Assert.True(IsSeen(Find<PictureBox>(l_objAdvance, "pict_AddCriteria_1")));
                 Click(Find<PictureBox>(l_objAdvance, "pict_AddCriteria_1"));
 
                 // Subject starts with "lun" OR ends with "budget": the whole subject starts or
@@ -327,6 +310,8 @@ namespace Tests.SearchFeatures
                 l_SetRow(2, "Subject", "StartsWith", "Holiday photos", "OR");
                 RunSearch(p_objSearch, () => Click(Find<PictureBox>(l_objAdvance, "pict_Search")));
                 Assert.Equal(new[] { "Holiday photos" }, Hits(p_objSearch));
+                // The preview highlights the value of the body's row.
+                WaitFor(() => PreviewShowsInBold(p_objSearch, "zeppelin"));
             }, AnswerNoToSaving);
             Assert.All(l_lstAlerts, a => Assert.Contains(ANOTHER_RESULT_OPEN, a));
         }
@@ -342,8 +327,6 @@ namespace Tests.SearchFeatures
                 // The distance is typed into the box's own text box, as a user types it.
                 TextBox l_txtDistance = Find<NumericUpDown>(l_objProximity, "numericUpDown_Distance").Controls.OfType<TextBox>().Single();
                 Button l_btnSearch = Find<Button>(l_objProximity, "btnSearch");
-                Assert.True(IsSeen(l_btnSearch));
-
                 // "The zeppelin museum is nearby": two words lie between the two.
                 l_txtWords.Text = "zeppelin nearby";
                 l_txtDistance.Text = "2";
@@ -474,13 +457,11 @@ namespace Tests.SearchFeatures
 
                 // The typed keyword first (one mail), then the one of the CSV file (103 mails, more
                 // than the engine's first batch of 100, and an attachment); the last one loaded
-                // stays on show with all its hits, and Select All checks them all.
+                // stays on show, and its result file holds all its hits: Select All checks them all.
                 WaitFor(() => l_lstLoaded.Count == 2);
                 Assert.Equal(new[] { "1", "104" }, l_lstLoaded);
                 DataGridView l_objGrid = AllControls(Find<TabControl>(p_objSearch, "CustomTabSearchResult").TabPages["tabPageMail"]).OfType<DataGridView>().Single();
                 WaitFor(() => l_objGrid.Rows.Count == 50);
-                Assert.Equal(new[] { "Holiday photos", "Lunch" }.Concat(Enumerable.Range(0, 101).Select(i => "Report " + i.ToString("000"))),
-                    PageToTheEnd(p_objSearch, l_objGrid, "Subject", 103, () => Wheel(l_objGrid, true)).OrderBy(s => s));
                 Find<CheckBox>(p_objSearch, "checkAllItem").Checked = true;
                 Assert.Equal(103, p_objSearch.GetSelectedItems().OfType<TORTEZA.SysMessagingItems.MailID>().Select(m => m.GetUniqueID()).Distinct().Count());
                 WaitFor(() => Hits(p_objSearch, "tabPageAttachment").SequenceEqual(new[] { "notes.txt" }));

@@ -62,7 +62,9 @@ namespace SelriVel.Tools.SearchUI.Classes
                         // other edit), so the typed text is read; Value when it is no number.
                         decimal dDistanceValue;
                         if (!decimal.TryParse(m_ProximitySearch.numericUpDown_Distance.Text, out dDistanceValue))
+                        {
                             dDistanceValue = m_ProximitySearch.numericUpDown_Distance.Value;
+                        }
                         if (dDistanceValue >= 0)
                         {
                             m_strDistanceValue = dDistanceValue;

@@ -731,7 +731,14 @@ namespace SelriVel.Tools.SearchUI.ProcessResultItem
                 }
                 // Paging reads the hits by their place in m_ResultArray, so the unique hits go first
                 // and the others after them, past the count of hits found.
-                List<PrinoVex.ISearch.ISearch.Result> lstOthers = m_ResultArray.FindAll(r => !m_deduplicateResultArray.Contains(r));
+                List<PrinoVex.ISearch.ISearch.Result> lstOthers = new List<PrinoVex.ISearch.ISearch.Result>();
+                for (int index = 0; index < m_ResultArray.Count; index++)
+                {
+                    if (!m_deduplicateResultArray.Contains(m_ResultArray[index]))
+                    {
+                        lstOthers.Add(m_ResultArray[index]);
+                    }
+                }
                 m_ResultArray.Clear();
                 m_ResultArray.AddRange((PrinoVex.ISearch.ISearch.Result[])m_deduplicateResultArray.ToArray(typeof(PrinoVex.ISearch.ISearch.Result)));
                 m_ResultArray.AddRange(lstOthers);
