@@ -114,9 +114,13 @@ namespace Tests.SearchResults
             TabControl l_objTabs = Find<TabControl>(p_objSearch, "CustomTabSearchResult");
             l_objTabs.SelectedTab = l_objTabs.TabPages[p_strTabName];
             DataGridView l_objGrid = Grid(p_objSearch, p_strTabName);
+            Panel l_objPane = Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2;
+            // A tab shows its last preview again: its text is cleared, so that the wait below ends
+            // on the preview of this row, which is loaded on a worker of its own.
+            foreach (Control l_objShown in AllControls(l_objPane).Where(c => c.Name == p_strControl))
+                l_objShown.Text = string.Empty;
             l_objGrid.ClearSelection();
             l_objGrid.Rows[p_iRow].Selected = true;
-            Panel l_objPane = Find<SplitContainer>(p_objSearch, "splitContainer1").Panel2;
             if (p_strControl != null)
                 WaitFor(() => AllControls(l_objPane).Any(c => c.Name == p_strControl && c.Text.Contains(p_strShown)));
             return l_objPane;

@@ -45,15 +45,18 @@ namespace Tests.TestHelpers
             return WindowCatcher.Run(() =>
             {
                 Form l_objForm = Program.CreateSearchForm(p_strMailFolder, p_strWorkFolder);
+                SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                 try
                 {
                     l_objForm.Show();
-                    SearchUserControl l_objSearch = l_objForm.Controls.OfType<SearchUserControl>().Single();
                     WaitFor(() => l_objSearch.Created);
                     p_Test(l_objForm, l_objSearch);
                 }
                 finally
                 {
+                    // A result list's worker ends with a call that waits for this thread, and the
+                    // list is enabled again by it: the window closes once no list waits for it.
+                    WaitFor(() => AllControls(l_objSearch).OfType<ListViewForResults>().All(l => l.panelListView.Enabled));
                     l_objForm.Close();
                 }
             }, p_iTimeoutMs,
@@ -87,7 +90,7 @@ namespace Tests.TestHelpers
         /// <summary>
         /// Waits until the result lists hold the rows of the search that has ended (its result
         /// workers add them after it ends): the lists' found counts add up to the search's found
-        /// count, and each list shows its hits, a page at most.
+        /// count, each list shows its hits, a page at most, and is enabled again (loaded).
         /// </summary>
         public static void WaitForResultRows(SearchUserControl p_objSearch)
         {
@@ -97,7 +100,8 @@ namespace Tests.TestHelpers
             {
                 List<ListViewForResults> l_lstLists = l_objTabs.TabPages.Cast<TabPage>().Select(p => AllControls(p).OfType<ListViewForResults>().Single()).ToList();
                 return l_lstLists.Sum(l => l.m_DataTableWithPaging.TotalItemsFoundCount) == (l_lblFound.Text.Length == 0 ? 0 : long.Parse(l_lblFound.Text, NumberStyles.AllowThousands))
-                    && l_lstLists.All(l => AllControls(l).OfType<DataGridView>().Single().Rows.Count == Math.Min(l.m_DataTableWithPaging.TotalItemsFoundCount, MessageClass.m_ItemsPerPageCount));
+                    && l_lstLists.All(l => AllControls(l).OfType<DataGridView>().Single().Rows.Count == Math.Min(l.m_DataTableWithPaging.TotalItemsFoundCount, MessageClass.m_ItemsPerPageCount))
+                    && l_lstLists.All(l => l.panelListView.Enabled);
             });
         }
 
