@@ -54,9 +54,9 @@ namespace Tests.TestHelpers
                 }
                 finally
                 {
-                    // A result list's worker ends with a call that waits for this thread, and the
-                    // list is enabled again by it: the window closes once no list waits for it.
-                    WaitFor(() => AllControls(l_objSearch).OfType<ListViewForResults>().All(l => l.panelListView.Enabled));
+                    // A result list's worker ends with a call that waits for this thread: the
+                    // window closes once no list is being loaded.
+                    WaitFor(() => AllControls(l_objSearch).OfType<ListViewForResults>().All(IsLoaded));
                     l_objForm.Close();
                 }
             }, p_iTimeoutMs,
@@ -101,8 +101,17 @@ namespace Tests.TestHelpers
                 List<ListViewForResults> l_lstLists = l_objTabs.TabPages.Cast<TabPage>().Select(p => AllControls(p).OfType<ListViewForResults>().Single()).ToList();
                 return l_lstLists.Sum(l => l.m_DataTableWithPaging.TotalItemsFoundCount) == (l_lblFound.Text.Length == 0 ? 0 : long.Parse(l_lblFound.Text, NumberStyles.AllowThousands))
                     && l_lstLists.All(l => AllControls(l).OfType<DataGridView>().Single().Rows.Count == Math.Min(l.m_DataTableWithPaging.TotalItemsFoundCount, MessageClass.m_ItemsPerPageCount))
-                    && l_lstLists.All(l => l.panelListView.Enabled);
+                    && l_lstLists.All(IsLoaded);
             });
+        }
+
+        /// <summary>
+        /// True when the list's worker has ended: it clears isItemFound after its last call to the
+        /// window's thread.
+        /// </summary>
+        private static bool IsLoaded(ListViewForResults p_objList)
+        {
+            return !((SelriVel.Tools.SearchUI.ProcessResultItem.ProcessResultItem)p_objList.m_DataTableWithPaging).isItemFound;
         }
 
         /// <summary>
