@@ -90,7 +90,7 @@ namespace Tests.TestHelpers
         /// <summary>
         /// Waits until the result lists hold the rows of the search that has ended (its result
         /// workers add them after it ends): the lists' found counts add up to the search's found
-        /// count, each list shows its hits, a page at most, and is enabled again (loaded).
+        /// count, each list shows its hits, a page at most, and its worker has ended.
         /// </summary>
         public static void WaitForResultRows(SearchUserControl p_objSearch)
         {
