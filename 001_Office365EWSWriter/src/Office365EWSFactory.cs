@@ -53,7 +53,7 @@ namespace Office365EWSWriter
             catch (Exception ex)
             {
                 m_objLogFile.LogError("Office365EWSFactory", "CreateInstance", ex);
-
+                return null;
             }
 
             return objOffice365EWSWriter;
