@@ -201,6 +201,11 @@ namespace Office365EWSWriter
                     m_objOffice365Engine.eve_ExportDeserialisedObj += new Office365Engine.ExportDeserialisedObj(ExportSerializdsItem);
                     m_noOfSerItem = m_objOffice365Engine.m_noOfSerItem;
                     isSucceeded = m_objOffice365Engine.DeSerializeObjects(SerializeobjPath);
+                    // With one thread each kept item is written before DeSerializeObjects returns.
+                    if (m_MaxThreadCount == 1)
+                    {
+                        RaiseExportCompleted();
+                    }
 
                 }
                 else
@@ -455,14 +460,14 @@ namespace Office365EWSWriter
                             {
                                 m_objArrParams[0].f_Folder = p_objFolder;
                                 m_objArrParams[0].f_objCreateParams = objCreateParams;
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), m_objArrParams[0]);
+                                ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), new object[] { m_objArrParams[0], p_objFolder, objCreateParams });
                                 m_intFlag = 1;
                             }
                             else
                             {
                                 m_objArrParams[1].f_Folder = p_objFolder;
                                 m_objArrParams[1].f_objCreateParams = objCreateParams;
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), m_objArrParams[1]);
+                                ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), new object[] { m_objArrParams[1], p_objFolder, objCreateParams });
                                 m_intFlag = 0;
                             }
                         }
@@ -479,11 +484,14 @@ namespace Office365EWSWriter
         private void ThreadPoolCallBack(Object p_objThreadParams)
         {
             string functionName = "ThreadPoolCallBack";
-            ThreadParams objThreadParams = (ThreadParams)p_objThreadParams;
+            object[] objArgs = (object[])p_objThreadParams;
+            ThreadParams objThreadParams = (ThreadParams)objArgs[0];
+            TORTEZA.SysMessagingItems.Folder objItemFolder = (TORTEZA.SysMessagingItems.Folder)objArgs[1];
+            CreateParams objItemCreateParams = (CreateParams)objArgs[2];
             bool isSucceeded = false;
             try
             {
-                FolderId objFolderID = GetFolderID(objThreadParams.f_Folder.m_folderPath);
+                FolderId objFolderID = GetFolderID(objItemFolder.m_folderPath);
                 if (objFolderID == null)
                 {
                     return;
@@ -494,7 +502,7 @@ namespace Office365EWSWriter
                 }
                 ItemInfo itemInfo = new ItemInfo();
                 itemInfo.ReaderID = m_writerGUID.ToString();
-                GenericMessageItem objGenricMsgItem = objThreadParams.f_objCreateParams.objGenericMsgItem;
+                GenericMessageItem objGenricMsgItem = objItemCreateParams.objGenericMsgItem;
                 //Adding the email to the particular folder
                 if (objFolderID != null)
                 {
@@ -508,6 +516,13 @@ namespace Office365EWSWriter
                 if (isSucceeded == true)
                 {
                     RaiseOnExportSuccess(itemInfo);
+                    if (m_objOffice365Engine.m_isItemDeSerialised)
+                    {
+                        if (m_noOfExpoertedSerItem == m_noOfSerItem)
+                        {
+                            RaiseExportCompleted();
+                        }
+                    }
                 }
                 else
                 {
@@ -518,7 +533,7 @@ namespace Office365EWSWriter
                             RaiseExportCompleted();
                         }
                     }
-                    KeepFailedItem(objThreadParams.f_Folder, objGenricMsgItem);
+                    KeepFailedItem(objItemFolder, objGenricMsgItem);
                     RaiseOnExportFailure(itemInfo);
 
                 }

@@ -349,6 +349,7 @@ namespace Tests
                 Assert.True(l_objWriter.Resume());
                 SearchWindow.WaitFor(() => ItemsIn("Inbox").Count == 1);
                 Assert.Contains("from the kept EML", Assert.IsType<EmailMessage>(ItemsIn("Inbox")[0]).Body.Text);
+                Assert.Equal(2, l_iCompleted); // the resumed export is complete too
 
                 SetCheckHost("mailsearch.invalid");
                 Assert.False(Write(l_objWriter, l_objInbox, new Mail { Subject = "Stopped", Body = "text", m_objMail_ID = new MailID(SourceFolderID(), "m7") }));
