@@ -25,7 +25,14 @@ namespace Office365EWSWriter
             catch
             {
                 // Already opened or Concurrency Issues. 
-                System.IO.File.WriteAllText(fileName + ".txt", traceContent);
+                try
+                {
+                    System.IO.File.WriteAllText(fileName + ".txt", traceContent);
+                }
+                catch
+                {
+                    // Tracing must not fail the traced call.
+                }
             }
         }
         #endregion
