@@ -95,10 +95,10 @@ namespace Tests.Export
         }
 
         /// <summary>
-        /// Clicks the cell of the colour dialog's palette with the given colour, then OK (from a
-        /// timer, as the dialog is modal).
+        /// Clicks the cell of the colour dialog's palette with the given colour, then OK, or with
+        /// none Cancel (from a timer, as the dialog is modal).
         /// </summary>
-        private static void PickColour(Control p_objColourBox, Color p_objColour)
+        private static void PickColour(Control p_objColourBox, Color? p_objColour)
         {
             Timer l_objTimer = new Timer { Interval = 100 };
             l_objTimer.Tick += (s, e) =>
@@ -107,10 +107,13 @@ namespace Tests.Export
                 if (l_objDialog == null)
                     return;
                 l_objTimer.Stop();
-                Control l_objCell = AllControls(l_objDialog).First(c => c.GetType().Name == "SmallColorControl"
-                    && ((Color)c.GetType().GetProperty("InternalColor").GetValue(c)).ToArgb() == p_objColour.ToArgb());
-                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l_objCell, new object[] { EventArgs.Empty });
-                AllControls(l_objDialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                if (p_objColour.HasValue)
+                {
+                    Control l_objCell = AllControls(l_objDialog).First(c => c.GetType().Name == "SmallColorControl"
+                        && ((Color)c.GetType().GetProperty("InternalColor").GetValue(c)).ToArgb() == p_objColour.Value.ToArgb());
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l_objCell, new object[] { EventArgs.Empty });
+                }
+                AllControls(l_objDialog).OfType<Button>().First(b => b.Text == (p_objColour.HasValue ? "OK" : "Cancel")).PerformClick();
             };
             l_objTimer.Start();
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p_objColourBox, new object[] { EventArgs.Empty });
@@ -279,6 +282,7 @@ namespace Tests.Export
                 Find<ComboBox>(p_objView, "SysCmbBoxPdfFont").SelectedItem = "Courier";
                 Find<NumericUpDown>(p_objView, "PageFontSize").Value = 5;
                 PickColour(Find<ComboBox>(p_objView, "cmbx_pdf_fontcolor"), Color.Red);
+                PickColour(Find<ComboBox>(p_objView, "cmbx_pdf_fontcolor"), null); // cancelled: the colour stays
                 // Another page and another target in between keep the choices.
                 Find<TabControl>(p_objView, "tabExportOptions").SelectedIndex = 2;
                 Find<ComboBox>(p_objView, "cmbExportAs").SelectedIndex = 1;

@@ -228,7 +228,8 @@ namespace ExportModule.UserControls
                 SelectColor.AllowFullOpen = false;
                 SelectColor.AnyColor = false;
                 SelectColor.SolidColorOnly = false;
-                SelectColor.ShowDialog();
+                if (SelectColor.ShowDialog() != DialogResult.OK)
+                    return;
                 // Mono's dialog gives its palette colours unnamed; the named colour of the same value is taken.
                 Color l_objNamedColor = Enum.GetValues(typeof(KnownColor)).Cast<KnownColor>().Select(Color.FromKnownColor).FirstOrDefault(c => !c.IsSystemColor && c.ToArgb() == SelectColor.Color.ToArgb());
                 if (!l_objNamedColor.IsEmpty) SelectColor.Color = l_objNamedColor;
