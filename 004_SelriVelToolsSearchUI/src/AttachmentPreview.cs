@@ -318,6 +318,11 @@ namespace SelriVel.Tools.SearchUI
                         p_objAxFramerControl.Visible = false;
                         p_objPdfViewer.Visible = true;
                     }
+                    if (p_objWebBrowser != null)
+                        p_objWebBrowser.Visible = false;
+                    if (p_objAxFramerControl != null)
+                        p_objAxFramerControl.Visible = false;
+                    p_objPdfViewer.Visible = true;
                     p_objPdfViewer.FileName = p_objAttachmentDetails.AttachmentPath;
                 }
                 else
@@ -408,6 +413,8 @@ namespace SelriVel.Tools.SearchUI
                             // as an exact, case-sensitive string. A folder path written with a
                             // trailing backslash or different casing will not match. Matching
                             // workbooks are closed with SaveChanges set to true.
+                            if (wfn.LastIndexOf("\\") < 0)
+                                continue;
                             string wfp = wfn.Substring(0, wfn.LastIndexOf("\\"));
                             if (wfp.Equals(MessageClass.str_AppFilePreviewPath))
                                 Workbook.Close(true, Opt, Opt);
@@ -473,6 +480,11 @@ namespace SelriVel.Tools.SearchUI
                                 {
                                     if (bOpenDoc_for_Word_2007)
                                     {
+                                        p_objAxFramerControl.Visible = true;
+                                        if (p_objPdfViewer != null)
+                                            p_objPdfViewer.Visible = false;
+                                        if (p_objWebBrowser != null)
+                                            p_objWebBrowser.Visible = false;
                                         p_objAxFramerControl.Open(p_objAttachmentDetails.AttachmentPath);
                                     }
                                     else
