@@ -207,6 +207,10 @@ namespace SelriVel.Tools.SearchUI.Classes
                     for (int i = 1; i <= ControlsCount; i++)
                     {
                         Control SearchField_ComboBoxControl = RetrieveControl(m_NamingConvention_ComboBox + m_SearchFieldsCOmboBoxName +"_"+ i.ToString(), true);
+                        if (SearchField_ComboBoxControl == null)
+                        {
+                            continue;
+                        }
                         object SearchFieldSelectedItemObj = RetrieveControlValue(SearchField_ComboBoxControl);
 
                         Control RegexTemplate_COmboBoxControl = RetrieveControl(m_NamingConvention_ComboBox + m_RegExpTemplatesComboBoxName + "_" + i.ToString(), true);
@@ -652,6 +656,7 @@ namespace SelriVel.Tools.SearchUI.Classes
                 if (this.m_AdvanceSearchUserControl.flowLayoutPnl_AdvanceSearch.InvokeRequired)
                 {
                     alQueryBuilder = (ArrayList)this.m_AdvanceSearchUserControl.flowLayoutPnl_AdvanceSearch.Invoke(new QueryBuilderClassDelegate(GenerateQueryBuilderClass), RegexFieldNames);
+                    RegexFieldNames = this.m_RegexColNames;
                 }
                 else
                 {
