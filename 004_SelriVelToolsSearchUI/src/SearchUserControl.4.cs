@@ -201,15 +201,16 @@ namespace SelriVel.Tools.SearchUI
                 // opened result as already stored.
                 m_searchState = enumSearchState.Saved;
 
-                // The actual load runs on a separate thread, so DoWork returns at once and
-                // RunWorkerCompleted hides the processing indicator before the result has finished
-                // opening.
+                // The actual load runs on a separate thread; DoWork waits for it, so
+                // RunWorkerCompleted hides the processing indicator only after the result has
+                // finished opening.
                 Thread thread = new Thread(() =>
                 {
                     m_objBusinessLogicLayer.OpenSearchResult(result_name);
                 });
                 thread.Name = "openResultThread";
                 thread.Start();
+                thread.Join();
 
             }
             catch (Exception ex)
