@@ -91,6 +91,7 @@ namespace SelriVel.Tools.SearchUI
                                 tabVisibility.MIMEView = m_AttachmentTabsVisibility.MIMEView;
                                 tabVisibility.NormalMailView = m_AttachmentTabsVisibility.NormalMailView;
                                 tabVisibility.RTFView = m_AttachmentTabsVisibility.RTFView;
+                                m_AttachmentPreviewTabControl.ShowTabs(tabVisibility);
                             }
                             break;
                         case TORTEZA.SysMessagingItems.IPMClassType.IPM_APPOINTMENT:
@@ -185,7 +186,7 @@ namespace SelriVel.Tools.SearchUI
 
                     m_CalendarPreviewTabControl.OnGetHighlightTokens += new SysFramework.Widgets.SysMessagingPreviewList.TabControls.SysPreviewTabControl.delegate_OnGetHighlightTokens(m_CalendarPreviewTabControl_OnGetHighlightTokens);
                     m_CalendarPreviewTabControl.OnHideProcessing += new SysFramework.Widgets.SysMessagingPreviewList.TabControls.SysPreviewTabControl.HideProcessing(this.m_CalendarList_OnHideProcessing);
-                    m_CalendarPreviewTabControl.OnShowProcessing += new SysFramework.Widgets.SysMessagingPreviewList.TabControls.SysPreviewTabControl.ShowProcessing(this.m_CalendarList_OnHideProcessing);
+                    m_CalendarPreviewTabControl.OnShowProcessing += new SysFramework.Widgets.SysMessagingPreviewList.TabControls.SysPreviewTabControl.ShowProcessing(this.m_MailList_OnShowProcessing);
                     m_CalendarPreviewTabControl.onGetHighlightingTokesForField += new SysFramework.Widgets.SysMessagingPreviewList.TabControls.SysPreviewTabControl.GetHighlightingTokesForField(m_CalendarPreviewTabControl_onGetHighlightingTokesForField);
                     m_CalendarPreviewTabControl.ShowTabs(m_CalendarPreviewTabControl.TabsVisibility);
                     Preview_SetProperties();
@@ -421,7 +422,7 @@ namespace SelriVel.Tools.SearchUI
         {
             try
             {
-                bool bIsComplete = false;
+                bool bIsComplete = true;
                 //Check Conditions for each ItemType Preview List
                 if ((m_CalendarPreviewTabControl == null) || (!m_CalendarPreviewTabControl.IsBusy))
                 {
