@@ -134,6 +134,7 @@ namespace SelriVel.Tools.SearchUI
             try
             {
                 string l_FilePath = null;
+                m_intcuurentViwedPage = pageToBeViewed;
                 if (p_PDFbyteArray != null)
                 {
                     ReadPdfFileInToMemoryStream(ref l_FilePath, p_PDFbyteArray);
@@ -154,6 +155,10 @@ namespace SelriVel.Tools.SearchUI
         {
             try
             {
+                if (m_objPdfViewer != null)
+                {
+                    m_objPdfViewer.Dispose();
+                }
                 m_objPdfViewer = null;
 
                 if (m_byteArrayOfPDFFile != null)
@@ -229,7 +234,7 @@ namespace SelriVel.Tools.SearchUI
                 iTextSharp.text.Document doc = new iTextSharp.text.Document();
 
 
-                PdfReader reader = new PdfReader(FilePath);
+                PdfReader reader = new PdfReader(m_strFullPdfPath);
                 using (MemoryStream ms = new MemoryStream())
                 {
                     PdfWriter writer = PdfWriter.GetInstance(doc, ms);
