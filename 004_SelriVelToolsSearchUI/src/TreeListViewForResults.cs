@@ -422,7 +422,7 @@ namespace SelriVel.Tools.SearchUI
                 // is collapsed instead of painted.
                 if (IsAutoPreviewOn == false || !((TreeListRow)e.Row).TreeListView.Name.Equals(MessageClass.m_AutoPreviewTableName))
                 {
-                    e.Row.IsExpanded = false;
+                    e.Row.RowDetails.IsExpanded = false;
                     e.Row.RowDetails.Height = 0;
                 }
                 else
