@@ -230,9 +230,9 @@ namespace SelriVel.Tools.SearchUI
                 m_objDataTableWithPaging = p_objDataTableWithPaging;
                 RegisterDataTableEvents(true);
 
-                // The counter starts at 1 for the first non-checkbox column and skips the checkbox
-                // column. It is saved as that column's index in m_HeaderColumnNameAndColIndex.
-                int columnIndexCounter = 0;
+                // The counter gives each non-checkbox column its grid column index, counting the
+                // checkbox column when one is added. It is saved in m_HeaderColumnNameAndColIndex.
+                int columnIndexCounter = m_objDataTableWithPaging.AddCheckBoxColumn ? 0 : -1;
 
                 //2015_11_13: object[] dataTable.Columns.Count includes 1..., because we are using object[] for binding... It should not include 1 column with check box...
                 foreach (DataColumn objDataColumn in m_objDataTableWithPaging.Columns)
@@ -711,6 +711,11 @@ namespace SelriVel.Tools.SearchUI
         {
             try
             {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new DataTableWithPaging.DataTableCleared(m_objDataTableWithPaging_OnDataTableCleared));
+                    return;
+                }
                 this.Rows.Clear();
             }
             catch (Exception ex)
@@ -725,6 +730,11 @@ namespace SelriVel.Tools.SearchUI
             TreeListRow tlRow = null;
             try
             {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new DataTableWithPaging.RowInserted(m_objDataTableWithPaging_OnRowInserted), p_updatePosition, p_dataRow);
+                    return;
+                }
                 tlRow = createTreeListRow(p_dataRow);
                 if (m_objDataTableWithPaging.Stop == true)
                 {
@@ -767,6 +777,11 @@ namespace SelriVel.Tools.SearchUI
                 // Start drops the first visible row and End drops the last. On an empty grid, End
                 // asks for index -1. The out-of-range exception this throws is swallowed in
                 // removeTreeListRowAt.
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new DataTableWithPaging.RowRemoved(m_objDataTableWithPaging_OnRowRemoved), p_updatePosition);
+                    return;
+                }
                 switch (p_updatePosition)
                 {
                     case DataTableWithPaging.UpdatePosition.Start:
