@@ -243,7 +243,7 @@ namespace SelriVel.Tools.SearchUI.UserControls
 
                     oFieldDetails = new SearchUserControl.FieldDetails();
                     oFieldDetails.FieldName = "All";
-                    oFieldDetails.SearchString = m_ProximitySearchPresenter.m_strWordList + " " + m_ProximitySearchPresenter.m_strWordList.ToString();
+                    oFieldDetails.SearchString = m_ProximitySearchPresenter.m_strWordList + " " + m_ProximitySearchPresenter.m_strDistanceValue.ToString();
                     oFieldDetails.objConjunction = SearchUserControl.Conjunction.OR;
                     retObj.objDictFilterDetails.Add("All", oFieldDetails);
                 }
