@@ -271,7 +271,7 @@ namespace PrinoVex.ISearch.EMLSearch
         {
             MessageClass.ObjLogger.Info("---IndexClass--In AddDocumentToIndex Method");
             Document doc = null;
-            Content = "";
+            Content = fileType == IndexFileType.Attachment ? "" : (Content ?? "");
             bool status = false;
             StringBuilder SearchField = new StringBuilder();
             try
