@@ -1,5 +1,5 @@
 // Stand-in for SysFrame.Tools.OutlookComponent.Common (part of the EDB viewer shell, outside code that can't be had):
-// only the member that 005's Program sets.
+// only the member that EDB_Recovery's Program sets.
 namespace SysFrame.Tools.OutlookComponent
 {
     public static class Common

@@ -1,5 +1,5 @@
 // Stand-in for SysFrame.Tools.OutlookComponent.OutlookStyleUIView, the EDB viewer shell (outside code with its EDB reader,
-// which can't be had): a plain form with only the members that 005's Form1 and Program set. On load it shows their effect:
+// which can't be had): a plain form with only the members that EDB_Recovery's Form1 and Program set. On load it shows their effect:
 // the title, the options (shown or disabled), the navigation panels shown, the step image and the no-preview image.
 using System;
 using System.Drawing;

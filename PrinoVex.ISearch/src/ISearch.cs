@@ -164,7 +164,7 @@ namespace PrinoVex.ISearch
             FuzzySearch = 3,
             StemSearch = 4,
             ProximitySearch = 5,
-            // names used by the search program (004)
+            // names used by the search program
             GENERALSEARCH = 6,
             GENERAL_SEARCH = 7,
             RegularExpression = 8,
@@ -181,7 +181,7 @@ namespace PrinoVex.ISearch
             ANY = 19,
             ALL = 20,
             Live = 21,
-            // modes the Lucene engine (006) handles
+            // modes the Lucene engine handles
             eMail_Contains = 22,
             eMail_Contains_AND = 23,
             eMail_Contains_NEAR = 24,
@@ -203,12 +203,12 @@ namespace PrinoVex.ISearch
             Notes = 4,
             Journal = 5,
             ATTACHMENT = 6,
-            // names used by the search program (004)
+            // names used by the search program
             MailItem = 7,
             CalendarItem = 8,
             ContactItem = 9,
             Attachment = 10,
-            // values the Lucene engine (006) reads from the indexed "ItemType" field
+            // values the Lucene engine reads from the indexed "ItemType" field
             eml = 11,
             calendar = 12,
             contact = 13,
@@ -222,13 +222,13 @@ namespace PrinoVex.ISearch
             ATTACHMENT = 2,
             NONE = 3,
             APPOINTMENTITEM = 4,
-            // names used by the search program (004)
+            // names used by the search program
             CALENDAR = 5,
             Email = 7,
             NOTES = 8,
             SKYPE = 9,
             ALL = 10,
-            // names used by the Lucene engine (006)
+            // names used by the Lucene engine
             eMail = 11,
             Calendar = 12,
             eMailAttachment = 13,
@@ -253,10 +253,10 @@ namespace PrinoVex.ISearch
         {
             String = 0,
             DateTime = 1,
-            // names used by the search program (004)
+            // names used by the search program
             ExactMatch = 2,
             _General = 3,
-            // names used by the Lucene engine (006)
+            // names used by the Lucene engine
             Contains = 4,
             SearchDateTime = 5,
         }
@@ -278,7 +278,7 @@ namespace PrinoVex.ISearch
             NOT_ANALYZED = 2,
             NOT_ANALYZED_NO_NORMS = 3,
             ANALYZED_NO_NORMS = 4,
-            // names used by the Lucene engine (006)
+            // names used by the Lucene engine
             Analyzed = 5,
             AnalyzedNoNorms = 6,
             No = 7,
@@ -292,12 +292,12 @@ namespace PrinoVex.ISearch
             Folders = 1,
             ReaderIds = 2,
             ItemType = 3,
-            // keys used by the search program (004)
+            // keys used by the search program
             GlobalQuery = 4,
             ItemTypeQuery = 5,
             FolderFilters = 6,
             ReaderFilters = 7,
-            // keys the Lucene engine (006) reads
+            // keys the Lucene engine reads
             SPL_MESSAGECLASS = 8,
             PATH_FILTER = 9,
             FIELDS_FILTER = 10,
