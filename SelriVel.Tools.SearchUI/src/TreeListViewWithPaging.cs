@@ -161,7 +161,6 @@ namespace SelriVel.Tools.SearchUI
             }
             catch (Exception ex)
             {
-                //2015_08_11: Fix indexof outofbound issue... ISSUE-ID:ERR-0004
             }
             finally
             {
@@ -274,7 +273,7 @@ namespace SelriVel.Tools.SearchUI
                         }
                         catch (Exception ex)
                         {
-                            //bug-2015_11_17: In case of empty coloumns loged on FW LOGGING, and system hangs.
+                            // In case of empty coloumns loged on FW LOGGING, and system hangs.
                             SearchUserControl.LogError(CLASS_NAME, "SetBindingDataSource", ex);
                         }
                     }
