@@ -49,10 +49,10 @@ namespace Office365EWSWriter
                 UserAuthentication userAuthentication = this.m_userAuthenticationHandler;
                 while (true)
                 {
-                    UserAuthentication value2 = userAuthentication;
-                    UserAuthentication value3 = (UserAuthentication)Delegate.Combine(value2, value);
-                    userAuthentication = Interlocked.CompareExchange(ref this.m_userAuthenticationHandler, value3, value2);
-                    if ((object)userAuthentication == value2)
+                    UserAuthentication previousHandler = userAuthentication;
+                    UserAuthentication newHandler = (UserAuthentication)Delegate.Combine(previousHandler, value);
+                    userAuthentication = Interlocked.CompareExchange(ref this.m_userAuthenticationHandler, newHandler, previousHandler);
+                    if ((object)userAuthentication == previousHandler)
                     {
                         break;
                     }
@@ -63,10 +63,10 @@ namespace Office365EWSWriter
                 UserAuthentication userAuthentication = this.m_userAuthenticationHandler;
                 while (true)
                 {
-                    UserAuthentication value2 = userAuthentication;
-                    UserAuthentication value3 = (UserAuthentication)Delegate.Remove(value2, value);
-                    userAuthentication = Interlocked.CompareExchange(ref this.m_userAuthenticationHandler, value3, value2);
-                    if ((object)userAuthentication == value2)
+                    UserAuthentication previousHandler = userAuthentication;
+                    UserAuthentication newHandler = (UserAuthentication)Delegate.Remove(previousHandler, value);
+                    userAuthentication = Interlocked.CompareExchange(ref this.m_userAuthenticationHandler, newHandler, previousHandler);
+                    if ((object)userAuthentication == previousHandler)
                     {
                         break;
                     }
@@ -81,10 +81,10 @@ namespace Office365EWSWriter
                 ExportCompleted exportCompleted = this.m_exportCompletedHandler;
                 while (true)
                 {
-                    ExportCompleted value2 = exportCompleted;
-                    ExportCompleted value3 = (ExportCompleted)Delegate.Combine(value2, value);
-                    exportCompleted = Interlocked.CompareExchange(ref this.m_exportCompletedHandler, value3, value2);
-                    if ((object)exportCompleted == value2)
+                    ExportCompleted previousHandler = exportCompleted;
+                    ExportCompleted newHandler = (ExportCompleted)Delegate.Combine(previousHandler, value);
+                    exportCompleted = Interlocked.CompareExchange(ref this.m_exportCompletedHandler, newHandler, previousHandler);
+                    if ((object)exportCompleted == previousHandler)
                     {
                         break;
                     }
@@ -95,10 +95,10 @@ namespace Office365EWSWriter
                 ExportCompleted exportCompleted = this.m_exportCompletedHandler;
                 while (true)
                 {
-                    ExportCompleted value2 = exportCompleted;
-                    ExportCompleted value3 = (ExportCompleted)Delegate.Remove(value2, value);
-                    exportCompleted = Interlocked.CompareExchange(ref this.m_exportCompletedHandler, value3, value2);
-                    if ((object)exportCompleted == value2)
+                    ExportCompleted previousHandler = exportCompleted;
+                    ExportCompleted newHandler = (ExportCompleted)Delegate.Remove(previousHandler, value);
+                    exportCompleted = Interlocked.CompareExchange(ref this.m_exportCompletedHandler, newHandler, previousHandler);
+                    if ((object)exportCompleted == previousHandler)
                     {
                         break;
                     }
@@ -647,10 +647,10 @@ namespace Office365EWSWriter
                 ExportDriveFull exportDriveFull = this.m_exportDriveFullHandler;
                 while (true)
                 {
-                    ExportDriveFull value2 = exportDriveFull;
-                    ExportDriveFull value3 = (ExportDriveFull)Delegate.Combine(value2, value);
-                    exportDriveFull = Interlocked.CompareExchange(ref this.m_exportDriveFullHandler, value3, value2);
-                    if ((object)exportDriveFull == value2)
+                    ExportDriveFull previousHandler = exportDriveFull;
+                    ExportDriveFull newHandler = (ExportDriveFull)Delegate.Combine(previousHandler, value);
+                    exportDriveFull = Interlocked.CompareExchange(ref this.m_exportDriveFullHandler, newHandler, previousHandler);
+                    if ((object)exportDriveFull == previousHandler)
                     {
                         break;
                     }
@@ -661,10 +661,10 @@ namespace Office365EWSWriter
                 ExportDriveFull exportDriveFull = this.m_exportDriveFullHandler;
                 while (true)
                 {
-                    ExportDriveFull value2 = exportDriveFull;
-                    ExportDriveFull value3 = (ExportDriveFull)Delegate.Remove(value2, value);
-                    exportDriveFull = Interlocked.CompareExchange(ref this.m_exportDriveFullHandler, value3, value2);
-                    if ((object)exportDriveFull == value2)
+                    ExportDriveFull previousHandler = exportDriveFull;
+                    ExportDriveFull newHandler = (ExportDriveFull)Delegate.Remove(previousHandler, value);
+                    exportDriveFull = Interlocked.CompareExchange(ref this.m_exportDriveFullHandler, newHandler, previousHandler);
+                    if ((object)exportDriveFull == previousHandler)
                     {
                         break;
                     }
@@ -681,10 +681,10 @@ namespace Office365EWSWriter
                 ExportFailure exportFailure = this.m_exportFailureHandler;
                 while (true)
                 {
-                    ExportFailure value2 = exportFailure;
-                    ExportFailure value3 = (ExportFailure)Delegate.Combine(value2, value);
-                    exportFailure = Interlocked.CompareExchange(ref this.m_exportFailureHandler, value3, value2);
-                    if ((object)exportFailure == value2)
+                    ExportFailure previousHandler = exportFailure;
+                    ExportFailure newHandler = (ExportFailure)Delegate.Combine(previousHandler, value);
+                    exportFailure = Interlocked.CompareExchange(ref this.m_exportFailureHandler, newHandler, previousHandler);
+                    if ((object)exportFailure == previousHandler)
                     {
                         break;
                     }
@@ -695,10 +695,10 @@ namespace Office365EWSWriter
                 ExportFailure exportFailure = this.m_exportFailureHandler;
                 while (true)
                 {
-                    ExportFailure value2 = exportFailure;
-                    ExportFailure value3 = (ExportFailure)Delegate.Remove(value2, value);
-                    exportFailure = Interlocked.CompareExchange(ref this.m_exportFailureHandler, value3, value2);
-                    if ((object)exportFailure == value2)
+                    ExportFailure previousHandler = exportFailure;
+                    ExportFailure newHandler = (ExportFailure)Delegate.Remove(previousHandler, value);
+                    exportFailure = Interlocked.CompareExchange(ref this.m_exportFailureHandler, newHandler, previousHandler);
+                    if ((object)exportFailure == previousHandler)
                     {
                         break;
                     }
@@ -714,10 +714,10 @@ namespace Office365EWSWriter
                 ExportSuccess exportSuccess = this.m_exportSuccessHandler;
                 while (true)
                 {
-                    ExportSuccess value2 = exportSuccess;
-                    ExportSuccess value3 = (ExportSuccess)Delegate.Combine(value2, value);
-                    exportSuccess = Interlocked.CompareExchange(ref this.m_exportSuccessHandler, value3, value2);
-                    if ((object)exportSuccess == value2)
+                    ExportSuccess previousHandler = exportSuccess;
+                    ExportSuccess newHandler = (ExportSuccess)Delegate.Combine(previousHandler, value);
+                    exportSuccess = Interlocked.CompareExchange(ref this.m_exportSuccessHandler, newHandler, previousHandler);
+                    if ((object)exportSuccess == previousHandler)
                     {
                         break;
                     }
@@ -728,10 +728,10 @@ namespace Office365EWSWriter
                 ExportSuccess exportSuccess = this.m_exportSuccessHandler;
                 while (true)
                 {
-                    ExportSuccess value2 = exportSuccess;
-                    ExportSuccess value3 = (ExportSuccess)Delegate.Remove(value2, value);
-                    exportSuccess = Interlocked.CompareExchange(ref this.m_exportSuccessHandler, value3, value2);
-                    if ((object)exportSuccess == value2)
+                    ExportSuccess previousHandler = exportSuccess;
+                    ExportSuccess newHandler = (ExportSuccess)Delegate.Remove(previousHandler, value);
+                    exportSuccess = Interlocked.CompareExchange(ref this.m_exportSuccessHandler, newHandler, previousHandler);
+                    if ((object)exportSuccess == previousHandler)
                     {
                         break;
                     }
@@ -785,10 +785,10 @@ namespace Office365EWSWriter
                 ExportFileNameChanged Event = this.m_exportFileNameChangedHandler;
                 while (true)
                 {
-                    ExportFileNameChanged value2 = Event;
-                    ExportFileNameChanged value3 = (ExportFileNameChanged)Delegate.Combine(value2, value);
-                    Event = Interlocked.CompareExchange(ref this.m_exportFileNameChangedHandler, value3, value2);
-                    if ((object)Event == value2)
+                    ExportFileNameChanged previousHandler = Event;
+                    ExportFileNameChanged newHandler = (ExportFileNameChanged)Delegate.Combine(previousHandler, value);
+                    Event = Interlocked.CompareExchange(ref this.m_exportFileNameChangedHandler, newHandler, previousHandler);
+                    if ((object)Event == previousHandler)
                     {
                         break;
                     }
@@ -799,10 +799,10 @@ namespace Office365EWSWriter
                 ExportFileNameChanged Event = this.m_exportFileNameChangedHandler;
                 while (true)
                 {
-                    ExportFileNameChanged value2 = Event;
-                    ExportFileNameChanged value3 = (ExportFileNameChanged)Delegate.Remove(value2, value);
-                    Event = Interlocked.CompareExchange(ref this.m_exportFileNameChangedHandler, value3, value2);
-                    if ((object)Event == value2)
+                    ExportFileNameChanged previousHandler = Event;
+                    ExportFileNameChanged newHandler = (ExportFileNameChanged)Delegate.Remove(previousHandler, value);
+                    Event = Interlocked.CompareExchange(ref this.m_exportFileNameChangedHandler, newHandler, previousHandler);
+                    if ((object)Event == previousHandler)
                     {
                         break;
                     }
