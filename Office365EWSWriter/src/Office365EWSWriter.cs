@@ -458,15 +458,11 @@ namespace Office365EWSWriter
                         {
                             if (m_intFlag == 0)
                             {
-                                m_objArrParams[0].f_Folder = p_objFolder;
-                                m_objArrParams[0].f_objCreateParams = objCreateParams;
                                 ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), new object[] { m_objArrParams[0], p_objFolder, objCreateParams });
                                 m_intFlag = 1;
                             }
                             else
                             {
-                                m_objArrParams[1].f_Folder = p_objFolder;
-                                m_objArrParams[1].f_objCreateParams = objCreateParams;
                                 ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadPoolCallBack), new object[] { m_objArrParams[1], p_objFolder, objCreateParams });
                                 m_intFlag = 0;
                             }
