@@ -621,6 +621,8 @@ namespace PrinoVex.ISearch.EMLSearch
                     {
                         if (objSearchDataStructures.objMultiSearcher != null)
                         {
+                            // Later pages drop duplicates as the search's first page did.
+                            RemoveDuplicates = objSearchDataStructures.RemoveDuplicates;
                             int Count = 0;
                             int iStartCount = getResultsParams.StartCount;
                             // StartCount is treated as one-based; 1 and 0 both start at the first
@@ -662,9 +664,6 @@ namespace PrinoVex.ISearch.EMLSearch
                                         }
 
                                         ScoreDoc scoreDoc = objSearchDataStructures.scoreDocs[i];
-                                        // RemoveDuplicates stays false here, so paged results are
-                                        // never de-duplicated, whatever flag was saved with the
-                                        // search.
                                         bool bIncludeResult = GetDocumentAndIncludeItInResult(objSearchDataStructures.objMultiSearcher, IsAttachmentSearch, RemoveDuplicates, m_ReaderIdAndItsFolderIDsList, Results, scoreDoc.Doc);
                                         if (bIncludeResult == true)
                                         {
@@ -1323,9 +1322,12 @@ namespace PrinoVex.ISearch.EMLSearch
                 {
                     incBooleans.Add(ORConjunctionBooleanQuery, Occur.MUST);
                 }
-                // The reader-ID OR terms are always added as MUST, even when no READER_ID filter
-                // produced clauses.
-                incBooleans.Add(orcBooleans, Occur.MUST);
+                // The reader-ID OR terms are added as MUST only when a READER_ID filter produced
+                // clauses; an empty group as MUST would match nothing.
+                if (orcBooleans.Clauses.Count > 0)
+                {
+                    incBooleans.Add(orcBooleans, Occur.MUST);
+                }
             }
             catch (Exception ex)
             {
@@ -1571,7 +1573,7 @@ namespace PrinoVex.ISearch.EMLSearch
                                     {
                                         AndConjunctionBooleanQuery.Add(query, Occur.MUST);
                                     }
-                                    else if (ObjFilter[count - 1].Conjuntion == Conjuntions.OR || objFilter.Conjuntion == Conjuntions.NONE)
+                                    else if (ObjFilter[count - 1].Conjuntion == Conjuntions.OR || ObjFilter[count - 1].Conjuntion == Conjuntions.NONE)
                                     {
                                         ORConjunctionBooleanQuery.Add(query, Occur.SHOULD);
                                         blORConjunctionANDQuery = true;

@@ -36,6 +36,9 @@ namespace Tests.SearchEngine
             List<Result> l_lstUnique = l_objEngine.Search(l_objParams).Results;
             Assert.Equal(100, l_lstUnique.Count);
             Assert.Equal(100, l_lstUnique.Select(r => r.MD5).Distinct().Count());
+            // The later hits drop the copies of those on the first page too: each hash once in all.
+            List<Result> l_lstRest = l_objEngine.GetResult(new GetResultsParams { itemType = ISearch.MessagingItemType.eMail, StartCount = 101 });
+            Assert.Equal(Enumerable.Range(0, 115).Select(i => "hash" + i).OrderBy(s => s), l_lstUnique.Concat(l_lstRest).Select(r => r.MD5).OrderBy(s => s));
         }
     }
 }

@@ -28,6 +28,7 @@ namespace Tests.SearchEngine
             Assert.Equal(new[] { "m4" }, Find(ISearch.SearchMode.eMail_Contains, Words("Body", "quick", ISearch.Conjuntions.NOT), Words("Body", "lazy")));
             Assert.Equal(new[] { "m1", "m2" }, Find(ISearch.SearchMode.eMail_Contains, Words("Body", "lazy", ISearch.Conjuntions.OR), Words("Body", "running")));
             Assert.Equal(new[] { "m1" }, Find(ISearch.SearchMode.eMail_RegularExpression, Words("Body", "^qu", ISearch.Conjuntions.AND), Words("Body", "^la")));
+            Assert.Equal(new[] { "m4" }, Find(ISearch.SearchMode.eMail_RegularExpression, Words("Body", "^qu", ISearch.Conjuntions.NOT), Words("Body", "^la")));
             Assert.Equal(new[] { "m1", "m4" }, Find(ISearch.SearchMode.eMail_Contains, Words("Subject", "\"quarterly report\"")));
         }
 

@@ -42,6 +42,10 @@ namespace Tests.SearchEngine
             ISearch l_objEngine = NewEngine(m_strIndex);
 
             Assert.Equal(new[] { "m1" }, Ids(l_objEngine.Search(Search(m_strIndex, ISearch.SearchMode.eMail_Contains, ISearch.MessagingItemType.eMail, new[] { Inbox }, Words("Subject", "report"))).Results));
+            // No folder filter: the mails of every folder.
+            SearchParams l_objAllFolders = Search(m_strIndex, ISearch.SearchMode.eMail_Contains, ISearch.MessagingItemType.eMail, BothFolders, Words("Subject", "report"));
+            l_objAllFolders.DicFilterObj.Remove(ISearch.SearchFilterItem.READER_ID_FILTER);
+            Assert.Equal(new[] { "m1", "m4" }, Ids(l_objEngine.Search(l_objAllFolders).Results));
             Assert.Equal(new[] { "m4" }, Ids(l_objEngine.Search(Search(m_strIndex, ISearch.SearchMode.eMail_Contains, ISearch.MessagingItemType.eMail, BothFolders,
                 Words("Subject", "report", ISearch.Conjuntions.AND), Dates("ReceivedDateTime", "2024-01-15", "2024-01-31"))).Results));
             Assert.Equal(new[] { "m4" }, Ids(l_objEngine.Search(Search(m_strIndex, ISearch.SearchMode.eMail_RegularExpression, ISearch.MessagingItemType.eMail, BothFolders,
