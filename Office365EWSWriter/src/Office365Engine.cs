@@ -1019,10 +1019,9 @@ namespace Office365EWSWriter
                                     {
                                         int startindex = strData.IndexOf("charset=");
                                         string incharstring = strData.Substring(startindex, (strData.Length - startindex));
-                                        startindex = startindex + 8;
-                                        int j = incharstring.IndexOf(">");
-                                        j = j - 8;
-                                        string finalCharSetName = strData.Substring(startindex, j);
+                                        // The name runs from after "charset=" and an optional quote to the first quote,
+                                        // space, semicolon, slash or ">".
+                                        string finalCharSetName = System.Text.RegularExpressions.Regex.Match(incharstring, "^charset=[\"']?([^\"'\\s;/>]*)").Groups[1].Value;
                                         if (finalCharSetName.Contains("\""))
                                         {
                                             finalCharSetName = finalCharSetName.Replace("\"", "");
@@ -1067,13 +1066,14 @@ namespace Office365EWSWriter
                                     {
                                         System.Windows.Forms.RichTextBox rtb = new System.Windows.Forms.RichTextBox();
                                         MessagingHelper.MailManipulator writerobj = new MessagingHelper.MailManipulator();
-                                        p_objEWSWriter.Body = writerobj.Convert_RTF_to_HTML_UsingAspose(p_tempMail.RTFBody);
-                                        if (p_objEWSWriter.Body == null)
+                                        string _strHtmlBody = writerobj.Convert_RTF_to_HTML_UsingAspose(p_tempMail.RTFBody);
+                                        p_objEWSWriter.Body = _strHtmlBody;
+                                        if (_strHtmlBody == null)
                                         {
                                             rtb.Rtf = m_regEx.Replace(p_tempMail.RTFBody, m_replacementString);
-                                            if (!string.IsNullOrEmpty(rtb.Rtf))
+                                            if (!string.IsNullOrEmpty(rtb.Text))
                                             {
-                                                p_objEWSWriter.Body = rtb.Rtf;
+                                                p_objEWSWriter.Body = rtb.Text;
                                             }
                                             rtb.Dispose();
                                         }
@@ -1254,10 +1254,9 @@ namespace Office365EWSWriter
                                 {
                                     int startindex = strData.IndexOf("charset=");
                                     string incharstring = strData.Substring(startindex, (strData.Length - startindex));
-                                    startindex = startindex + 8;
-                                    int j = incharstring.IndexOf(">");
-                                    j = j - 8;
-                                    string finalCharSetName = strData.Substring(startindex, j);
+                                    // The name runs from after "charset=" and an optional quote to the first quote,
+                                    // space, semicolon, slash or ">".
+                                    string finalCharSetName = System.Text.RegularExpressions.Regex.Match(incharstring, "^charset=[\"']?([^\"'\\s;/>]*)").Groups[1].Value;
                                     if (finalCharSetName.Contains("\""))
                                     {
                                         finalCharSetName = finalCharSetName.Replace("\"", "");
@@ -1302,13 +1301,14 @@ namespace Office365EWSWriter
                                 {
                                     System.Windows.Forms.RichTextBox rtb = new System.Windows.Forms.RichTextBox();
                                     MessagingHelper.MailManipulator writerobj = new MessagingHelper.MailManipulator();
-                                    p_objEWSWriter.Body = writerobj.Convert_RTF_to_HTML_UsingAspose(p_tempMail.RTFBody);
-                                    if (p_objEWSWriter.Body == null)
+                                    string _strHtmlBody = writerobj.Convert_RTF_to_HTML_UsingAspose(p_tempMail.RTFBody);
+                                    p_objEWSWriter.Body = _strHtmlBody;
+                                    if (_strHtmlBody == null)
                                     {
                                         rtb.Rtf = m_regEx.Replace(p_tempMail.RTFBody, m_replacementString);
-                                        if (!string.IsNullOrEmpty(rtb.Rtf))
+                                        if (!string.IsNullOrEmpty(rtb.Text))
                                         {
-                                            p_objEWSWriter.Body = rtb.Rtf;
+                                            p_objEWSWriter.Body = rtb.Text;
                                         }
                                         rtb.Dispose();
                                     }                                }

@@ -380,9 +380,16 @@ namespace Tests
             string l_strBadEml = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eml");
             File.WriteAllBytes(l_strBadEml, new byte[] { 0, 1, 2, 255 });
             Mail l_objUnreadable = new Mail { m_strEMLFilePath = l_strBadEml, Subject = "Broken MIME", To = "bob@contoso.test", Body = "plain text", m_objMail_ID = new MailID(SourceFolderID(), "m3") };
+            // An HTML body whose charset is quoted and followed by " />", and an RTF body that the
+            // HTML converter can't read (its code page is unknown).
+            Mail l_objMetaCharset = new Mail { Subject = "Meta charset", ByteArrHtmlBody = System.Text.Encoding.UTF8.GetBytes("<html><head><meta charset=\"utf-8\" /></head><body>Caf\u00e9</body></html>"), m_objMail_ID = new MailID(SourceFolderID(), "m8") };
+            l_objMetaCharset.Attachments.Add(new TORTEZA.SysMessagingItems.Attachment { FileName = "menu", Extension = ".txt", AsArray = new byte[] { 65 } });
+            Mail l_objRtf = new Mail { Subject = "RTF only", RTFBody = @"{\rtf1\ansi\ansicpg99999 Caf\'e9 at noon}", m_objMail_ID = new MailID(SourceFolderID(), "m9") };
 
             Assert.True(Write(l_objWriter, l_objInbox, l_objMail));
             Assert.True(Write(l_objWriter, l_objInbox, l_objUnreadable));
+            Assert.True(Write(l_objWriter, l_objInbox, l_objMetaCharset));
+            Assert.True(Write(l_objWriter, l_objInbox, l_objRtf));
 
             List<EmailMessage> l_objSaved = ItemsIn("Inbox").Cast<EmailMessage>().ToList();
             EmailMessage l_objFields = l_objSaved.Single(m => m.Subject == "Fields only");
@@ -394,6 +401,10 @@ namespace Tests
             EmailMessage l_objFallback = l_objSaved.Single(m => m.Subject == "Broken MIME");
             Assert.Null(l_objFallback.MimeContent);
             Assert.Equal("plain text", l_objFallback.Body.Text);
+            EmailMessage l_objMeta = l_objSaved.Single(m => m.Subject == "Meta charset");
+            Assert.Contains("<body>Caf\u00e9</body>", l_objMeta.Body.Text);
+            Assert.Equal(new[] { "menu.txt" }, l_objMeta.Attachments.Select(a => a.Name));
+            Assert.Equal("Caf\u00e9 at noon", l_objSaved.Single(m => m.Subject == "RTF only").Body.Text.Trim());
         }
 
         [Fact]
