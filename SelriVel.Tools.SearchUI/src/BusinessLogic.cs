@@ -158,6 +158,10 @@ namespace SelriVel.Tools.SearchUI
                 Process[] arrProccess = Process.GetProcesses();
                 foreach (Process objProcess in arrProccess)
                 {
+                    // Office windows that the user has open are left alone; only the windowless
+                    // instances that the previews leave behind are ended.
+                    if (objProcess.MainWindowHandle != IntPtr.Zero)
+                        continue;
                     if (objProcess.ProcessName.ToString().Equals("EXCEL"))
                         objProcess.Kill();
                     if (objProcess.ProcessName.Equals("WINWORD"))
@@ -631,6 +635,12 @@ namespace SelriVel.Tools.SearchUI
                         foreach (KeyValuePair<MessagingItemType, MultimapDictionary> Key in (Dictionary<MessagingItemType, MultimapDictionary>)HighlightingTokens[i])
                         {
                             f_type = (MessagingItemType)Key.Key;
+                            // Each item type's tokens are merged under that type.
+                            if (!MergedResults.TryGetValue(f_type, out outerScopeKeyValue))
+                            {
+                                outerScopeKeyValue = new MultimapDictionary();
+                                MergedResults.Add(f_type, outerScopeKeyValue);
+                            }
 
                             objMultimapDictionary = (MultimapDictionary)Key.Value;
 
@@ -659,8 +669,6 @@ namespace SelriVel.Tools.SearchUI
                             }
                         }
                     }
-
-                    MergedResults.Add(f_type, outerScopeKeyValue);
                   }
             }
             catch (Exception ex)
@@ -2298,6 +2306,9 @@ namespace SelriVel.Tools.SearchUI
 
                     matchs = Regex.Matches(p_CompleteString, value, RegexOptions.IgnoreCase);
                     string MatchedValue = null;
+                    // Each match is replaced once, where it stands; the spans added before it
+                    // shift it by their length.
+                    int Offset = 0;
                     foreach (Match match in matchs)
                     {
                         try
@@ -2319,7 +2330,8 @@ namespace SelriVel.Tools.SearchUI
                         try
                         {
                             string replaceWith = "<span style=background-color:" + ColorTranslator.ToHtml(MessageClass.m_textHighlightColor) + ">" + MatchedValue + "</span>";
-                            p_CompleteString = Regex.Replace(p_CompleteString, value, replaceWith);
+                            p_CompleteString = p_CompleteString.Remove(match.Index + Offset, match.Length).Insert(match.Index + Offset, replaceWith);
+                            Offset += replaceWith.Length - match.Length;
                         }
                         catch (Exception ex)
                         {
@@ -3213,7 +3225,7 @@ namespace SelriVel.Tools.SearchUI
                             if (FilesPaths[i] != null && File.Exists(FilesPaths[i]))
                             {
                                 fi = new FileInfo(FilesPaths[i]);
-                                if (fi.Extension.ToLower().Equals("eml"))
+                                if (fi.Extension.ToLower().Equals(".eml"))
                                 {
                                     if (!fi.Directory.Parent.FullName.Equals(MessageClass.str_DestinationPath))
                                         File.Delete(FilesPaths[i]);
