@@ -622,7 +622,7 @@ namespace SelriVel.Tools.SearchUI
         private Dictionary<MessagingItemType, MultimapDictionary> MergeHighlightingTokensForAdvancdSearch(ArrayList HighlightingTokens)
         {
             Dictionary<MessagingItemType, MultimapDictionary> MergedResults = new Dictionary<MessagingItemType, MultimapDictionary>();
-            MultimapDictionary outerScopeKeyValue = new MultimapDictionary();
+            MultimapDictionary outerScopeKeyValue = null;
 
             try
             {
